@@ -1,0 +1,9 @@
+namespace Aptitude
+{
+    public enum PassPanelState
+    {
+        NORMAL,
+        EXPIRED_PASS
+    }
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "GameUtils/Bonus Sprites")]
+public class BonusSprites : ScriptableObject
+{
+    public Sprite[] bonusSprites;
+}

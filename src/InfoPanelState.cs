@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum InfoPanelState
+{
+    HISTORY,
+    RESULT,
+    REPORT,
+    PAYSLIP,
+    UNCLAIM,
+    RULES,
+    SUMMARY
+}

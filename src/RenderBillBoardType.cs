@@ -1,0 +1,6 @@
+public enum RenderBillBoardType
+{
+    Normal,
+    Horizontal,
+    Vertical
+}

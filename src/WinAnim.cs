@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WinAnim : MonoBehaviour
+{
+    public void OnAnimationEnd()
+    {
+        gameObject.SetActive(false);
+    }
+}
