@@ -1,0 +1,8 @@
+using System;
+
+static class Program
+{
+    static void Main()
+    {
+    }
+}
