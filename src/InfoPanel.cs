@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Sfs2X.Entities.Data;
 using SFSLitJson;
+using GameUtil;
 using Affirmation;
 
 /// <summary>
@@ -2620,7 +2621,7 @@ public class InfoPanel : MonoBehaviour
 
                 // Each row reports clicks back to GHClicked. Rows are destroyed on rebuild, which
                 // drops their subscriptions with them.
-                gameHistory.GetComponent<GameHistoryItem>().gameHistoryClicked += GHClicked;
+                gameHistory.GetComponent<HistoryItem>().historyClicked += GHClicked;
                 gameHistory.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                 // Rows are stacked downward by row height plus 10.
                 gameHistory.transform.localPosition = new Vector3(0, -(i * gameHistory.GetComponent<RectTransform>().sizeDelta.y + i * 10), 0);
@@ -2971,7 +2972,7 @@ public class InfoPanel : MonoBehaviour
                 gameHistory.transform.Find("TicketTimeTxt").GetComponent<Text>().text = ghis.ticketTime;
                 gameHistory.name = ghis.ticketId.ToString() + "H";
 
-                gameHistory.GetComponent<GameHistoryItem>().gameHistoryClicked += GHClicked;
+                gameHistory.GetComponent<HistoryItem>().historyClicked += GHClicked;
                 gameHistory.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                 gameHistory.transform.localPosition = new Vector3(0, -(i * gameHistory.GetComponent<RectTransform>().sizeDelta.y + i * 10), 0);
                 i++;
@@ -3857,7 +3858,7 @@ public class InfoPanel : MonoBehaviour
     /// <summary>
     /// Reloads only the history or unclaimed tab. Other tabs ignore the refresh.
     /// </summary>
-    internal void RefreshInfoPanel(bool useDate)
+    internal void RefreshInfoPanel(bool useDate = false)
     {
 
         switch (infoState)

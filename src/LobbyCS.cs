@@ -158,19 +158,19 @@ public class LobbyCS : MonoBehaviour {
 
                 if (normalGame)
                 {
-                    UIManager.Instance.deviceType = GameUtil.GameDeviceType.ONLINE;
+                    UIManager.Instance.deviceType = GameUtil.GameDeviceType.NORMAL;
                 }
                 else
                 {
                     // In a non-normal game the room is PRINT only when the UI is in printer mode;
-                    // otherwise it is ONLINE.
+                    // otherwise it is NORMAL.
                     if (UIManager.Instance.printerGame)
                     {
                         UIManager.Instance.deviceType = GameUtil.GameDeviceType.PRINT;
                     }
                     else
                     {
-                        UIManager.Instance.deviceType = GameUtil.GameDeviceType.ONLINE;
+                        UIManager.Instance.deviceType = GameUtil.GameDeviceType.NORMAL;
                     }
                 }
 
@@ -186,7 +186,7 @@ public class LobbyCS : MonoBehaviour {
     }
 
     public void OnLobbyJoined() {
-        UIManager ui = Aptitude.UIManager.Instance;
+        UIManager ui = UIManager.Instance;
 
         ui.login.gameObject.SetActive(false);
         ui.EnableHeader(true);
@@ -238,12 +238,12 @@ public class LobbyCS : MonoBehaviour {
         {
 			if (cmd == "password_change_invalid")
             {
-                UIManager.Instance.ShowAlertDialog(aptitude.Constants.PASSWORD_CHANGED_INVALID);
+                UIManager.Instance.ShowAlertDialog(Constants.PASSWORD_CHANGED_INVALID);
             }
             else if (cmd == "password_change_success")
             {
                 UIManager.Instance.passwordDialog.EnablePanel(false, PassPanelState.NORMAL);
-                UIManager.Instance.ShowAlertDialog(aptitude.Constants.PASSWORD_CHANGED_MSG);
+                UIManager.Instance.ShowAlertDialog(Constants.PASSWORD_CHANGED_MSG);
             }
             else if (cmd == "join_room")
             {

@@ -208,7 +208,7 @@ public class UIManager : MonoBehaviour
 			bool remember = this.rememberMe;
 			GameUtil.UserLoginDetails data = JsonMapper.ToObject<GameUtil.UserLoginDetails>(saveData);
 
-			data.UpdatePrintData(Print,claimPrint, cancelPrint);
+			data.UpdatePrintData(Print, cancelPrint, claimPrint);
 
 			JsonData json = (JsonData)JsonMapper.ToJson(data);
 			UnityEngine.Debug.Log("Saving Data");
@@ -279,7 +279,7 @@ public class UIManager : MonoBehaviour
             string user = login.nameInput.text;
             string pass = login.passInput.text;
             bool remember = this.rememberMe;
-            GameUtil.UserLoginDetails data = new GameUtil.UserLoginDetails(user, pass, remember, Print, muteB, printerGame, gameTimerIndex, claimPrint, cancelPrint,tutorialPlayed,currentDate);
+            GameUtil.UserLoginDetails data = new GameUtil.UserLoginDetails(user, pass, remember, Print, muteB, printerGame, gameTimerIndex, cancelPrint, claimPrint,tutorialPlayed,currentDate);
 
             JsonData json = (JsonData)JsonMapper.ToJson(data);
             UnityEngine.Debug.Log("Saving Data");

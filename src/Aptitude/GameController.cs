@@ -482,7 +482,7 @@ namespace Aptitude
                     {
                         PrintTickets(printType);
                     }
-                    else if (printType == PrinterComponents.PrintType.IMMED_CLAIM)
+                    else if (printType == PrinterComponents.PrintType.ALL_CLAIM)
                     {
                         PrintAllTickets(printType);
                     }
