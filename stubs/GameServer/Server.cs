@@ -113,6 +113,7 @@ namespace GameServer
         public void ForceResult(string room, string result)
         {
             lock (Gate) Rooms[room].ForcedResult = result;
+            Log("next result of " + room + ": " + result);
         }
 
         internal void Log(string text)
@@ -355,7 +356,6 @@ namespace GameServer
             switch (cmd)
             {
                 case "join_room":
-                    s.Print = p.ContainsKey("print") && p.GetBool("print");
                     if (p.ContainsKey("timer")) s.Timer = p.GetInt("timer");
                     Join(s, p.GetText("room"), true);
                     break;

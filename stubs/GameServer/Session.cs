@@ -21,7 +21,6 @@ namespace GameServer
 
         public UserAccount User;       // null until logged in
         public GameRoom Room;          // null outside a room
-        public bool Print;             // from join_room
         public int Timer = 2;          // from join_room
 
         internal Session(Server server, TcpClient client)
