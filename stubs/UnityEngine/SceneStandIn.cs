@@ -1,0 +1,131 @@
+// Stands in for part of the Unity engine: what a scene file would give a component. Unity fills a
+// component's serialized fields from the scene; here, when a component is added, each null
+// serialized field gets a placeholder (see DESIGN.md, "The scene stand-in").
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class SceneStandIn
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        const int MaxDepth = 12;
+        static int depth;
+        static readonly List<object> building = new List<object>();
+
+        /// <summary>A placeholder child, made when a placeholder is asked for a child it lacks.</summary>
+        internal static GameObject MakeChild(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name, parent.sceneData);
+            go.isPlaceholder = true;
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>GetComponent on a placeholder: adds the component asked for.</summary>
+        internal static Component AddFor(GameObject go, Type type)
+        {
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface) return null;
+            return go.AddComponent(type);
+        }
+
+        static bool IsEngineType(Type t)
+        {
+            return t.Assembly == Messages.engineAssembly;
+        }
+
+        /// <summary>Gives each null serialized field of a script a placeholder.</summary>
+        internal static void Fill(object target, GameObject host)
+        {
+            Type type = target.GetType();
+            if (IsEngineType(type) || depth >= MaxDepth) return;
+            depth++;
+            building.Add(target);
+            try
+            {
+                for (Type t = type; t != null && !IsEngineType(t); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(Flags))
+                    {
+                        if (f.IsInitOnly || f.IsLiteral) continue;
+                        bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false);
+                        if (!serialized || f.IsDefined(typeof(HideInInspector), false)) continue;
+                        if (f.GetValue(target) != null) continue;
+                        object value = Make(f.FieldType, f.Name, host);
+                        if (value != null) f.SetValue(target, value);
+                    }
+                }
+            }
+            finally
+            {
+                building.Remove(target);
+                depth--;
+            }
+        }
+
+        static object Make(Type type, string name, GameObject host)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+            if (type == typeof(GameObject)) return NewObject(name, host, prefab);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (typeof(Transform).IsAssignableFrom(type)) return NewObject(name, host, prefab).transform;
+                if (!prefab && !IsEngineType(type))
+                {
+                    foreach (object b in building)
+                        if (type.IsInstanceOfType(b)) return b;
+                    Component live = null;
+                    foreach (Object o in Engine.FindLive(type, true)) { live = (Component)o; break; }
+                    if (live == null)
+                        foreach (Object o in Engine.FindLive(type, false)) { live = (Component)o; break; }
+                    if (live != null) return live;
+                }
+                if (type.IsAbstract || type.IsInterface) return null;
+                return NewObject(name, host, prefab).AddComponent(type);
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract) return null;
+                ScriptableObject so = ScriptableObject.CreateInstance(type);
+                so.name = name;
+                Fill(so, host);
+                return so;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract) return null;
+                Object asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                return asset;
+            }
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(type) && !type.IsAbstract) return Activator.CreateInstance(type);
+            if (type == typeof(AnimationCurve)) return new AnimationCurve();
+            if (type.IsClass && !type.IsAbstract && !IsEngineType(type) && type.IsDefined(typeof(SerializableAttribute), false)
+                && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IEnumerable).IsAssignableFrom(type)
+                && type.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth)
+            {
+                object data = Activator.CreateInstance(type);
+                Fill(data, host);
+                return data;
+            }
+            return null;
+        }
+
+        /// <summary>A placeholder object: a child of the host, or, for a prefab, an asset outside every scene.</summary>
+        static GameObject NewObject(string name, GameObject host, bool prefab)
+        {
+            if (prefab || ReferenceEquals(host, null))
+            {
+                GameObject asset = new GameObject(name, null);
+                asset.isPlaceholder = true;
+                return asset;
+            }
+            return MakeChild(host, name);
+        }
+    }
+}
