@@ -59,6 +59,9 @@ namespace UnityEngine
                     if (cmd.Length > 0 && !cmd.StartsWith("#"))
                     {
                         Execute(cmd);
+                        // A command acts within the frame just run, as an input event would: what it
+                        // destroyed is gone before the next frame.
+                        Engine.DestroyPending();
                         output.Flush();
                     }
                     if (!Application.quitting) Frame();
@@ -67,7 +70,6 @@ namespace UnityEngine
                 else Frame();
             }
             Application.Quit();
-            Step();
             output.Flush();
         }
 
@@ -319,9 +321,9 @@ namespace UnityEngine
             List<string> values = new List<string>();
             while (rest.Trim().Length > 0) values.Add(NextToken(rest, out rest));
 
-            Component component = null;
+            object component = typeName == "GameObject" ? go : null;
             foreach (Component c in go.components)
-                if (!c.destroyed && c.GetType().Name == typeName) { component = c; break; }
+                if (component == null && !c.destroyed && IsNamed(c.GetType(), typeName)) component = c;
             if (component == null)
             {
                 output.WriteLine("! no component " + typeName + " on " + path);
@@ -344,6 +346,13 @@ namespace UnityEngine
                 return;
             }
             output.WriteLine("! no method " + target + " taking (" + string.Join(" ", values) + ")");
+        }
+
+        static bool IsNamed(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+                if (t.Name == name) return true;
+            return false;
         }
 
         static IEnumerable<MethodInfo> Methods(Type type, string name)

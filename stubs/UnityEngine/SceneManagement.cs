@@ -175,7 +175,11 @@ namespace UnityEngine.SceneManagement
                 Engine.deferring--;
                 Engine.buildingScene = before;
             }
-            if (Engine.deferring == 0) Engine.ActivatePending();
+            if (Engine.deferring == 0)
+            {
+                SceneStandIn.DropReplaced();
+                Engine.ActivatePending();
+            }
         }
     }
 }

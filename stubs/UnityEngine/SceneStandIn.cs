@@ -14,6 +14,18 @@ namespace UnityEngine
         const int MaxDepth = 12;
         static int depth;
         static readonly List<object> building = new List<object>();
+        static GameObject lastMade;
+
+        sealed class Given
+        {
+            internal object target;
+            internal FieldInfo field;
+            internal GameObject made;
+            internal Transform parent;
+        }
+
+        /// <summary>Placeholders given while a scene builder runs, in case the builder sets the field itself.</summary>
+        static readonly List<Given> given = new List<Given>();
 
         /// <summary>A placeholder child, made when a placeholder is asked for a child it lacks.</summary>
         internal static GameObject MakeChild(GameObject parent, string name)
@@ -53,8 +65,21 @@ namespace UnityEngine
                         bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false);
                         if (!serialized || f.IsDefined(typeof(HideInInspector), false)) continue;
                         if (f.GetValue(target) != null) continue;
-                        object value = Make(f.FieldType, f.Name, host);
-                        if (value != null) f.SetValue(target, value);
+                        lastMade = null;
+                        object value;
+                        try
+                        {
+                            value = Make(f.FieldType, f.Name, host);
+                        }
+                        catch (Exception e)
+                        {
+                            Messages.LogException(e, target, "placeholder for " + f.Name);
+                            continue;
+                        }
+                        if (value == null) continue;
+                        f.SetValue(target, value);
+                        if (Engine.deferring > 0 && !ReferenceEquals(lastMade, null))
+                            given.Add(new Given { target = target, field = f, made = lastMade, parent = lastMade.transform.parent });
                     }
                 }
             }
@@ -119,13 +144,31 @@ namespace UnityEngine
         /// <summary>A placeholder object: a child of the host, or, for a prefab, an asset outside every scene.</summary>
         static GameObject NewObject(string name, GameObject host, bool prefab)
         {
+            GameObject go;
             if (prefab || ReferenceEquals(host, null))
             {
-                GameObject asset = new GameObject(name, null);
-                asset.isPlaceholder = true;
-                return asset;
+                go = new GameObject(name, null);
+                go.isPlaceholder = true;
             }
-            return MakeChild(host, name);
+            else go = MakeChild(host, name);
+            lastMade = go;
+            return go;
+        }
+
+        /// <summary>After a scene builder: drops the placeholders whose field the builder set to something
+        /// else (and that it left where they were made).</summary>
+        internal static void DropReplaced()
+        {
+            Given[] all = given.ToArray();
+            given.Clear();
+            foreach (Given g in all)
+            {
+                object value = g.field.GetValue(g.target);
+                GameObject now = value as GameObject;
+                if (ReferenceEquals(now, null) && value is Component c) now = c.gameObject;
+                if (ReferenceEquals(now, g.made) || g.made.destroyed || !ReferenceEquals(g.made.transform.parent, g.parent)) continue;
+                Engine.DestroyNow(g.made);
+            }
         }
     }
 }
