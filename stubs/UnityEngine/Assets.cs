@@ -23,10 +23,5 @@ namespace UnityEngine
         {
             return (ScriptableObject)Activator.CreateInstance(type, true);
         }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
     }
 }

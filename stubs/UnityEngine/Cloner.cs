@@ -37,7 +37,6 @@ namespace UnityEngine
                     dst.localPosition = src.localPosition;
                     dst.localScale = src.localScale;
                     dst.eulerAngles = src.eulerAngles;
-                    dst.rotation = src.rotation;
                     if (src is RectTransform rs && dst is RectTransform rd)
                     {
                         rd.sizeDelta = rs.sizeDelta;

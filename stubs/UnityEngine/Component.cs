@@ -71,10 +71,5 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && IsAlive() && owner.activeInHierarchy; }
-        }
     }
 }

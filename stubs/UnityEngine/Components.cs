@@ -19,18 +19,18 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
+        internal bool playing;
 
-        public void Play() { isPlaying = true; }
+        public void Play() { playing = true; }
         public void PlayOneShot(AudioClip clip) { }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { playing = false; }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        internal bool playing;
 
-        public void Play() { isPlaying = true; }
+        public void Play() { playing = true; }
     }
 
     public class CanvasGroup : Behaviour

@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
                 instance = go.AddComponent<EventSystem>();
                 return instance;
             }
-            set { instance = value; }
         }
 
         public GameObject currentSelectedGameObject { get { return selected ? selected : null; } }

@@ -50,11 +50,6 @@ namespace UnityEngine
             Invokes.Cancel(this, null);
         }
 
-        public void CancelInvoke(string methodName)
-        {
-            Invokes.Cancel(this, methodName);
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);

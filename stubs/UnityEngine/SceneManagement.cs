@@ -45,11 +45,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { return data == null ? null : data.name; } }
         public bool isLoaded { get { return data != null && data.loaded; } }
 
-        public bool IsValid()
-        {
-            return data != null;
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             List<GameObject> roots = new List<GameObject>();

@@ -14,7 +14,6 @@ namespace UnityEngine
         const int MaxDepth = 12;
         static int depth;
         static readonly List<object> building = new List<object>();
-        static GameObject lastMade;
 
         sealed class Given
         {
@@ -65,11 +64,11 @@ namespace UnityEngine
                         bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false);
                         if (!serialized || f.IsDefined(typeof(HideInInspector), false)) continue;
                         if (f.GetValue(target) != null) continue;
-                        lastMade = null;
                         object value;
+                        GameObject made;
                         try
                         {
-                            value = Make(f.FieldType, f.Name, host);
+                            value = Make(f.FieldType, f.Name, host, out made);
                         }
                         catch (Exception e)
                         {
@@ -78,8 +77,8 @@ namespace UnityEngine
                         }
                         if (value == null) continue;
                         f.SetValue(target, value);
-                        if (Engine.deferring > 0 && !ReferenceEquals(lastMade, null))
-                            given.Add(new Given { target = target, field = f, made = lastMade, parent = lastMade.transform.parent });
+                        if (Engine.deferring > 0 && !ReferenceEquals(made, null))
+                            given.Add(new Given { target = target, field = f, made = made, parent = made.transform.parent });
                     }
                 }
             }
@@ -90,16 +89,17 @@ namespace UnityEngine
             }
         }
 
-        static object Make(Type type, string name, GameObject host)
+        static object Make(Type type, string name, GameObject host, out GameObject made)
         {
+            made = null;
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
-            if (type == typeof(GameObject)) return NewObject(name, host, prefab);
+            if (type == typeof(GameObject)) return made = NewObject(name, host, prefab);
             if (typeof(Component).IsAssignableFrom(type))
             {
-                if (typeof(Transform).IsAssignableFrom(type)) return NewObject(name, host, prefab).transform;
+                if (typeof(Transform).IsAssignableFrom(type)) return (made = NewObject(name, host, prefab)).transform;
                 if (!prefab && !IsEngineType(type))
                 {
                     foreach (object b in building)
@@ -111,7 +111,8 @@ namespace UnityEngine
                     if (live != null) return live;
                 }
                 if (type.IsAbstract || type.IsInterface) return null;
-                return NewObject(name, host, prefab).AddComponent(type);
+                made = NewObject(name, host, prefab);
+                return made.AddComponent(type);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -151,7 +152,6 @@ namespace UnityEngine
                 go.isPlaceholder = true;
             }
             else go = MakeChild(host, name);
-            lastMade = go;
             return go;
         }
 

@@ -33,8 +33,6 @@ namespace UnityEngine
         public static float time { get { return (float)now; } }
         public static float deltaTime { get { return FrameTime; } }
         public static float smoothDeltaTime { get { return FrameTime; } }
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-        public static int frameCount { get { return (int)Engine.frameCount; } }
 
         internal static double timeAsDouble { get { return now; } }
         internal static double realtimeSinceStartupAsDouble { get { return clock.Elapsed.TotalSeconds; } }

@@ -16,8 +16,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 eulerAngles { get; set; }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-        public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 position
         {
@@ -29,11 +27,6 @@ namespace UnityEngine
         {
             get { return parentT; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get { Transform t = this; while (!ReferenceEquals(t.parentT, null)) t = t.parentT; return t; }
         }
 
         public int childCount { get { return children.Count; } }
@@ -81,11 +74,6 @@ namespace UnityEngine
                     SceneStandIn.MakeChild(gameObject, children.Count.ToString());
             }
             return children[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return ReferenceEquals(parentT, null) ? 0 : parentT.children.IndexOf(this);
         }
 
         public void SetAsFirstSibling()

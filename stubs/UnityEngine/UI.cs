@@ -116,11 +116,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool isFocused { get; private set; }
+        internal bool focused;
 
         public void ActivateInputField()
         {
-            isFocused = true;
+            focused = true;
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)

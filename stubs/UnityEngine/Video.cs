@@ -15,7 +15,6 @@ namespace UnityEngine.Video
         public event EventHandler loopPointReached;
 
         public RenderTexture targetTexture { get; set; } = new RenderTexture();
-        public bool isPlaying { get { return playing; } }
 
         public void Prepare()
         {
