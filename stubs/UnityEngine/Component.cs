@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         internal GameObject owner;
         internal bool awoken, started, enableSent;
+        internal bool byStandIn;     // made by the scene stand-in, not by the start
 
         internal void Attach(GameObject go)
         {

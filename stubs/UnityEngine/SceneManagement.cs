@@ -172,7 +172,7 @@ namespace UnityEngine.SceneManagement
             }
             if (Engine.deferring == 0)
             {
-                SceneStandIn.DropReplaced();
+                SceneStandIn.ResolveAfterBuild();
                 Engine.ActivatePending();
             }
         }

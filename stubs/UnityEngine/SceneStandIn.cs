@@ -23,7 +23,8 @@ namespace UnityEngine
             internal Transform parent;
         }
 
-        /// <summary>Placeholders given while a scene builder runs, in case the builder sets the field itself.</summary>
+        /// <summary>Placeholders (and live instances) given while a scene builder runs: the builder may set
+        /// the field itself, or add the script a placeholder stands for later on.</summary>
         static readonly List<Given> given = new List<Given>();
 
         /// <summary>A placeholder child, made when a placeholder is asked for a child it lacks.</summary>
@@ -39,7 +40,9 @@ namespace UnityEngine
         internal static Component AddFor(GameObject go, Type type)
         {
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface) return null;
-            return go.AddComponent(type);
+            Component c = go.AddComponent(type);
+            if (!ReferenceEquals(c, null)) c.byStandIn = true;
+            return c;
         }
 
         static bool IsEngineType(Type t)
@@ -77,8 +80,8 @@ namespace UnityEngine
                         }
                         if (value == null) continue;
                         f.SetValue(target, value);
-                        if (Engine.deferring > 0 && !ReferenceEquals(made, null))
-                            given.Add(new Given { target = target, field = f, made = made, parent = made.transform.parent });
+                        if (Engine.deferring > 0 && (!ReferenceEquals(made, null) || value is Component))
+                            given.Add(new Given { target = target, field = f, made = made, parent = ReferenceEquals(made, null) ? null : made.transform.parent });
                     }
                 }
             }
@@ -112,7 +115,9 @@ namespace UnityEngine
                 }
                 if (type.IsAbstract || type.IsInterface) return null;
                 made = NewObject(name, host, prefab);
-                return made.AddComponent(type);
+                Component stub = made.AddComponent(type);
+                if (!ReferenceEquals(stub, null)) stub.byStandIn = true;
+                return stub;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -155,14 +160,40 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>After a scene builder: drops the placeholders whose field the builder set to something
-        /// else (and that it left where they were made).</summary>
-        internal static void DropReplaced()
+        /// <summary>After a scene builder: a script field given a placeholder script gets the real one if the
+        /// builder added it later; then the placeholders whose field now holds something else (and that
+        /// stayed where they were made) are dropped.</summary>
+        internal static void ResolveAfterBuild()
         {
             Given[] all = given.ToArray();
             given.Clear();
+            Dictionary<Component, Component> real = new Dictionary<Component, Component>();
             foreach (Given g in all)
             {
+                Component stub = g.field.GetValue(g.target) as Component;
+                if (ReferenceEquals(g.made, null) || ReferenceEquals(stub, null) || !ReferenceEquals(stub.gameObject, g.made)
+                    || IsEngineType(g.field.FieldType)) continue;
+                foreach (bool activeOnly in new[] { true, false })
+                {
+                    foreach (Object o in Engine.FindLive(g.field.FieldType, activeOnly))
+                    {
+                        Component c = (Component)o;
+                        if (c == stub || c.byStandIn) continue;
+                        real[stub] = c;
+                        break;
+                    }
+                    if (real.ContainsKey(stub)) break;
+                }
+            }
+            foreach (Given g in all)
+            {
+                Component c = g.field.GetValue(g.target) as Component;
+                Component r;
+                if (!ReferenceEquals(c, null) && real.TryGetValue(c, out r)) g.field.SetValue(g.target, r);
+            }
+            foreach (Given g in all)
+            {
+                if (ReferenceEquals(g.made, null)) continue;
                 object value = g.field.GetValue(g.target);
                 GameObject now = value as GameObject;
                 if (ReferenceEquals(now, null) && value is Component c) now = c.gameObject;
