@@ -1098,6 +1098,11 @@ public class UIManager : MonoBehaviour
                 sceneName = "GameJJ";
                 break;          
 
+            case GameType.DC1:
+                assetBundleName = "dc1";
+                sceneName = "GameDC";
+                break;
+
             case GameType.RT1:
                 assetBundleName = "rt1";
                 sceneName = "GameR";

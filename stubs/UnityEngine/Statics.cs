@@ -34,6 +34,7 @@ namespace UnityEngine
         public static float deltaTime { get { return FrameTime; } }
         public static float smoothDeltaTime { get { return FrameTime; } }
 
+        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
         internal static double timeAsDouble { get { return now; } }
         internal static double realtimeSinceStartupAsDouble { get { return clock.Elapsed.TotalSeconds; } }
     }
