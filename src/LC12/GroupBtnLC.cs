@@ -11,6 +11,7 @@ using System;
 using Sfs2X.Entities;
 using LitJson;
 using System.Linq;
+using GameUtil;
 using Sfs2X.Entities.Variables;
 
 namespace LC12

@@ -14,6 +14,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Sfs2X.Entities.Data;
 using System.Linq;
+using GameUtil;
 
 namespace LCT
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Aptitude;
+using GameUtil;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

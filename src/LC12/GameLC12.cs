@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using GameUtil;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+
+namespace LC12
+{
+    /// <summary>
+    /// The table of the room STW12, on the scene root "GameLC12_1". Declared with the members its
+    /// callers use; the game's own issue gives the bodies.
+    /// </summary>
+    public class GameLC12 : MonoBehaviour, GameCentre
+    {
+        public static List<GroupBtnLC> grpBetButtons = new List<GroupBtnLC>();
+
+        public string gameID;
+        public GameObject[] selectedChip;
+        public Sprite[] chipSprite;
+        public Sprite[] numberIcons;
+        public Dictionary<string, int> seatBetDict = new Dictionary<string, int>();
+        public Dictionary<string, int> previousBet = new Dictionary<string, int>();
+        public int curChip { get; set; }
+
+        public int gameTimeR { get; set; }
+        public string gameNameR { get; set; }
+
+        public void StopGame() { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateGameTimer(int v, bool hideTimer) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void ClearGame() { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void InitGame(string gameID, GameDeviceType gType) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateStatusMsg(string data) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateInitResponse(float balance, int inplay, string roomID, int gameTime, string rules, int singleBetLimit, int doubleBetLimit, int tripleBetLimit, bool powerSpinMode, int powerSpinValue, List<SpinHistory> spinHistory, bool gameStarted, PreviousSpinDetails previousSD, String spinID, String nextSpin, int totalGTime, string cardData) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateCurrentTimeResponse(int sec) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateLuckyResponse(string luckyNumber, bool hasWin, float betAmount, float winAmount, TotalWinAmount TWA, List<SpinHistory> spinHistory, float bal, string gID, bool powerSpinM, int powerSpinV) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateCheckNetworkResponse(string cmd, SFSObject obj) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateStopResponse(string cmd, SFSObject obj) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateBonusResponse(bool powerMode, int powerValue) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateResetResponse(ResetData rData, string spinID) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateBetSavedResponse(GameHistory ticketData, float balance, string ticketID, string nextSpinHis) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateClaimTicketResponse(string ticketID, float bal) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateAutoClaimResponse(bool autoC) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateClaimTodayTicketResponse(float bal) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateNotClaimedResponse(string cmd, SFSObject obj) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateDeleteResponse(string tid, float balance) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateBetResponse(float bal, int betInplay) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateBetErrorResponse() { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateStopBettingResponse() { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateBetNotSavedResponse(float bal) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateClearResponse(float bal, int betInplay) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateBettingResponse(ISFSObject dt, float bal, int betInplay) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateDoubleResponse(float bal, int betInplay, ISFSArray seatsChipsDoubeArr) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateTransferPointResponse(float tPoint) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void UpdateAdjustPointResponse(float aPoint) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+
+        public void PlayMusic(Music music) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void SendBetArrayRequest(int section, bool row, int tab, string groupType, Action<Exception> onError) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void SendUndoGroupBetRequest(ISFSArray betArray) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+        public void EnablePlayButton(ButtonType type, bool enable) { throw new NotImplementedException("Game LC12_1 (\"DUS KA DUM TIMER\", room STW12) plays its rounds from the start"); }
+    }
+}

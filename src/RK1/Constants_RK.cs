@@ -1,0 +1,9 @@
+namespace RK1
+{
+    /// <summary>
+    /// The shared texts under the name this folder uses; it repeats Constants and adds nothing.
+    /// </summary>
+    public class Constants_RK : Constants
+    {
+    }
+}
