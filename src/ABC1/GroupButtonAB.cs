@@ -6,6 +6,7 @@
  * outline children it edits sit at child index 2 for ANDAR and BAHAR and at index 1 for the other
  * types. Each instance is listed in the shared GameAB.grpBetButtons for its lifetime.
  */
+using GameUtil; // at file level, so the global MaxLimitReachedException keeps precedence
 namespace ABC1
 {
     using UnityEngine;

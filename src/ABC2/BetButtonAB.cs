@@ -5,6 +5,7 @@
  * as a chip image and number and logs as increments in betHistory for OnUndo. Clear removes the
  * seat from seatBetDict and turns off the table buttons once no seat bets remain.
  */
+using GameUtil; // at file level, so the global MaxLimitReachedException keeps precedence
 namespace ABC2
 {
     using System.Collections.Generic;

@@ -8,15 +8,11 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using static GameUtil;
+using GameUtil;
 
 
 namespace ABC2
 {
-    public enum RoundState
-    {
-        ROUND1, ROUND2
-    }
     /// <summary>
     /// Runs one game table: the bets placed this round in seatBetDict and groupBetDict, the
     /// countdown, the server replies and the result sequence. Balance and in-play are moved locally

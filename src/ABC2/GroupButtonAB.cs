@@ -6,6 +6,7 @@ using Random = UnityEngine.Random;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using GameUtil;
 
 namespace ABC2
 {

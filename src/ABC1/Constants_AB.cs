@@ -1,0 +1,9 @@
+namespace ABC1
+{
+    /// <summary>
+    /// The texts GroupButtonAB shows: the same strings as Constants.
+    /// </summary>
+    public class Constants_AB : Constants
+    {
+    }
+}

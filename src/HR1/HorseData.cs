@@ -1,0 +1,12 @@
+using System;
+
+namespace HR1
+{
+    /// <summary>
+    /// A horse as set in the inspector; lucky number n is GameTez.horselist[n - 1].
+    /// </summary>
+    [Serializable]
+    public class HorseData
+    {
+    }
+}
