@@ -8,6 +8,7 @@ using Sfs2X.Entities.Data;
 using System;
 using OnBarcode.Barcode;
 using OnBarcode.Barcode.WinForms;
+using GameUtil;
 
 namespace AB1
 {
@@ -181,7 +182,7 @@ namespace AB1
 		/// </summary>
 		void Update () 
 		{
-			if (UIManager.Instance.inputType == UIManager.InputType.KEYBOARD) 
+			if (UIManager.Instance.inputType == UIManager.InputType.Keyboard) 
 			{
 				if (EventSystem.current.currentSelectedGameObject != null) 
 				{

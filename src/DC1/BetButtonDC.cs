@@ -6,6 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Aptitude;
+using GameUtil;
 
 namespace DC1
 {
@@ -80,7 +81,7 @@ namespace DC1
 			// same bet more than once.
 			inputField.onValueChanged.RemoveAllListeners();
 
-			if(UIManager.Instance.inputType == UIManager.InputType.Number)
+			if(UIManager.Instance.inputType == UIManager.InputType.Keyboard)
 			{
 				inputField.onValueChanged.AddListener((string data) => {this.SendBetRequest(data);});
 			}
@@ -227,7 +228,7 @@ namespace DC1
 			// A total of zero or less resets the slot through clear.
 			if(chip > 0)
 			{
-				if(UIManager.Instance.inputType == UIManager.InputType.Number)
+				if(UIManager.Instance.inputType == UIManager.InputType.Keyboard)
 				{
 					inputField.text = chip.ToString();
 				}

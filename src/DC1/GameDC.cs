@@ -249,7 +249,7 @@ public class GameDC: MonoBehaviour, GameCentre{
 		void Update () {
 			// Keyboard handling only runs in keypad mode; seat input fields are kept disabled
 			// unless one of them holds focus.
-			if(UIManager.Instance.inputType == InputType.KEYPAD){
+			if(UIManager.Instance.inputType == UIManager.InputType.Keyboard){
 				if (EventSystem.current.currentSelectedGameObject != null) {
 					if(!EventSystem.current.currentSelectedGameObject.gameObject.GetComponent<InputField>()){
 						DisableInputFields();

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using GameUtil;
 
 namespace JJ1
 {
@@ -44,7 +45,7 @@ namespace JJ1
             inputField.onValueChanged.RemoveAllListeners();
             // Typed amounts are only sent in text input mode. In mouse mode the field has no
             // listener.
-            if (UIManager.Instance.inputType == UIManager.InputType.Text)
+            if (UIManager.Instance.inputType == UIManager.InputType.Keyboard)
                 inputField.onValueChanged.AddListener((data) =>
                 {
                     SendBetRequest(data);
@@ -314,7 +315,7 @@ namespace JJ1
             // A zero or negative stake resets the button completely.
             if (chip > 0)
             {
-                if (UIManager.Instance.inputType == UIManager.InputType.Text)
+                if (UIManager.Instance.inputType == UIManager.InputType.Keyboard)
                 {
                     inputField.text = chip.ToString();
                 }
@@ -334,7 +335,7 @@ namespace JJ1
                 transform.GetChild(1).GetComponent<SpriteChangeJJ>().currentSprite = gameS.betSprite;
                 transform.GetChild(1).GetComponent<SpriteChangeJJ>().glowPink = true;
                 // This keeps the chip graphic hidden while the field is still being edited.
-                if (UIManager.Instance.inputType == UIManager.InputType.Text && inputField.gameObject.activeInHierarchy)
+                if (UIManager.Instance.inputType == UIManager.InputType.Keyboard && inputField.gameObject.activeInHierarchy)
                 {
                     valueChipG.GetComponent<Image>().enabled = false;
                     valueChipG.transform.GetChild(0).GetComponent<Text>().enabled = false;

@@ -13,6 +13,7 @@ using Sfs2X.Core;
 using System.Linq;
 using PrinterComponents;
 using Aptitude;
+using GameUtil;
 
 namespace JJ1
 {
@@ -194,7 +195,7 @@ namespace JJ1
 
 		void Update()
 		{
-			if (UIManager.Instance.inputType == UIManager.INPUT_TYPE.KEYBOARD)
+			if (UIManager.Instance.inputType == UIManager.InputType.Keyboard)
 			{
 				// With keyboard input, arrow keys move the bet selection only during COUNTDOWN,
 				// and nothing happens unless something already has focus.

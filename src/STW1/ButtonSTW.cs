@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using FrameWork.Util;
 using Aptitude;
+using GameUtil;
 
 namespace STW1
 {

@@ -195,7 +195,7 @@ namespace TC1
         {
             // On touch screens, input fields stay disabled unless one is actually selected. Keys
             // work only during COUNTDOWN.
-            if (UIManager.Instance.inputType == InputType.TOUCH)
+            if (UIManager.Instance.inputType == UIManager.InputType.Keyboard)
             { // If for touch screen
                 if (EventSystem.current.currentSelectedGameObject != null)
                 { // If some object is selected

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Aptitude;
 using UnityEngine.EventSystems;
+using GameUtil;
 
 namespace TC1
 {
