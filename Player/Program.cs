@@ -47,7 +47,7 @@ static partial class Program
 
     static void BuildWheel()
     {
-        Add<GameController>("Main Camera");
+        Add<Aptitude.GameController>("Main Camera");
         Add<GameManager>("Canvas").gameObject.AddComponent<Canvas>();
         SFSConnect(Add<Aptitude.SFSConnect>("SFSConnect"));
         Add<AudioManager>("AudioManager");
