@@ -138,7 +138,7 @@ namespace Game.Tests
             WaitUntil(() => !Show("UIManager/login/loginButton").Any(l => l.Contains("(disabled)")) && IsActive("UIManager/login/loginButton"), 20, "the login screen");
             Do("type UIManager/login/nameInput " + user);
             Do("type UIManager/login/passInput " + password);
-            Do("click UIManager/login/loginButton");
+            Do("key Return");
             return this;
         }
 
