@@ -87,6 +87,7 @@ static partial class Program
             tile.index = 18;
             return tile;
         }).ToArray();
+        lobbyCS.showTutorial = true;
         lobbyCS.tabs = new[] { tab.gameObject };
         lobbyCS.gameButtons = tab.gameButtons.Select(tile => tile.gameObject).ToArray();
         return lobby;

@@ -423,6 +423,10 @@ namespace UnityEngine
             if (toggle != null) sb.Append(toggle.isOn ? " [on]" : " [off]");
             Selectable selectable = (Selectable)go.FindOwn(typeof(Selectable));
             if (selectable != null && !selectable.interactable) sb.Append(" (disabled)");
+            Slider slider = (Slider)go.FindOwn(typeof(Slider));
+            if (slider != null) sb.Append(" [value ").Append(slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(']');
+            CanvasGroup group = (CanvasGroup)go.FindOwn(typeof(CanvasGroup));
+            if (group != null && group.alpha == 0) sb.Append(" (transparent)");
             sb.Append('\n');
             foreach (Transform child in go.transform.children.ToArray())
                 Walk(child.gameObject, sb);

@@ -142,6 +142,11 @@ namespace Game.Tests
             return this;
         }
 
+        public bool HasExited
+        {
+            get { return player.HasExited; }
+        }
+
         public string Log
         {
             get { lock (log) return log.ToString(); }
