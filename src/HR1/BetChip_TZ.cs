@@ -15,9 +15,11 @@ namespace HR1
         public Sprite enableSprite;
         public Sprite disableSprite;
 
-        GameTez gameS
+        // The chip row and sounds of whichever game holds the chip (GameTez, and the games that
+        // join BetChipController_TZ and AudioManager_TZ), not GameTez alone.
+        BetChipController_TZ betChipsController
         {
-            get { return transform.GetComponentInParent<GameTez>(); }
+            get { return transform.GetComponentInParent<BetChipController_TZ>(); }
         }
 
         public void EnableButton(bool enable)
@@ -36,12 +38,12 @@ namespace HR1
         /// </summary>
         public void SelectChip()
         {
-            gameS.betChipsController.ResetChips();
-            gameS.betChipsController.curSelectedChip = chipValue;
-            gameS.PlayMusic(GameUtil.Music.CHIPS);
+            betChipsController.ResetChips();
+            betChipsController.curSelectedChip = chipValue;
+            transform.GetComponentInParent<AudioManager_TZ>().PlayMusic(GameUtil.Music.CHIPS);
 
-            if (gameS.betChipsController.showHighlight)
-                gameS.betChipsController.chipHighlight.position = this.transform.position;
+            if (betChipsController.showHighlight)
+                betChipsController.chipHighlight.position = this.transform.position;
 
             else
                 this.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
@@ -57,8 +59,8 @@ namespace HR1
         /// </summary>
         void Update()
         {
-            if (isSelected && gameS.betChipsController.showHighlight)
-                gameS.betChipsController.chipHighlight.position = this.transform.position;
+            if (isSelected && betChipsController.showHighlight)
+                betChipsController.chipHighlight.position = this.transform.position;
         }
 
         internal void ResetChip()

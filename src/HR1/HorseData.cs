@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace HR1
 {
@@ -8,5 +9,7 @@ namespace HR1
     [Serializable]
     public class HorseData
     {
+        public string horseName;
+        public Sprite horseSprite;
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace HR1
 {
@@ -8,9 +8,13 @@ namespace HR1
     /// </summary>
     public class PrevSpinPanel : MonoBehaviour
     {
+        public Text horseTxt;
+        public Image horseImg;
+
         public void UpdateMsg(HorseData winner)
         {
-            throw new NotImplementedException("Game HR1 (\"HORSE RACE TIMER\", room HR1) plays its rounds from the start");
+            horseTxt.text = winner.horseName;
+            horseImg.sprite = winner.horseSprite;
         }
     }
 }

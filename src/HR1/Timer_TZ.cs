@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,7 +12,8 @@ namespace HR1
 
         public void UpdateTimer(string text, bool hide)
         {
-            throw new NotImplementedException("Game HR1 (\"HORSE RACE TIMER\", room HR1) plays its rounds from the start");
+            timerText.text = text;
+            timerText.gameObject.SetActive(!hide);
         }
     }
 }
