@@ -142,14 +142,16 @@ namespace HR1
         }
 
         /// <summary>
-        /// Back to no stake. The play buttons go off once no seat holds a stake.
+        /// Back to no stake, with an empty field (the seat is dropped first, so emptying the field
+        /// takes nothing back). The play buttons go off once no seat holds a stake.
         /// </summary>
         public void Clear()
         {
+            gameS.seatBetDict.Remove(seat);
+            inputField.text = string.Empty;
             valueTxt.text = string.Empty;
             betHistory.Clear();
             lastBet = 0;
-            gameS.seatBetDict.Remove(seat);
             if (gameS.seatBetDict.Count <= 0)
             {
                 gameS.EnablePlayButton(ButtonType.CLEAR, false);

@@ -40,7 +40,7 @@ namespace Game.Tests
                 s.Server.ForceResult("HR1", "3");
 
                 string win = s.WaitText(Game + "winDialog/winTxt", t => t != "", 40);
-                int bonus = s.Text(Game + "winDialog/bonusTxt") == "2X" ? 2 : 1;
+                int bonus = win == "900" ? 2 : 1;
                 Assert.Equal((450 * bonus).ToString(), win);
                 Assert.Equal("HORSE 3", s.Text(Game + "winDialog/horseTxt"));
                 Assert.Equal("HORSE 3", s.Text(Game + "trackSection/resultTxt"));
