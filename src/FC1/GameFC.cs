@@ -847,8 +847,9 @@ namespace FC1
     }
 
     /// <summary>
-    /// Inserts "SC" in the middle of the id, with the first half rounded down: "123456" becomes
-    /// "123SC456", "12345" becomes "12SC345", and a one-character id like "7" becomes "7SC".
+    /// Inserts gameIDMark (as LoadData does for tickets) in the middle of the id, with the first
+    /// half rounded down: with "FC", "123456" becomes "123FC456", "12345" becomes "12FC345", and a
+    /// one-character id like "7" becomes "7FC".
     /// </summary>
     public void UpdateRoomID (string roomid)
     {
@@ -857,10 +858,10 @@ namespace FC1
         int j = roomid.Length / 2;
         string firstpart = roomid.Substring (0, j);
         string secondpart = roomid.Substring (j, roomid.Length - j);
-        roomid = firstpart + 'S' + 'C' + secondpart;
+        roomid = firstpart + gameIDMark + secondpart;
       } else
       {
-        roomid = roomid + 'S' + 'C';
+        roomid = roomid + gameIDMark;
       }
       if (roomIDTxt)
       {

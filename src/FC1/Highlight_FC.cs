@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace FC1
@@ -8,16 +7,33 @@ namespace FC1
   /// </summary>
   public class Highlight_FC : MonoBehaviour
   {
+    public GameObject frame;
     public GameObject HighLightBG;
 
     public void ResetResult ()
     {
-      throw new NotImplementedException ("Game FC1 (\"52 CARDS TIMER\", room FC1) plays its rounds from the start");
+      gameObject.SetActive (false);
+      HighLightBG.SetActive (false);
+      frame.GetComponent<Animator> ().enabled = false;
     }
 
+    /// <summary>
+    /// Shows the highlight on the card the wheel stopped at.
+    /// </summary>
+    public void ShowResult ()
+    {
+      gameObject.SetActive (true);
+    }
+
+    /// <summary>
+    /// A zero-length crossfade restarts the frame clip at once, even if it is already playing.
+    /// </summary>
     public void PlayHighlightAnim ()
     {
-      throw new NotImplementedException ("Game FC1 (\"52 CARDS TIMER\", room FC1) plays its rounds from the start");
+      Animator animator = frame.GetComponent<Animator> ();
+      animator.enabled = true;
+      animator.speed = 1;
+      animator.CrossFade ("FrameAnim", 0);
     }
   }
 }
