@@ -573,12 +573,13 @@ namespace JJ1
 			{
 				gameState = GameUtil.GameState.STOP_BETTING;
 				DisableUI();
-				EnableBlocker(false);
+				// Betting has closed, so the blockers stay up; an open round below drops them.
+				EnableBlocker(true);
 			}
 			else
 			{
 				gameState = GameUtil.GameState.COUNTDOWN;
-				EnableBlocker(true);
+				EnableBlocker(false);
 				EnableBettingState();
 			}
 
@@ -3016,7 +3017,7 @@ namespace JJ1
 			{
 				EnablePlayButton(GameUtil.ButtonType.INFO, true);
 			}
-			EnablePlayButton(GameUtil.ButtonType.INFO, true);
+			// Info follows timeOver alone (no enable after this block).
 		}
 
 		public void DisablePlay(bool enable)

@@ -1,7 +1,7 @@
 // Stand-in for the game server's room extension: one room's round cycle in real time. Each round
 // lasts RoundSeconds; "sec" counts the seconds left. At bonusAt seconds left "bonus" tells the
 // round's power spin, at 5 "stop_betting", at 0 the result is drawn, the round's bets are settled,
-// each player in the room gets "lucky", and "reset" starts the next round. A room runs from the
+// each player in the room gets "lucky", and a second later "reset" starts the next round. A room runs from the
 // first spawn in it and stops at a round's end when nobody is left in it.
 // Every method runs under Server.Gate.
 using System;
@@ -89,8 +89,14 @@ namespace GameServer
             if (Sec == StopBettingAt)
                 Broadcast("stop_betting", new SFSObject());
             if (Sec > 0) return;
-
-            Draw(now);
+            // The reset follows the draw a second later: a client's own countdown, up to a second
+            // behind this one, must reach 0 before the reset restarts it, or its spin waits a round
+            // (JJ1/GameJoker.cs WaitForGameOver, UpdateResetResponse).
+            if (Sec == 0)
+            {
+                Draw(now);
+                return;
+            }
             if (Members.Count > 0)
             {
                 StartRound(now);

@@ -225,6 +225,10 @@ namespace UnityEngine
                 output.WriteLine("! cannot click " + path + " (inactive)");
                 return;
             }
+            // As a press does, the selection is dropped unless the press hits the selected Selectable.
+            GameObject hit = target;
+            while (hit != null && hit.FindOwn(typeof(Selectable)) == null) hit = hit.transform.parent ? hit.transform.parent.gameObject : null;
+            if (EventSystem.current.currentSelectedGameObject != hit) EventSystem.current.SetSelectedGameObject(null);
             string reason = null;
             // As a pointer would, the click goes to the first object up from the one hit that takes it.
             for (GameObject go = target; go != null; go = go.transform.parent ? go.transform.parent.gameObject : null)
