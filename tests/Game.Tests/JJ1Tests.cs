@@ -1,0 +1,75 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// JJ1 ("LUCKY CARD TIMER", room JJ1) plays a round from the start (job 7), on a normal and on a
+    /// printer device (job 8), and refuses a stake past the balance.
+    /// </summary>
+    public class JJ1Tests
+    {
+        const string Game = "GameCanvas/GameJJ/";
+
+        /// <summary>Logs in, opens the room and waits for a round with time left to bet.</summary>
+        static Session Open(string user)
+        {
+            Session s = new Session(roundSeconds: 10).Start();
+            s.Login(user);
+            s.WaitActive("UIManager/lobby/tab1/JJ1", 15);
+            s.Do("click JJ1");
+            s.WaitText(Game + "txtTimer", t => int.TryParse(t, out int sec) && sec >= 8, 25);
+            return s;
+        }
+
+        [Fact]
+        public void ChipsOnSeatsAndARankColumnWinOnTheDrawnCard()
+        {
+            using (Session s = Open("player"))
+            {
+                s.Do("click " + Game + "chips/chip10");
+                s.Do("click " + Game + "columnButtonPanel/AQ");
+                s.Do("call " + Game + "betButtonContainer/00 ButtonJJ.numberSelection");
+                s.Do("type " + Game + "betButtonContainer/00/2/0 50");
+                Assert.Equal("90", s.Text(Game + "txtInPlay"));
+                Assert.Equal("9910.00", s.Text(Game + "Balance"));
+                s.Server.ForceResult("JJ1", "12");
+
+                // QD holds 10 from the Q column: it pays 10 times, and the server balance is shown.
+                s.WaitText(Game + "txtMsg", t => t == Constants.YOU_WIN, 25);
+                Assert.Equal("100.00", s.Text(Game + "winTxt"));
+                s.WaitText(Game + "betSlotInfoLayer/winDialogPrefab(Clone)/winTxt", t => t == "100", 10);
+                s.WaitText(Game + "Balance", t => t == "10010.00", 10);
+            }
+        }
+
+        [Fact]
+        public void APrinterSavesTheBetAsAPrintedTicket()
+        {
+            using (Session s = Open("printer"))
+            {
+                s.Do("call UIManager UIManager.printToggle");
+                s.Do("call " + Game + "betButtonContainer/21 ButtonJJ.numberSelection");
+                s.Do("type " + Game + "betButtonContainer/21/2/0 40");
+                s.Do("click " + Game + "betButton");
+                string msg = s.WaitText(Game + "txtMsg", t => t.StartsWith(Constants.TICKET_SAVED), 10);
+                string ticket = msg.Substring(msg.LastIndexOf(' ') + 1);
+                s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + ticket), 10, "the printed ticket");
+                Assert.Contains("21  40", s.Printed);
+                Assert.Equal("9960.00", s.Text(Game + "Balance"));
+            }
+        }
+
+        [Fact]
+        public void AGroupPastTheBalanceIsRefused()
+        {
+            using (Session s = Open("poor"))
+            {
+                s.Do("click " + Game + "chips/chip50");
+                s.Do("click " + Game + "rowButtonPanel/AH");
+                Assert.Equal(Constants.NOT_ENOUGH_POINTS, s.Text(Game + "txtMsg"));
+                Assert.Equal("50.00", s.Text(Game + "Balance"));
+                Assert.Equal("0", s.Text(Game + "txtInPlay"));
+            }
+        }
+    }
+}
