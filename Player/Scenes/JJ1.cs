@@ -11,6 +11,7 @@ static partial class Program
 {
     static partial void BuildJJ1(JJ1.GameJoker game)
     {
+        game.gameName = "LUCKY CARD TIMER";
         Transform chips = Placeholder("chips", game.transform).transform;
         game.selectedChip = new[] { 10, 50, 100, 500, 1000 }.Select(value =>
         {
