@@ -361,7 +361,8 @@ public class GroupButtonJJ : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     {
         int chip = ChipValue;
 
-        if (chip == gameS.selectedChip[0].GetComponent<BetChip>().chips)
+        // Each tier runs from its chip up to the next one's, the first tier too.
+        if (chip >= gameS.selectedChip[0].GetComponent<BetChip>().chips && chip < gameS.selectedChip[1].GetComponent<BetChip>().chips)
         {
             valueChipG.GetComponent<Image>().sprite = gameS.chipSprite[0];
             chip -= gameS.selectedChip[0].GetComponent<BetChip>().chips;

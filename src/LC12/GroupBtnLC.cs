@@ -324,16 +324,16 @@ namespace LC12
         }
 
         /// <summary>
-        /// Picks the chip sprite by comparing the group total with the selected chip values.
-        /// selectedChip and chipSprite need at least five entries. Tier 0 matches only an exact
-        /// total, so a total below selectedChip[1] that differs from it keeps the current sprite.
+        /// Picks the chip sprite by comparing the stake shown (ChipValue) with the selected chip
+        /// values, each tier from its chip up to the next. selectedChip and chipSprite need at
+        /// least five entries.
         /// </summary>
         void betButtonChipUpdate()
         {
             // View curent chip on bet button
-            int amt = GetTotalWinAmt();
+            int amt = ChipValue;
 
-            if (amt == gameS.selectedChip[0].GetComponent<BetChip_LC>().chips)
+            if (amt >= gameS.selectedChip[0].GetComponent<BetChip_LC>().chips && amt < gameS.selectedChip[1].GetComponent<BetChip_LC>().chips)
             {
                 valueChipG.GetComponent<Image>().sprite = gameS.chipSprite[0];
                 amt -= gameS.selectedChip[0].GetComponent<BetChip_LC>().chips;

@@ -34,11 +34,14 @@ namespace Game.Tests
                 Assert.Equal("9910.00", s.Text(Game + "Balance"));
                 s.Server.ForceResult("JJ1", "12");
 
-                // QD holds 10 from the Q column: it pays 10 times, and the server balance is shown.
+                // QD holds 10 from the Q column: it pays 10 times, twice that on a power spin
+                // (whose dialog is the 2X one), and the server balance is shown.
                 s.WaitText(Game + "txtMsg", t => t == Constants.YOU_WIN, 25);
-                Assert.Equal("100.00", s.Text(Game + "winTxt"));
-                s.WaitText(Game + "betSlotInfoLayer/winDialogPrefab(Clone)/winTxt", t => t == "100", 10);
-                s.WaitText(Game + "Balance", t => t == "10010.00", 10);
+                string win = s.Text(Game + "winTxt");
+                Assert.Contains(win, new[] { "100.00", "200.00" });
+                if (win == "100.00") s.WaitText(Game + "betSlotInfoLayer/winDialogPrefab(Clone)/winTxt", t => t == "100", 10);
+                else s.WaitText(Game + "windialog2X/totalWinAmout", t => t == "200", 10);
+                s.WaitText(Game + "Balance", t => t == (win == "100.00" ? "10010.00" : "10110.00"), 10);
             }
         }
 
