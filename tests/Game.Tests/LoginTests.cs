@@ -167,5 +167,36 @@ namespace Game.Tests
                 s.WaitActive("UIManager/lobby", 15);
             }
         }
+
+        [Fact]
+        public void ATileOpensItsGameAndClosingTheGameReturnsToTheLobby()
+        {
+            using (Session s = new Session().Start())
+            {
+                s.Login();
+                s.WaitActive("UIManager/lobby/tab1/JJ1", 15);
+                s.Do("click JJ1");
+                s.WaitActive("GameCanvas/GameJJ", 15);
+                Assert.False(s.IsActive("UIManager/lobby"));
+                s.Do("call UIManager/header Header.CloseTripleChance");
+                s.WaitActive("UIManager/lobby", 10);
+                s.WaitUntil(() => !s.IsActive("GameCanvas"), 10, "the game scene to unload");
+            }
+        }
+
+        [Fact]
+        public void ALagOverFiveSecondsInAGameReturnsToTheLoginWithTheRetryPanel()
+        {
+            using (Session s = new Session().Start())
+            {
+                s.Login();
+                s.WaitActive("UIManager/lobby/tab1/JJ1", 15);
+                s.Server.SetLag(6000);
+                s.Do("click JJ1");
+                s.WaitActive("UIManager/retryConPanel", 20);
+                Assert.True(s.IsActive("UIManager/login"));
+                Assert.Equal("Unable to connect server...", s.Text("UIManager/alertDialog/messageTxt"));
+            }
+        }
     }
 }
