@@ -2467,9 +2467,9 @@ namespace SC1
         }
 
         /// <summary>
-        /// For a row, the tab number is the second digit and i runs 0-2, so tab 2 checks "02", "12"
-        /// and "22". For a column, the tab is the first digit and i runs 0-3, so tab 2 checks "20"
-        /// to "23". The group's full cost, chip × 3 or chip × 4, must fit balance, and each seat
+        /// For a row, the tab number is the second digit and i runs over the 4 ranks, so tab 2 checks
+        /// "02", "12", "22" and "32". For a column, the tab is the first digit and i runs 0-3, so tab
+        /// 2 checks "20" to "23". The group's full cost, chip × 4, must fit balance, and each seat
         /// must pass ValidateSingleBet.
         /// </summary>
         public void ValidateMultiBet(int section, bool row, int tab, string seatName)
@@ -2479,9 +2479,9 @@ namespace SC1
 
             if (row)
             { //alternate, horizontal
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < 4; i++)
                 {
-                    chipsRequired = betChipsController.curSelectedChip * 3;
+                    chipsRequired = betChipsController.curSelectedChip * 4;
                     if (chipsRequired > balance)
                     {
                         throw new NotEnoughCoinsException();

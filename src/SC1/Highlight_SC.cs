@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SC1
 {
@@ -8,14 +8,25 @@ namespace SC1
     /// </summary>
     public class Highlight_SC : MonoBehaviour
     {
+        public GameObject highlightFrame;
+        public Text winAmountTxt;
+
         public void ResetResult()
         {
-            throw new NotImplementedException("Game SC1 (\"16 CARDS TIMER\", room SC1 and JJ2) plays its rounds from the start");
+            gameObject.SetActive(false);
+            highlightFrame.SetActive(false);
+            winAmountTxt.text = string.Empty;
         }
 
+        /// <summary>
+        /// wheelIndex names the wheel the frame marks (the card wheel is the only one); a win of 0 shows
+        /// the frame without an amount.
+        /// </summary>
         public void ShowResult(int wheelIndex, float totalWinAmount)
         {
-            throw new NotImplementedException("Game SC1 (\"16 CARDS TIMER\", room SC1 and JJ2) plays its rounds from the start");
+            gameObject.SetActive(true);
+            highlightFrame.SetActive(true);
+            winAmountTxt.text = totalWinAmount > 0 ? totalWinAmount.ToString() : string.Empty;
         }
     }
 }

@@ -1,10 +1,10 @@
-using System;
 using UnityEngine;
 
 namespace SC1
 {
     /// <summary>
-    /// GameSC's own info panel: history, claims and cancels.
+    /// GameSC's own info panel, used when its infoPanelType is UNIQUE (otherwise the shared info panel
+    /// of UIManager opens): it shows or hides, and opens on its history view.
     /// </summary>
     public class InfoPanel_SC : MonoBehaviour
     {
@@ -12,12 +12,16 @@ namespace SC1
 
         public void EnablePanel(bool enable)
         {
-            throw new NotImplementedException("Game SC1 (\"16 CARDS TIMER\", room SC1 and JJ2) plays its rounds from the start");
+            gameObject.SetActive(enable);
         }
 
+        /// <summary>
+        /// useData: the view is being refreshed after a claim or a cancel, not opened by a click.
+        /// </summary>
         public void OnHistoryClicked(bool useData)
         {
-            throw new NotImplementedException("Game SC1 (\"16 CARDS TIMER\", room SC1 and JJ2) plays its rounds from the start");
+            gameObject.SetActive(true);
+            gameHistoryCont.SetActive(true);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,15 +5,20 @@ using UnityEngine.UI;
 namespace SC1
 {
     /// <summary>
-    /// Shows the status message GameSC.UpdateStatusMsg writes; EnablePanel runs as its coroutine.
+    /// Shows the status message GameSC.UpdateStatusMsg writes; EnablePanel runs as its coroutine: the
+    /// panel shows for three seconds, then hides (as GameTez shows its instruction panel). An empty
+    /// message hides it at once.
     /// </summary>
     public class InstructionPanel_SC : MonoBehaviour
     {
         public Text msgTxt;
+        public float showTime = 3f;
 
         public IEnumerator EnablePanel()
         {
-            throw new NotImplementedException("Game SC1 (\"16 CARDS TIMER\", room SC1 and JJ2) plays its rounds from the start");
+            gameObject.SetActive(msgTxt.text.Length > 0);
+            yield return new WaitForSeconds(showTime);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -1,18 +1,9 @@
 // Stand-in for the game server's rule of room JJ2.
-// JJ2 (game SC1, 16 cards): two characters, rank 0-3 (A/J/Q/K) then suit 0-3 (H/S/D/C), as
-// InfoPanel.cs decodes SC1 results.
-// Payout: the default (a seat equal to the result pays its section's prize times the stake).
-using System;
-
+// JJ2 (game SC1, 16 cards): the same game as room SC1 (see SC1.cs).
 namespace GameServer.Rules
 {
-    public class JJ2Rule : RoomRule
+    public class JJ2Rule : SC1Rule
     {
         public override string Room { get { return "JJ2"; } }
-
-        public override string Draw(Random rng)
-        {
-            return Number(rng, 0, 3) + Number(rng, 0, 3);
-        }
     }
 }
