@@ -122,6 +122,14 @@ namespace SC1
         public InfoPanel_SC infoPanel;
 
         /// <summary>
+        /// The ranks on the board, the first digit of the seat codes (the second is the suit, 0-3),
+        /// and the prefix of the bet group ids: 4 and "SC_GRP" here; the 24- and 20-card games set
+        /// their own.
+        /// </summary>
+        protected virtual int rankCount { get { return 4; } }
+        protected virtual string groupPrefix { get { return "SC_GRP"; } }
+
+        /// <summary>
         /// Every Send... bet method returns at once unless this is COUNTDOWN, and PlayMusic stays
         /// silent while it is INITIATED.
         /// </summary>
@@ -465,30 +473,18 @@ namespace SC1
         }
 
         /// <summary>
-        /// Appends 16 two-digit seat names, 00-03, 10-13, 20-23 and 30-33. The D2 format pads
-        /// single digits, so i = 3 gives "03". The list is not cleared first, so every call adds
-        /// another 16 names.
+        /// Appends the two-digit seat names rank by rank, each with its four suits: for the 4 ranks
+        /// here 00-03, 10-13, 20-23 and 30-33. The D2 format pads single digits, so i = 3 gives
+        /// "03". The list is not cleared first, so every call adds them all again.
         /// </summary>
         void InitSec1BetSlots()
         {
-            for (int i = 0; i < 4; i++)
+            for (int r = 0; r < rankCount; r++)
             {
-                section1Slots.Add(i.ToString("D2"));
-            }
-
-            for (int i = 10; i < 14; i++)
-            {
-                section1Slots.Add(i.ToString("D2"));
-            }
-
-            for (int i = 20; i < 24; i++)
-            {
-                section1Slots.Add(i.ToString("D2"));
-            }
-
-            for (int i = 30; i < 34; i++)
-            {
-                section1Slots.Add(i.ToString("D2"));
+                for (int i = r * 10; i < r * 10 + 4; i++)
+                {
+                    section1Slots.Add(i.ToString("D2"));
+                }
             }
         }
 
@@ -1755,9 +1751,9 @@ namespace SC1
         }
 
         /// <summary>
-        /// Each single seat goes out as its own entry with group_id "SC_GRP1" and one seat. Each
-        /// group bet goes out as "SC_GRP" plus the number of its connected seats, so a four-seat
-        /// group becomes "SC_GRP4", with all its seats listed and one bet value. game_id is parsed
+        /// Each single seat goes out as its own entry with group_id "SC_GRP1" (groupPrefix + 1) and
+        /// one seat. Each group bet goes out as the prefix plus the number of its connected seats,
+        /// so a four-seat group becomes "SC_GRP4", with all its seats listed and one bet value. game_id is parsed
         /// from GameController's spin ID with long.Parse, which throws on a non-numeric value.
         /// </summary>
         public void SendAllBetRequest()
@@ -1768,7 +1764,7 @@ namespace SC1
                 ISFSObject seat = new SFSObject();
                 ISFSObject seatData = new SFSObject();
                 ISFSArray seats = new SFSArray();
-                seatData.PutText("group_id", "SC_GRP1");
+                seatData.PutText("group_id", groupPrefix + "1");
                 seat.PutText("seat", item.Key);
                 seats.AddSFSObject(seat);
                 seatData.PutSFSArray("seats", seats);
@@ -1783,7 +1779,7 @@ namespace SC1
                     GroupBtn_SC go = GameObject.Find(entry.Key).GetComponent<GroupBtn_SC>();
                     ISFSObject seatData = new SFSObject();
                     ISFSArray seats = new SFSArray();
-                    seatData.PutText("group_id", "SC_GRP" + go.ConnectButtons.Length);
+                    seatData.PutText("group_id", groupPrefix + go.ConnectButtons.Length);
 
                     foreach (string seatNo in go.ConnectButtons)
                     {
@@ -2467,10 +2463,10 @@ namespace SC1
         }
 
         /// <summary>
-        /// For a row, the tab number is the second digit and i runs over the 4 ranks, so tab 2 checks
-        /// "02", "12", "22" and "32". For a column, the tab is the first digit and i runs 0-3, so tab
-        /// 2 checks "20" to "23". The group's full cost, chip × 4, must fit balance, and each seat
-        /// must pass ValidateSingleBet.
+        /// For a row, the tab number is the second digit and i runs over the ranks, so with 4 ranks
+        /// tab 2 checks "02", "12", "22" and "32". For a column, the tab is the first digit and i
+        /// runs 0-3, so tab 2 checks "20" to "23". The group's full cost, chip × ranks or chip × 4,
+        /// must fit balance, and each seat must pass ValidateSingleBet.
         /// </summary>
         public void ValidateMultiBet(int section, bool row, int tab, string seatName)
         {
@@ -2479,9 +2475,9 @@ namespace SC1
 
             if (row)
             { //alternate, horizontal
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < rankCount; i++)
                 {
-                    chipsRequired = betChipsController.curSelectedChip * 4;
+                    chipsRequired = betChipsController.curSelectedChip * rankCount;
                     if (chipsRequired > balance)
                     {
                         throw new NotEnoughCoinsException();

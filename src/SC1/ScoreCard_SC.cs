@@ -6,9 +6,9 @@ using GameUtil;
 namespace SC1
 {
     /// <summary>
-    /// Shows the last results of the 16-card wheel (codes are rank digit, then suit digit), newest
+    /// Shows the last results of the card wheel (codes are rank digit, then suit digit), newest
     /// first: in each slot the card's name (child 0) and its draw time (child 1), with the card's
-    /// picture when one of that name is given. The rank names are the board's: A, J, Q, K here.
+    /// picture when one of that name is given. The rank names are the board's: A, J, Q, K for 16 cards.
     /// </summary>
     public class ScoreCard_SC : MonoBehaviour
     {
