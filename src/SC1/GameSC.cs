@@ -1753,8 +1753,9 @@ namespace SC1
         /// <summary>
         /// Each single seat goes out as its own entry with group_id "SC_GRP1" (groupPrefix + 1) and
         /// one seat. Each group bet goes out as the prefix plus the number of its connected seats,
-        /// so a four-seat group becomes "SC_GRP4", with all its seats listed and one bet value. game_id is parsed
-        /// from GameController's spin ID with long.Parse, which throws on a non-numeric value.
+        /// so a four-seat group becomes "SC_GRP4", with all its seats listed and one bet value.
+        /// game_id is parsed from GameController's spin ID with long.Parse, which throws on a
+        /// non-numeric value.
         /// </summary>
         public void SendAllBetRequest()
         {
