@@ -586,7 +586,7 @@ namespace ABC2
             if (sec <= 15 && sec > 5)
             {
                 timerBg.color = Color.yellow;
-                txtTimer.color = new Color(255, 237, 0, 255);
+                txtTimer.color = new Color32(255, 237, 0, 255);
                 txtTimer.GetComponent<Shadow>().enabled = true;
             }
             else if (sec <= 5)
@@ -969,10 +969,10 @@ namespace ABC2
 
         public void UpdateResetResponse(ResetData rData, string sID)
         {
-            // A reset is applied at once only when the countdown has ended or a result is being
-            // shown. Otherwise it is kept in resetData, and WaitForGameOver applies it once the
-            // timer reaches zero.
-            if (gameTime == 0 || gameSpinState == GameSpinState.SPINNING)
+            // A reset is applied at once when the countdown has ended or no result is pending.
+            // Otherwise it is kept in resetData, and WaitForGameOver applies it once the timer
+            // reaches zero.
+            if (gameTime == 0 || gameSpinState == GameSpinState.SESSION)
             {
                 // Before the first result no Highlight sequence has scheduled EnableBettingState,
                 // so it runs here instead.
@@ -1475,7 +1475,8 @@ namespace ABC2
                         if (!invalidLimit)
                         {
                             UpdateChipsOnSeat(item, multipliedChips, false);
-                            seatBetDict[item] = multipliedChips;
+                            // A group keeps its doubled amount in groupBetDict.
+                            (seatBetDict.ContainsKey(item) ? seatBetDict : groupBetDict)[item] = multipliedChips;
 
                             doubledChips += currentSeatChips;
                         }
@@ -1861,7 +1862,8 @@ namespace ABC2
         public void SendAllBetRequest(bool printerBet = false)
         {
             ISFSArray seatsArray = new SFSArray();
-            foreach (KeyValuePair<string, int> entry in seatBetDict)
+            // Group bets go with the seat bets, each under its group's name as the seat.
+            foreach (KeyValuePair<string, int> entry in seatBetDict.Concat(groupBetDict))
             {
                 Debug.Log(entry.Key + " " + entry.Value);
                 ISFSObject so = new SFSObject();

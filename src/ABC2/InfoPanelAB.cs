@@ -1,21 +1,40 @@
-using System;
-using UnityEngine;
-
+/*
+ * GameAB's own info panel, on its infoPanel object. Closing hides the panel; a history row click
+ * shows that ticket in the history panel's ticket tab, as the shared InfoPanel does with GHClicked.
+ */
 namespace ABC2
 {
-    /// <summary>
-    /// GameAB's own info panel, on its infoPanel object.
-    /// </summary>
+    using UnityEngine;
+    using Aptitude;
+
     public class InfoPanelAB : MonoBehaviour
     {
-        public void OnCloseInfoDialog()
+        GameAB gameS
         {
-            throw new NotImplementedException("Game ABC2 (\"ANDAR BAHAR CLASSIC TIMER\", room ABSS1) plays its rounds from the start");
+            get
+            {
+                return GetComponentInParent<GameAB>();
+            }
         }
 
+        public void OnCloseInfoDialog()
+        {
+            gameObject.SetActive(false);
+        }
+
+        /// <summary>
+        /// id is the ticket id the row carries; a ticket missing from the loaded history shows
+        /// nothing.
+        /// </summary>
         public void GHClicked(string id)
         {
-            throw new NotImplementedException("Game ABC2 (\"ANDAR BAHAR CLASSIC TIMER\", room ABSS1) plays its rounds from the start");
+            foreach (GameUtil.GameHistory gh in GameController.Instance.gameHistory)
+            {
+                if (gh.ticketId.ToString() == id)
+                {
+                    gameS.gameHistoryPanel.ticketDataTab.UpdateTicketData(gh);
+                }
+            }
         }
     }
 }

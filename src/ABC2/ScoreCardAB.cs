@@ -25,12 +25,13 @@ namespace ABC2{
 
 
 					Sprite card = null;
-					// A suit outside 0-3 leaves card null, which blanks the slot image.
+					// A suit outside 0-3 leaves card null, which blanks the slot image. Ranks count from
+					// 0 (A), so a rank is its sprite's index.
 					switch(atype){
-						case 0:card = gameS.heartSprites[num-1];break;
-						case 1:card = gameS.spadeSprites[num-1];break;
-						case 2:card = gameS.diamondSprites[num-1];break;
-						case 3:card = gameS.clubSprites[num-1];break;
+						case 0:card = gameS.heartSprites[num];break;
+						case 1:card = gameS.spadeSprites[num];break;
+						case 2:card = gameS.diamondSprites[num];break;
+						case 3:card = gameS.clubSprites[num];break;
 					}
 
 	                gamePlayHis[index].GetChild(0).GetComponent<Image>().sprite = card;
@@ -56,11 +57,12 @@ namespace ABC2{
 				num = int.Parse(houseCard.Substring(1,2));
 
 			Sprite card = null;
+			// Ranks count from 0 (A), so a rank is its sprite's index.
 			switch(atype){
-				case 0:card = gameS.heartSprites[num-1];break;
-				case 1:card = gameS.spadeSprites[num-1];break;
-				case 2:card = gameS.diamondSprites[num-1];break;
-				case 3:card = gameS.clubSprites[num-1];break;
+				case 0:card = gameS.heartSprites[num];break;
+				case 1:card = gameS.spadeSprites[num];break;
+				case 2:card = gameS.diamondSprites[num];break;
+				case 3:card = gameS.clubSprites[num];break;
 			}
 
 

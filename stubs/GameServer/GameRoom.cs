@@ -1,6 +1,6 @@
 // Stand-in for the game server's room extension: one room's round cycle in real time. Each round
 // lasts RoundSeconds; "sec" counts the seconds left. At bonusAt seconds left "bonus" tells the
-// round's power spin, at 5 "stop_betting", at 0 the result is drawn, the round's bets are settled,
+// round's power spin, at 6 "stop_betting", at 0 the result is drawn, the round's bets are settled,
 // each player in the room gets "lucky", and "reset" starts the next round. A room runs from the
 // first spawn in it and stops at a round's end when nobody is left in it.
 // Every method runs under Server.Gate.
@@ -86,7 +86,10 @@ namespace GameServer
                 b.PutInt("power_spin_value", Psv);
                 Broadcast("bonus", b);
             }
-            if (Sec == StopBettingAt)
+            // A second early: a client's timer runs up to a second ahead (GameController.OnPingPong
+            // takes the ping lag off it, rounded up to whole seconds), and several games' NORMAL
+            // devices send their board on stop_betting but empty it at their own 5 s.
+            if (Sec == StopBettingAt + 1)
                 Broadcast("stop_betting", new SFSObject());
             if (Sec > 0) return;
 
