@@ -9,8 +9,7 @@ static partial class Program
     /// <summary>
     /// ABC2 (room ABSS1): the andar and bahar spots "0" and "1" of the round panel, which no code
     /// lists, so they fill the game's betButtons; group spots named by their type (they register
-    /// themselves); the chip tray; the card faces of each suit; the power-spin images; and the
-    /// score card's ten history slots.
+    /// themselves); and what both andar bahar timers hold (BuildAB).
     /// </summary>
     static partial void BuildABC2(ABC2.GameAB game)
     {
@@ -25,7 +24,15 @@ static partial class Program
             Add<Text>("amount", NodeAB("chip", spot.transform).transform);
             spot.AddComponent<ABC2.GroupButtonAB>()._groupBetTypes = (ABC2.GroupButtonAB.GroupBetType)Enum.Parse(typeof(ABC2.GroupButtonAB.GroupBetType), type);
         }
+        BuildAB(game);
+    }
 
+    /// <summary>
+    /// The chip tray, the dealer's three cards, the card faces of each suit, the power-spin images
+    /// and the score card's ten history slots.
+    /// </summary>
+    static void BuildAB(ABC2.GameAB game)
+    {
         Transform tray = NodeAB("chips", game.transform).transform;
         game.selectedChip = new[] { 10, 50, 100, 500, 1000 }.Select(value =>
         {

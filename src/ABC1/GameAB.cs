@@ -1,181 +1,143 @@
 /*
- * The main class of the ANDAR BAHAR timer (room ABC1, scene "GameABC"). UIManager drives it
- * through GameCentre, and the group buttons (GroupButtonAB) bet through it. Ranks count from 1
- * ("1".."13"), and ANDAR and BAHAR are group buttons.
+ * The main class of the ANDAR BAHAR timer (room ABC1, scene "GameABC"): the classic timer's GameAB
+ * (ABC2/GameAB_C.cs) with this game's differences. ANDAR, BAHAR and the ranks "1".."13" are group
+ * buttons (GroupButtonAB), listed in this class's own grpBetButtons; a group bet goes to the server
+ * as group "AB_GRP" + its seat count ("AB_GRPP" for PERFECT) with its seat list, as InfoPanel
+ * decodes tickets. Ranks count from 1 here (side digit, suit digit, rank 1..13) and from 0 in the
+ * classic timer's card views, so the result, the history and the house card come in one rank down.
  */
 using GameUtil; // at file level, so the global MaxLimitReachedException keeps precedence
 namespace ABC1
 {
-    using UnityEngine;
     using System;
     using System.Collections.Generic;
+    using System.Linq;
+    using Aptitude;
     using Sfs2X.Entities.Data;
 
-    public class GameAB : MonoBehaviour, GameCentre
+    public class GameAB : ABC2.GameAB, GameCentre
     {
-        public static List<GroupButtonAB> grpBetButtons = new List<GroupButtonAB>();
-        public Dictionary<string, int> seatBetDict = new Dictionary<string, int>();
-        public Dictionary<string, int> groupBetDict = new Dictionary<string, int>();
-        public int inPlay { get; set; }
-        public float balance { get; set; }
-        public int gameTimeR { get; set; }
-        public string gameNameR { get; set; }
+        /// <summary>
+        /// This game's group buttons; each adds itself in Start and leaves in OnDestroy.
+        /// </summary>
+        public static new List<GroupButtonAB> grpBetButtons = new List<GroupButtonAB>();
 
-        public void StopGame()
+        private GameDeviceType device;
+
+        public new void InitGame(string gID, GameDeviceType gdt)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            device = gdt;
+            base.InitGame(gID, gdt);
         }
 
-        public void UpdateGameTimer(int v, bool hideTimer)
+        public new void UpdateInitResponse(float bal, int inplay, string roomID, int gTime, string rules, int singleBetLimit,
+            int doubleBetLimit, int tripleBetLimit, bool powerSpinMode, int powerSpinValue,
+            List<SpinHistory> spinHistory, bool gameStarted, PreviousSpinDetails previousSD, string sID, string nextSpin, int totalGameT, string cardData)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            base.UpdateInitResponse(bal, inplay, roomID, gTime, rules, singleBetLimit, doubleBetLimit, tripleBetLimit, powerSpinMode, powerSpinValue,
+                RankFromZero(spinHistory), gameStarted, previousSD, sID, nextSpin, totalGameT, RankFromZero(cardData, 1));
         }
 
-        public void ClearGame()
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void InitGame(string gameID, GameDeviceType gType)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateStatusMsg(string data)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateInitResponse(float balance, int inplay, string roomID, int gameTime, string rules, int singleBetLimit, int doubleBetLimit, int tripleBetLimit,
-            bool powerSpinMode, int powerSpinValue, List<SpinHistory> spinHistory, bool gameStarted, PreviousSpinDetails previousSD, String spinID, String nextSpin, int totalGTime, string cardData)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateCurrentTimeResponse(int sec)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateLuckyResponse(string luckyNumber, bool hasWin, float betAmount, float winAmount, TotalWinAmount TWA,
+        public new void UpdateLuckyResponse(string luckyNumber, bool hasWin, float playAmount, float winAmount, TotalWinAmount totalWinValue,
             List<SpinHistory> spinHistory, float bal, string gID, bool powerSpinM, int powerSpinV)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            base.UpdateLuckyResponse(RankFromZero(luckyNumber, 2), hasWin, playAmount, winAmount, totalWinValue, RankFromZero(spinHistory), bal, gID, powerSpinM, powerSpinV);
         }
 
-        public void UpdateCheckNetworkResponse(string cmd, SFSObject obj)
+        public new void UpdateResetResponse(ResetData rData, string sID)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            rData.cardData = RankFromZero(rData.cardData, 1);
+            base.UpdateResetResponse(rData, sID);
         }
 
-        public void UpdateStopResponse(string cmd, SFSObject obj)
+        /// <summary>
+        /// Every seat here is a group button, found among grpBetButtons by name.
+        /// </summary>
+        public override void UpdateChipsOnSeat(string seatNo, int chip, bool initBet = false)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            if (!initBet)
+            {
+                winTxt.text = string.Empty;
+                EnableWinLabel(false);
+            }
+            GroupButtonAB b = grpBetButtons.Find(g => g.name == seatNo);
+            if (b != null)
+            {
+                b.valueUpdates(chip, false, initBet);
+            }
         }
 
-        public void UpdateBonusResponse(bool powerMode, int powerValue)
+        public override void ClrAction()
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            foreach (GroupButtonAB b in grpBetButtons)
+            {
+                b.Clear();
+            }
+            base.ClrAction();
         }
 
-        public void UpdateResetResponse(ResetData rData, string spinID)
+        /// <summary>
+        /// Sends every group bet with its group id, its seat list and its stake: "7" with seats
+        /// 07, 17, 27 and 37 goes as "AB_GRP4". PRINT devices keep the bets for Repeat first, as
+        /// the classic timer does.
+        /// </summary>
+        public override void SendAllBetRequest(bool printerBet = false)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            ISFSArray betsArray = new SFSArray();
+            foreach (KeyValuePair<string, int> entry in groupBetDict)
+            {
+                GroupButtonAB b = grpBetButtons.Find(g => g.name == entry.Key);
+                ISFSArray seats = new SFSArray();
+                foreach (string seatNo in b.connectButtons)
+                {
+                    ISFSObject seat = new SFSObject();
+                    seat.PutText("seat", seatNo);
+                    seats.AddSFSObject(seat);
+                }
+                ISFSObject bet = new SFSObject();
+                bet.PutText("group_id", b._groupBetTypes == GroupButtonAB.GroupBetType.PERFECT ? "AB_GRPP" : "AB_GRP" + b.connectButtons.Length);
+                bet.PutSFSArray("seats", seats);
+                bet.PutInt("bet", entry.Value);
+                betsArray.AddSFSObject(bet);
+            }
+            ISFSObject sfsObject = new SFSObject();
+            sfsObject.PutSFSArray("bets", betsArray);
+            sfsObject.PutUtfString("cmd", "bet");
+            sfsObject.PutLong("game_id", Int64.Parse(GameController.Instance.spinID));
+            switch (device)
+            {
+                case GameDeviceType.PRINT:
+                    if (groupBetDict.Count > 0)
+                    {
+                        EnablePlayButton(ButtonType.REPEAT, true);
+                        previousGroupBet.Clear();
+                        foreach (KeyValuePair<string, int> entry in groupBetDict)
+                        {
+                            previousGroupBet.Add(entry.Key, entry.Value);
+                        }
+                    }
+                    SFSConnect.Instance.SendExtensionRequest("PRINTER_BET", sfsObject);
+                    break;
+                case GameDeviceType.NORMAL:
+                    SFSConnect.Instance.SendExtensionRequest("bet", sfsObject);
+                    break;
+            }
         }
 
-        public void UpdateBetSavedResponse(GameHistory ticketData, float balance, string ticketID, string nextSpinHis)
+        /// <summary>
+        /// The rank starts at rankAt and runs to the end: "0113" (rankAt 2) gives "0112", "07"
+        /// (rankAt 1) gives "06". An empty code stays empty.
+        /// </summary>
+        static string RankFromZero(string code, int rankAt)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            if (string.IsNullOrEmpty(code))
+                return code;
+            return code.Substring(0, rankAt) + (int.Parse(code.Substring(rankAt)) - 1);
         }
 
-        public void UpdateClaimTicketResponse(string ticketID, float bal)
+        static List<SpinHistory> RankFromZero(List<SpinHistory> spinHistory)
         {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateAutoClaimResponse(bool autoC)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateClaimTodayTicketResponse(float bal)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateNotClaimedResponse(string cmd, SFSObject obj)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateDeleteResponse(string tid, float balance)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateBetResponse(float bal, int betInplay)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateBetErrorResponse()
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateStopBettingResponse()
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateBetNotSavedResponse(float bal)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateClearResponse(float bal, int betInplay)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateBettingResponse(ISFSObject dt, float bal, int betInplay)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateDoubleResponse(float bal, int betInplay, ISFSArray seatsChipsDoubeArr)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateTransferPointResponse(float tPoint)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateAdjustPointResponse(float aPoint)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void SendGroupBetRequest(string seat, string groupName, Action<Exception> onError)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void EnablePlayButton(ButtonType buttonType, bool enable)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateBalance(float bal)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
-        }
-
-        public void UpdateInPlayChips(int inp)
-        {
-            throw new NotImplementedException("Game ABC1 (\"ANDAR BAHAR TIMER\", room ABC1) plays its rounds from the start");
+            return spinHistory.Select(sh => new SpinHistory(RankFromZero(sh.luckyNo, 2), sh.bonusSpin, sh.drawTime)).ToList();
         }
     }
 }

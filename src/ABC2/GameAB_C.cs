@@ -1859,7 +1859,7 @@ namespace ABC2
             Aptitude.SFSConnect.Instance.SendExtensionRequest("current_time", sfsO);
         }
 
-        public void SendAllBetRequest(bool printerBet = false)
+        public virtual void SendAllBetRequest(bool printerBet = false)
         {
             ISFSArray seatsArray = new SFSArray();
             // Group bets go with the seat bets, each under its group's name as the seat.
@@ -2167,7 +2167,8 @@ namespace ABC2
         {
             int chipsRequired = 0;
             List<string> seatsToDoubles = new List<string>();
-            foreach (KeyValuePair<string, int> entry in seatBetDict)
+            // Group bets count too, as SendDoubleRequest doubles them.
+            foreach (KeyValuePair<string, int> entry in seatBetDict.Concat(groupBetDict))
             {
                 chipsRequired += entry.Value;
                 if (chipsRequired <= balance)
@@ -2175,13 +2176,13 @@ namespace ABC2
                     seatsToDoubles.Add(entry.Key);
                 }
             }
-            // The list is empty when there are no seat bets, or when even the first seat in
+            // The list is empty when there are no bets, or when even the first seat in
             // enumeration order is larger than the balance.
             if (seatsToDoubles.Count <= 0)
             {
                 throw new NotEnoughCoinsException();
             }
-            // The cap applies to the doubled sum of all current seat bets, not to each seat. Bets
+            // The cap applies to the doubled sum of all current bets, not to each seat. Bets
             // totalling 6,000 would reach 12,000, so they are refused.
             if (chipsRequired * 2 > 10000)
             {
@@ -2329,7 +2330,7 @@ namespace ABC2
                 b.OnUndo(chip);
             }
         }
-        public void UpdateChipsOnSeat(string seatNo, int chip, bool initBet = false)
+        public virtual void UpdateChipsOnSeat(string seatNo, int chip, bool initBet = false)
         {
 
             int seat = seatNo.Length;
@@ -2566,7 +2567,7 @@ namespace ABC2
 
         }
 
-        public void ClrAction()
+        public virtual void ClrAction()
         {
             int chipsAvailable = 0;
             foreach (BetButtonAB b in betButtons)
