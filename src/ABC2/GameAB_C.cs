@@ -586,7 +586,7 @@ namespace ABC2
             if (sec <= 15 && sec > 5)
             {
                 timerBg.color = Color.yellow;
-                txtTimer.color = new Color(255, 237, 0, 255);
+                txtTimer.color = new Color32(255, 237, 0, 255);
                 txtTimer.GetComponent<Shadow>().enabled = true;
             }
             else if (sec <= 5)
@@ -969,10 +969,10 @@ namespace ABC2
 
         public void UpdateResetResponse(ResetData rData, string sID)
         {
-            // A reset is applied at once only when the countdown has ended or a result is being
-            // shown. Otherwise it is kept in resetData, and WaitForGameOver applies it once the
-            // timer reaches zero.
-            if (gameTime == 0 || gameSpinState == GameSpinState.SPINNING)
+            // A reset is applied at once when the countdown has ended or no result is pending.
+            // Otherwise it is kept in resetData, and WaitForGameOver applies it once the timer
+            // reaches zero.
+            if (gameTime == 0 || gameSpinState == GameSpinState.SESSION)
             {
                 // Before the first result no Highlight sequence has scheduled EnableBettingState,
                 // so it runs here instead.
@@ -1475,7 +1475,8 @@ namespace ABC2
                         if (!invalidLimit)
                         {
                             UpdateChipsOnSeat(item, multipliedChips, false);
-                            seatBetDict[item] = multipliedChips;
+                            // A group keeps its doubled amount in groupBetDict.
+                            (seatBetDict.ContainsKey(item) ? seatBetDict : groupBetDict)[item] = multipliedChips;
 
                             doubledChips += currentSeatChips;
                         }
@@ -1858,10 +1859,11 @@ namespace ABC2
             Aptitude.SFSConnect.Instance.SendExtensionRequest("current_time", sfsO);
         }
 
-        public void SendAllBetRequest(bool printerBet = false)
+        public virtual void SendAllBetRequest(bool printerBet = false)
         {
             ISFSArray seatsArray = new SFSArray();
-            foreach (KeyValuePair<string, int> entry in seatBetDict)
+            // Group bets go with the seat bets, each under its group's name as the seat.
+            foreach (KeyValuePair<string, int> entry in seatBetDict.Concat(groupBetDict))
             {
                 Debug.Log(entry.Key + " " + entry.Value);
                 ISFSObject so = new SFSObject();
@@ -2165,7 +2167,8 @@ namespace ABC2
         {
             int chipsRequired = 0;
             List<string> seatsToDoubles = new List<string>();
-            foreach (KeyValuePair<string, int> entry in seatBetDict)
+            // Group bets count too, as SendDoubleRequest doubles them.
+            foreach (KeyValuePair<string, int> entry in seatBetDict.Concat(groupBetDict))
             {
                 chipsRequired += entry.Value;
                 if (chipsRequired <= balance)
@@ -2173,13 +2176,13 @@ namespace ABC2
                     seatsToDoubles.Add(entry.Key);
                 }
             }
-            // The list is empty when there are no seat bets, or when even the first seat in
+            // The list is empty when there are no bets, or when even the first seat in
             // enumeration order is larger than the balance.
             if (seatsToDoubles.Count <= 0)
             {
                 throw new NotEnoughCoinsException();
             }
-            // The cap applies to the doubled sum of all current seat bets, not to each seat. Bets
+            // The cap applies to the doubled sum of all current bets, not to each seat. Bets
             // totalling 6,000 would reach 12,000, so they are refused.
             if (chipsRequired * 2 > 10000)
             {
@@ -2327,7 +2330,7 @@ namespace ABC2
                 b.OnUndo(chip);
             }
         }
-        public void UpdateChipsOnSeat(string seatNo, int chip, bool initBet = false)
+        public virtual void UpdateChipsOnSeat(string seatNo, int chip, bool initBet = false)
         {
 
             int seat = seatNo.Length;
@@ -2564,7 +2567,7 @@ namespace ABC2
 
         }
 
-        public void ClrAction()
+        public virtual void ClrAction()
         {
             int chipsAvailable = 0;
             foreach (BetButtonAB b in betButtons)
