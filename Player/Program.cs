@@ -59,6 +59,9 @@ static partial class Program
         board.text = Add<Text>("message", board.transform);
         board.gameObject.AddComponent<CanvasGroup>();
         ui.lobby = BuildLobby(ui.transform);
+        // Saved on, as a new Toggle is: UIManager pairs Print with the opposite of this box on load,
+        // so with it off Print could never come on and a printer device would print no ticket.
+        ui.header.printCheckBox.isOn = true;
     }
 
     static void SFSConnect(Aptitude.SFSConnect connect)

@@ -38,6 +38,9 @@ namespace RT1 {
             transform.GetChild(0).GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
 
             seat = this.name;
+            // Registers the button in the shared list, as OnDestroy expects; the table clears and
+            // updates its seats through it.
+            GameR.betButtons.Add(this);
             if (UIManager.Instance.game) {
                 chipV = Instantiate(gameS.betChipPrefab);
 
