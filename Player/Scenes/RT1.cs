@@ -64,6 +64,7 @@ static partial class Program
         game.selectChipsSprites = values.Select(v => new Sprite { name = "chip" + v }).ToArray();
 
         game.bonusSlot.pos = new[] { 0, -100, -200, -300, -400 };
+        game.windialog2X.GetComponent<Windialog2X>().powerSpinImages.bonusSprites = Enumerable.Range(1, 5).Select(x => new Sprite { name = x + "X" }).ToArray();
         if (AudioManager.Instance.numberClips.Length < 38)
             AudioManager.Instance.numberClips = Enumerable.Range(0, 38).Select(n => new AudioClip { name = "number" + n }).ToArray();
     }

@@ -1,12 +1,15 @@
-using System;
 using UnityEngine;
 
 namespace EuropeanRoulette2{
 	/// <summary>
-	/// A group bet (split, street, corner, line) of the RT2 table, named by its group. Declared with
-	/// the members its callers use; the game's own issue gives the bodies.
+	/// A group bet of the RT2 table (split, street, corner, line, dozen, column or even chance),
+	/// named by its group. It bets, undoes and shows its stake as a number cell does, over the
+	/// numbers in ConnectButtons.
 	/// </summary>
-	public class GroupButton_RT : MonoBehaviour {
-		public void Undo() { throw new NotImplementedException("Game RT2 (\"EUROPEAN ROULETTE\", room RT6) plays its rounds from the start"); }
+	public class GroupButton_RT : Button_RT {
+		public string[] ConnectButtons;
+
+		public override string[] Numbers{get{return ConnectButtons;}}
+		protected override bool Seat{get{return false;}}
 	}
 }

@@ -319,6 +319,8 @@ namespace RT1 {
                 gameS.EnablePlayButton(GameUtil.ButtonType.DOUBLE, false);
                 gameS.EnablePlayButton(GameUtil.ButtonType.BET, false);
                 gameS.EnablePlayButton(GameUtil.ButtonType.CLEAR, false);
+                // An emptied table offers Repeat again, which valueUpdates turned off.
+                gameS.EnablePlayButton(GameUtil.ButtonType.REPEAT, gameS.previousBet.Count > 0 || gameS.previousGroupBet.Count > 0);
             }
 
             betHistory.Clear();

@@ -43,12 +43,14 @@ namespace Game.Tests
                 Assert.Equal("17-20 : 10", s.Text(Game + "groupBetTxt"));
                 s.Server.ForceResult("RT5", "17");
 
-                // 50 on 17 pays 36 times, 10 on the split 17-20 pays 18 times; 20 on 5 is lost.
-                s.WaitText(Game + "winDialog/winTxt", t => t == "1980", 25);
+                // 50 on 17 pays 36 times, 10 on the split 17-20 pays 18 times; 20 on 5 is lost. A
+                // power spin (one round in ten) doubles it and shows the 2X dialog instead.
+                string won = s.WaitText(Game + "winTxt", t => t == "1980.00" || t == "3960.00", 25);
+                int win = int.Parse(won.Split('.')[0]);
                 Assert.Equal("17", s.Text(Game + "resultTxt"));
-                Assert.Equal("1980.00", s.Text(Game + "winTxt"));
-                Assert.Equal("11900.00", s.Text(Game + "Balance"));
-                Assert.Equal("11900", s.Text("UIManager/header/balChipTxt"));
+                Assert.Equal(win.ToString(), s.Text(Game + (win == 1980 ? "winDialog/winTxt" : "windialog2X/totalWinAmout")));
+                Assert.Equal((9920 + win) + ".00", s.Text(Game + "Balance"));
+                Assert.Equal((9920 + win).ToString(), s.Text("UIManager/header/balChipTxt"));
             }
         }
 

@@ -1,11 +1,13 @@
 // Stand-in for the game server's rule of room RT6.
 // RT6 (game RT2, European roulette): a pocket number 0-36.
-// Payout: the default (a seat equal to the result pays its section's prize times the stake).
+// Bets (EuropeanRoulette2/GameR.cs SendAllBetRequest) come as RT5's do: GRP<n> with the n numbers a
+// cell or group bet covers and one stake; each is one line paying 36/n times the stake when it
+// covers the result (RT5's payout).
 using System;
 
 namespace GameServer.Rules
 {
-    public class RT6Rule : RoomRule
+    public class RT6Rule : RT5Rule
     {
         public override string Room { get { return "RT6"; } }
 
