@@ -38,6 +38,9 @@ namespace RT1 {
             transform.GetChild(0).GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
 
             seat = this.name;
+            // Registers the button in the shared list, as OnDestroy expects; the table clears and
+            // updates its seats through it.
+            GameR.betButtons.Add(this);
             if (UIManager.Instance.game) {
                 chipV = Instantiate(gameS.betChipPrefab);
 
@@ -316,6 +319,8 @@ namespace RT1 {
                 gameS.EnablePlayButton(GameUtil.ButtonType.DOUBLE, false);
                 gameS.EnablePlayButton(GameUtil.ButtonType.BET, false);
                 gameS.EnablePlayButton(GameUtil.ButtonType.CLEAR, false);
+                // An emptied table offers Repeat again, which valueUpdates turned off.
+                gameS.EnablePlayButton(GameUtil.ButtonType.REPEAT, gameS.previousBet.Count > 0 || gameS.previousGroupBet.Count > 0);
             }
 
             betHistory.Clear();
