@@ -11,12 +11,10 @@ namespace Game.Tests
         const string Game = "GameCanvas/GameFC/";
         const string Seats = Game + "betBtnContainer/";
 
-        static void OpenRoom(Session s, string user, bool print = false)
+        static void OpenRoom(Session s, string user)
         {
             s.Login(user);
             s.WaitActive("UIManager/lobby/tab1/FC1", 15);
-            // The header's print switch, wired in the scene.
-            if (print) s.Do("call UIManager UIManager.printToggle");
             s.Do("click FC1");
             s.WaitText(Game + "instructionPanel/msgTxt", t => t == "Place your chips", 20);
         }
@@ -57,7 +55,7 @@ namespace Game.Tests
         {
             using (Session s = new Session(12).Start())
             {
-                OpenRoom(s, "printer", true);
+                OpenRoom(s, "printer");
                 Stake(s, "00", 30);
                 Stake(s, "310", 70);
                 s.Do("click " + Game + "betBtn");

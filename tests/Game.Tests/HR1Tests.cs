@@ -11,12 +11,10 @@ namespace Game.Tests
         const string Game = "GameCanvas/GameTez/";
         const string Seats = Game + "bettingSection/";
 
-        static void OpenRoom(Session s, string user, bool print = false)
+        static void OpenRoom(Session s, string user)
         {
             s.Login(user);
             s.WaitActive("UIManager/lobby/tab1/HR1", 15);
-            // The header's print switch, wired in the scene.
-            if (print) s.Do("call UIManager UIManager.printToggle");
             s.Do("click HR1");
             s.WaitText(Game + "statusMsgTxt", t => t == "Place your chips", 20);
         }
@@ -55,7 +53,7 @@ namespace Game.Tests
         {
             using (Session s = new Session(12).Start())
             {
-                OpenRoom(s, "printer", true);
+                OpenRoom(s, "printer");
                 Stake(s, "1", 30);
                 Stake(s, "8", 70);
                 s.Do("click " + Game + "betBtn");

@@ -50,7 +50,6 @@ namespace Game.Tests
         {
             using (Session s = Open("printer"))
             {
-                s.Do("call UIManager UIManager.printToggle");
                 s.Do("call " + Game + "betButtonContainer/21 ButtonJJ.numberSelection");
                 s.Do("type " + Game + "betButtonContainer/21/2/0 40");
                 s.Do("click " + Game + "betButton");

@@ -50,7 +50,6 @@ namespace Game.Tests
         {
             using (Session s = Open("printer"))
             {
-                s.Do("call UIManager UIManager.printToggle");
                 s.Do("click " + Game + "chips/chip10");
                 s.Do("click " + Game + "rowButtonPanel/R3");
                 s.Do("click " + Game + "betButton");

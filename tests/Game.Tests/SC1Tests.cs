@@ -47,7 +47,6 @@ namespace Game.Tests
             using (Session s = new Session(roundSeconds: 12).Start())
             {
                 OpenRoom(s, "JJ2", "GameSC", "printer");
-                s.Do("call UIManager UIManager.printToggle");
                 s.Do("click 12");
                 s.Do("click AS");
                 s.Do("click " + Game + "betBtn");
