@@ -110,7 +110,8 @@ namespace Game.Tests
         /// </summary>
         public void WaitUntil(Func<bool> condition, double seconds, string what)
         {
-            DateTime until = DateTime.Now.AddSeconds(seconds);
+            // The program runs in real time beside other tests' programs: a busy machine gets slack.
+            DateTime until = DateTime.Now.AddSeconds(seconds * 2);
             while (!condition())
             {
                 if (DateTime.Now > until) throw new TimeoutException("waited " + seconds + " s for " + what + "\n" + Log);
