@@ -226,6 +226,10 @@ namespace UnityEngine
                 return;
             }
             string reason = null;
+            // As Unity's input module does, pressing on what nothing up from it can select drops the selection.
+            bool selectable = false;
+            for (Transform t = target.transform; !ReferenceEquals(t, null); t = t.parent) selectable |= t.gameObject.FindOwn(typeof(Selectable)) != null;
+            if (!selectable) EventSystem.current.SetSelectedGameObject(null);
             // As a pointer would, the click goes to the first object up from the one hit that takes it.
             for (GameObject go = target; go != null; go = go.transform.parent ? go.transform.parent.gameObject : null)
             {
