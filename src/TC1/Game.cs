@@ -597,7 +597,7 @@ namespace TC1
 
             UpdateSpinHistory(spinHistory);
             UpdateGameHistory(gID, winAmount, inPlay, luckyNumber);
-            StartCoroutine(WaitForGameOver(luckyNumber, winAmount, totalWinAmount.tripleWin, totalWinAmount.doubleWin, totalWinAmount.singleWin, hasWin));
+            StartCoroutine(WaitForGameOver(luckyNumber, winAmount, totalWinAmount.singleWin, totalWinAmount.doubleWin, totalWinAmount.tripleWin, hasWin));
             gameSpinState = GameSpinState.SPINNING;
         }
 
@@ -2319,8 +2319,8 @@ namespace TC1
                     tripleBetSlot.GetComponent<UISetup>().DisableInputField();
                     tripleBetSlot.transform.GetChild(0).GetComponent<Text>().text = index.ToString();
                     tripleBetSlot.transform.GetChild(0).GetComponent<Outline>().enabled = true;
-                    // Each panel names its hundred seats "000".."099".
-                    tripleBetSlot.name = index.ToString("D3");
+                    // Each panel names its hundred seats by full number, e.g. "400".."499" in panel 4.
+                    tripleBetSlot.name = (idx * 100 + index).ToString("D3");
                 }
             }
         }
@@ -2387,7 +2387,7 @@ namespace TC1
             if (doubleBetWinChips > 0)
             {
                 string seat = doubleObj.GetComponent<UISetup>().seat;
-                float playFor = powerSpinMode ? (doubleBetWinChips / powerSpinValue) / 9f : doubleBetWinChips / 9f;
+                float playFor = powerSpinMode ? (doubleBetWinChips / powerSpinValue) / 90f : doubleBetWinChips / 90f;
                 doubleObj.GetComponent<Image>().sprite = myNumberWonImg;
                 if (gameController.betPriceMap.ContainsKey(seat.Length))
                 {
@@ -2434,7 +2434,7 @@ namespace TC1
                 else
                 {
                     WinDialog wd = winDialog.GetComponent<WinDialog>();
-                    wd.SetWinData(totalBetWinChips.ToString(), tripleBetWinChips.ToString(), doubleBetWinChips.ToString(), singleBetWinChips.ToString());
+                    wd.SetWinData(totalBetWinChips.ToString(), singleBetWinChips.ToString(), doubleBetWinChips.ToString(), tripleBetWinChips.ToString());
                 }
             }
             UIManager.Instance.header.EnableCloseGameBtn(true);
@@ -2584,7 +2584,7 @@ namespace TC1
         }
         public void ClearHistory()
         {
-            for (int index = 0; index < 15; index++)
+            for (int index = 0; index < 18; index++)
             {
                 scoreCard.UpdateGamePlayHistory(index, string.Empty, string.Empty);
             }
