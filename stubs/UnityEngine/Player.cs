@@ -226,10 +226,14 @@ namespace UnityEngine
                 return;
             }
             string reason = null;
-            // As Unity's input module does, pressing on what nothing up from it can select drops the selection.
-            bool selectable = false;
-            for (Transform t = target.transform; !ReferenceEquals(t, null); t = t.parent) selectable |= t.gameObject.FindOwn(typeof(Selectable)) != null;
-            if (!selectable) EventSystem.current.SetSelectedGameObject(null);
+            // As Unity's input module does, the press selects the first selectable object up from the
+            // one hit (a right press only drops another selection), and the click comes with the
+            // release, a frame later.
+            GameObject pressed = null;
+            for (Transform t = target.transform; !ReferenceEquals(t, null) && pressed == null; t = t.parent)
+                if (t.gameObject.FindOwn(typeof(Selectable)) != null) pressed = t.gameObject;
+            if (!right || pressed != EventSystem.current.currentSelectedGameObject) EventSystem.current.SetSelectedGameObject(right ? null : pressed);
+            Frame();
             // As a pointer would, the click goes to the first object up from the one hit that takes it.
             for (GameObject go = target; go != null; go = go.transform.parent ? go.transform.parent.gameObject : null)
             {
