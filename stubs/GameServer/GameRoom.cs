@@ -1,8 +1,8 @@
 // Stand-in for the game server's room extension: one room's round cycle in real time. Each round
 // lasts RoundSeconds; "sec" counts the seconds left. At bonusAt seconds left "bonus" tells the
 // round's power spin, at 5 "stop_betting", at 0 the result is drawn, the round's bets are settled,
-// each player in the room gets "lucky", and "reset" starts the next round. A room runs from the
-// first spawn in it and stops at a round's end when nobody is left in it.
+// each player in the room gets "lucky", and a second later "reset" starts the next round. A room
+// runs from the first spawn in it and stops at a round's end when nobody is left in it.
 // Every method runs under Server.Gate.
 using System;
 using System.Collections.Generic;
@@ -78,6 +78,21 @@ namespace GameServer
         public void Tick(DateTime now)
         {
             if (!Running) return;
+            // The next round starts on the tick after the draw: "reset" comes a second after "lucky",
+            // once the clients' own countdowns have reached zero too.
+            if (Sec == 0)
+            {
+                if (Members.Count > 0)
+                {
+                    StartRound(now);
+                    Broadcast("reset", ResetData());
+                }
+                else
+                {
+                    Running = false;
+                }
+                return;
+            }
             Sec--;
             if (Sec == BonusAt && Sec > 0)
             {
@@ -91,15 +106,6 @@ namespace GameServer
             if (Sec > 0) return;
 
             Draw(now);
-            if (Members.Count > 0)
-            {
-                StartRound(now);
-                Broadcast("reset", ResetData());
-            }
-            else
-            {
-                Running = false;
-            }
         }
 
         private void Draw(DateTime now)
