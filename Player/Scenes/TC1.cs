@@ -2,18 +2,35 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// TC1 ("GameTC"): the seat prefabs (number, stake, hover animator, input field), the triple
-/// panels and their tabs under "RightPanel", the chips, the row and column group buttons, the
-/// score card's slots and the bonus sprites the power spin shows.
+/// TC1 ("GameTC"): the play buttons, the seat prefabs (number, stake, hover animator, input
+/// field), the triple panels and their tabs under "RightPanel", the chips, the row and column group
+/// buttons, the score card's slots and the bonus sprites the power spin shows.
 /// </summary>
 static partial class Program
 {
     static readonly int[] TC1Chips = { 10, 20, 50, 100, 500 };
 
+    /// <summary>
+    /// A play button as a scene holds it (an Image, a Button, an Animator), not a placeholder: the
+    /// game asks the selected object whether it is an input field.
+    /// </summary>
+    static Button PlayButton(string name, Transform parent)
+    {
+        Button button = Add<Image>(name, parent).gameObject.AddComponent<Button>();
+        button.gameObject.AddComponent<Animator>();
+        return button;
+    }
+
     static partial void BuildTC1(TC1.Game game)
     {
+        game.betBtn = PlayButton("betBtn", game.transform);
+        game.clearBtn = PlayButton("clearBtn", game.transform);
+        game.rebetBtn = PlayButton("rebetBtn", game.transform);
+        game.infoBtn = PlayButton("infoBtn", game.transform);
+        game.doubleUpBtn = PlayButton("doubleUpBtn", game.transform);
         foreach (GameObject prefab in new[] { game.singleBetSlotPrefab, game.doubleBetSlotPrefab, game.tripleBetSlotPrefab })
         {
+            prefab.isPlaceholder = false;
             Add<Outline>("number", prefab.transform).gameObject.AddComponent<Text>();
             Add<Text>("stake", prefab.transform);
             Add<Animator>("hover", prefab.transform);

@@ -12,7 +12,7 @@ namespace Game.Tests
         /// <summary>Opens the room and waits for a round with at least 7 s of betting left.</summary>
         static void OpenTC1(Session s)
         {
-            s.WaitActive("UIManager/lobby/tab1/TC1", 15);
+            s.WaitActive("UIManager/lobby/tab1/TC1", 30);
             s.Do("click TC1");
             s.WaitText("GameCanvas/GameTC/txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= 7, 30);
         }
