@@ -68,7 +68,7 @@ namespace GameServer
         {
             GameId = nextGameId++;
             Sec = RoundSeconds;
-            Psv = Rule.PowerSpinValue(server.Rng);
+            Psv = server.Options.PowerSpins ? Rule.PowerSpinValue(server.Rng) : 1;
             DrawTime = now.AddSeconds(RoundSeconds);
             Card = Rule.RoundCard(server.Rng, LastResult);
             Running = true;

@@ -14,6 +14,7 @@ namespace GameServer
         public string Bulletin = "Welcome! Results every round, good luck.";
         public bool BulletinActive = true;
         public int? Seed;                    // fixed seed for the draws
+        public bool PowerSpins = true;       // false: no round gets a power spin (for tests that need a plain win)
         public TextWriter Log;               // null: silent
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace Game.Tests
         {
             using (Session s = new Session().Start())
             {
-                s.WaitActive("UIManager/login/loginButton", 15);
+                s.WaitForLogin();
                 s.Do("call UIManager/signupPanel GameObject.SetActive true");
                 s.Do("click UIManager/signupPanel/signupBtn");
                 Assert.Equal("Please Enter Username", s.Text("UIManager/signupPanel/msgTxt"));
@@ -113,7 +113,7 @@ namespace Game.Tests
             using (Session s = new Session().Start())
             {
                 folder = s.Folder;
-                s.WaitActive("UIManager/login/loginButton", 15);
+                s.WaitForLogin();
                 s.Do("click UIManager/login/rememberToggle");
                 s.Login();
                 s.WaitActive("UIManager/lobby", 15);
@@ -125,7 +125,7 @@ namespace Game.Tests
             }
             using (Session s = new Session(folder: folder).Start())
             {
-                s.WaitActive("UIManager/login/loginButton", 15);
+                s.WaitForLogin();
                 Assert.Equal("UIManager/login/nameInput = [player]", s.Show("UIManager/login/nameInput").Single());
                 Assert.Equal("UIManager/login/rememberToggle [on]", s.Show("UIManager/login/rememberToggle").Single());
                 s.Do("click UIManager/settingsBtn");

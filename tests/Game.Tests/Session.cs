@@ -22,11 +22,11 @@ namespace Game.Tests
         readonly List<string> output = new List<string>();
         readonly StringWriter log = new StringWriter();
 
-        public Session(int roundSeconds = 10, string serverVersion = "1.0", bool bulletinActive = true, string folder = null)
+        public Session(int roundSeconds = 10, string serverVersion = "1.0", bool bulletinActive = true, string folder = null, bool powerSpins = false)
         {
             Folder = folder ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            Server = new Server(new ServerOptions { Port = 0, HttpPort = 0, RoundSeconds = roundSeconds, Version = serverVersion, BulletinActive = bulletinActive });
+            Server = new Server(new ServerOptions { Port = 0, HttpPort = 0, RoundSeconds = roundSeconds, Version = serverVersion, BulletinActive = bulletinActive, PowerSpins = powerSpins });
             Server.Start();
         }
 
@@ -132,11 +132,20 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Logs in from the login screen and waits for the lobby.
+        /// Waits for the login screen to take input: connected to the server.
+        /// </summary>
+        public Session WaitForLogin()
+        {
+            WaitUntil(() => Show("UIManager/login/loginButton").FirstOrDefault() == "UIManager/login/loginButton", 20, "the login screen");
+            return this;
+        }
+
+        /// <summary>
+        /// Logs in from the login screen.
         /// </summary>
         public Session Login(string user = "player", string password = "secret")
         {
-            WaitUntil(() => !Show("UIManager/login/loginButton").Any(l => l.Contains("(disabled)")) && IsActive("UIManager/login/loginButton"), 20, "the login screen");
+            WaitForLogin();
             Do("type UIManager/login/nameInput " + user);
             Do("type UIManager/login/passInput " + password);
             Do("key Return");
