@@ -508,7 +508,7 @@ public class InfoPanel : MonoBehaviour
             case InfoPanelState.UNCLAIM:
                 selectedTicket = a;
                 detailsButton_UC_GH.interactable = true;
-                if (a != string.Empty || a != null)
+                if (a != string.Empty && a != null)
                 {
                     GameController gController = GameController.Instance;
 
@@ -553,7 +553,7 @@ public class InfoPanel : MonoBehaviour
             case InfoPanelState.HISTORY:
                 selectedTicket = a;
                 detailsButtonGH.interactable = true;
-                if (a != string.Empty || a != null)
+                if (a != string.Empty && a != null)
                 {
                     GameController gController = GameController.Instance;
 
@@ -2187,7 +2187,6 @@ public class InfoPanel : MonoBehaviour
                                 newDetailItem.transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = resultImagesRashi[int.Parse(s.seatNo) - 1];
                                 break;
                         }
-                        newDetailItem.transform.GetChild(0).GetComponent<Text>().text = grpName + s.seatNo;
                         newDetailItem.transform.GetChild(1).GetComponent<Text>().text = s.chips.ToString();
                         newDetailItem.transform.GetChild(2).GetComponent<Text>().text = s.prize.ToString();
                         newDetailItem.name = s.seatNo + "D";
@@ -2829,7 +2828,7 @@ public class InfoPanel : MonoBehaviour
                             {
                                 gameHistory.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
                                 gameHistory.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
-                                allClaimButtonGH.interactable = true;
+                                allClaimButton_UC_GH.interactable = true;
                             }
                         }
                     }

@@ -233,9 +233,7 @@ public class InfoPanelNormal : MonoBehaviour
         Debug.Log(dd);
         WWW url = new WWW(dd);
         StartCoroutine(loadResult(url));
-        // This raises the history blocker, not the result blocker. loadResult only lowers the
-        // result blocker.
-        historyPageControl.blocker.SetActive(true);
+        resultPageControl.blocker.SetActive(true);
     }
 
     public void Init()
@@ -2114,7 +2112,7 @@ public class InfoPanelNormal : MonoBehaviour
         endPTotal = 0;
         Vector2 size = new Vector2(summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70);
         summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, size.y * gameHistoryList.Count);
-        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         GameController selectedObj = GameController.Instance;
         foreach (GameHistory gameHistory in gameHistoryList)
         {
