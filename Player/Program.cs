@@ -59,6 +59,7 @@ static partial class Program
         board.text = Add<Text>("message", board.transform);
         board.gameObject.AddComponent<CanvasGroup>();
         ui.lobby = BuildLobby(ui.transform);
+        BuildTickets(ui);
     }
 
     static void SFSConnect(Aptitude.SFSConnect connect)

@@ -1611,6 +1611,9 @@ public class InfoPanel : MonoBehaviour
             }
         }
         Debug.Log(allClaimTickets.Count + " all claim length");
+        // GameController.PrintAllTickets prints these once the claim is answered and the history
+        // reloaded.
+        GameController.Instance.allClaimTickets = allClaimTickets;
 
         // long.Parse throws if a calendar date is empty or not numeric. The dates are sent as the
         // same day-millisecond values used in the URLs.

@@ -244,7 +244,8 @@ namespace GameServer
             o["luckyNo"] = t.LuckyNo;
             o["bonusSpinVal"] = t.BonusSpinVal;
             o["ticketTime"] = Clock.Full(t.TicketTime);
-            o["spinTime"] = Clock.Full(t.SpinTime);
+            // A round not drawn yet has no spin time (the info panel lets such a ticket be cancelled).
+            o["spinTime"] = t.Drawn ? Clock.Full(t.SpinTime) : string.Empty;
             o["claimedDate"] = t.ClaimedAt.HasValue ? Clock.Full(t.ClaimedAt.Value) : string.Empty;
             o["cancelled"] = t.Cancelled;
             o["bonusSpin"] = t.BonusSpinVal > 1;

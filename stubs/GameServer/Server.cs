@@ -5,7 +5,7 @@
 //
 // Use: new Server(options).Start(); ... Stop(). Port and HttpPort give the ports in use (useful
 // with port 0). SetLag(ms) delays each pong, DropConnections() closes every client socket,
-// ForceResult(room, result) fixes a room's next draw.
+// ForceResult(room, result) fixes a room's next draw; AddTickets(records) adds earlier tickets.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -114,6 +114,12 @@ namespace GameServer
         {
             lock (Gate) Rooms[room].ForcedResult = result;
             Log("next result of " + room + ": " + result);
+        }
+
+        /// <summary>Adds tickets as if played before (long lists, past days), as its database would hold them.</summary>
+        public void AddTickets(IEnumerable<TicketRecord> tickets)
+        {
+            lock (Gate) Ledger.Tickets.AddRange(tickets);
         }
 
         internal void Log(string text)
