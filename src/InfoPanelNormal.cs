@@ -530,8 +530,9 @@ public class InfoPanelNormal : MonoBehaviour
         gameObject.SetActive(true);
         TabsActivate(false, false, true, false, false, false);
 
-        // currentOffset is not reset here, so the history opens at whatever offset the last tab
-        // left.
+        // The history opens at page 1 with offset 0, as the results and the summary do.
+        currentOffset = 0;
+        currentpageNumber = 1;
         string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + GameController.Instance.userName + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
         WWW url = new WWW(uuple);
         StartCoroutine(loadData(url));

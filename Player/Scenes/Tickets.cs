@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The ticket parts of the "wheel" scene: the header's claim popup, and each calendar and pager of the
+/// The ticket parts of the "wheel" scene: the header's claim popup, each calendar and pager of the
 /// info panels and their report tabs as an object of its own (the scene stand-in would hand every such
-/// field the first calendar or pager it finds).
+/// field the first calendar or pager it finds), and the results' bonus sprites.
 /// </summary>
 static partial class Program
 {
@@ -18,6 +18,8 @@ static partial class Program
         Own<CalendarController>(normal, "resultCalendar");
         Own<PageControl>(normal, "historyPageControl", "resultPageControl", "summaryPageControl");
         Own<CalendarController>(normal.reportPanel.GetComponent<ReportNormal>(), "gameHistory0", "gameHistory1");
+        // The results' bonus badge: one sprite a multiplier, 1x and 2x.
+        printer.powerSpinImages.bonusSprites = normal.powerSpinImages.bonusSprites = new[] { new Sprite { name = "1x" }, new Sprite { name = "2x" } };
     }
 
     /// <summary>Gives each named field of the owner a new T on a placeholder child named after it.</summary>
