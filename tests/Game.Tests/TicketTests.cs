@@ -141,7 +141,11 @@ namespace Game.Tests
                 TicketRoom.Open(s, "printer", 20);
                 string popup = TicketRoom.Header + "ClaimPopup/";
 
-                // A non-numeric id is refused here; an id the server does not know, by its answer 0.
+                // An empty id sends nothing (the popup's own check); a non-numeric one is refused
+                // here; an id the server does not know, by its answer 0.
+                s.Do("call UIManager UIManager.UpdateStatusMsg \"\"");
+                s.Do("call " + popup + " ClaimPopUp.Claim");
+                Assert.Equal("", s.Text(TicketRoom.Status));
                 s.Do("type " + popup + "ticketID 5O1");
                 s.Do("call " + popup + " ClaimPopUp.Claim");
                 Assert.Equal(Constants.INVALID_CLAIM, s.Text(TicketRoom.Status));
