@@ -23,13 +23,11 @@ namespace Game.Tests
         /// <summary>A seat of the board and the group its bets are sent with.</summary>
         public const string Seat = "21", Group = "GRP1";
 
-        /// <summary>Logs in (a printer device prints), opens the room and waits for a round with
-        /// at least secondsLeft to bet.</summary>
+        /// <summary>Logs in, opens the room and waits for a round with at least secondsLeft to bet.</summary>
         public static void Open(Session s, string user, int secondsLeft)
         {
             s.Login(user);
             s.WaitActive("UIManager/lobby/tab1/" + Name, 15);
-            if (user == "printer") s.Do("call UIManager UIManager.printToggle");
             s.Do("click " + Name);
             s.WaitText(Game + "txtTimer", t => int.TryParse(t, out int sec) && sec >= secondsLeft, 30);
         }
