@@ -78,6 +78,21 @@ namespace GameServer
         public void Tick(DateTime now)
         {
             if (!Running) return;
+            // The next round starts on the tick after the draw: "reset" comes a second after "lucky",
+            // once the clients' own countdowns have reached zero too.
+            if (Sec == 0)
+            {
+                if (Members.Count > 0)
+                {
+                    StartRound(now);
+                    Broadcast("reset", ResetData());
+                }
+                else
+                {
+                    Running = false;
+                }
+                return;
+            }
             Sec--;
             if (Sec == BonusAt && Sec > 0)
             {
@@ -92,23 +107,7 @@ namespace GameServer
             if (Sec == StopBettingAt + 2)
                 Broadcast("stop_betting", new SFSObject());
             if (Sec > 0) return;
-            // The reset follows the draw a second later: a client's own countdown, up to a second
-            // behind this one, must reach 0 before the reset restarts it, or its spin waits a round
-            // (JJ1/GameJoker.cs WaitForGameOver, UpdateResetResponse).
-            if (Sec == 0)
-            {
-                Draw(now);
-                return;
-            }
-            if (Members.Count > 0)
-            {
-                StartRound(now);
-                Broadcast("reset", ResetData());
-            }
-            else
-            {
-                Running = false;
-            }
+            Draw(now);
         }
 
         private void Draw(DateTime now)

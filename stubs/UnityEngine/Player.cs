@@ -230,6 +230,14 @@ namespace UnityEngine
             while (hit != null && hit.FindOwn(typeof(Selectable)) == null) hit = hit.transform.parent ? hit.transform.parent.gameObject : null;
             if (EventSystem.current.currentSelectedGameObject != hit) EventSystem.current.SetSelectedGameObject(null);
             string reason = null;
+            // As Unity's input module does, the press selects the first selectable object up from the
+            // one hit (a right press only drops another selection), and the click comes with the
+            // release, a frame later.
+            GameObject pressed = null;
+            for (Transform t = target.transform; !ReferenceEquals(t, null) && pressed == null; t = t.parent)
+                if (t.gameObject.FindOwn(typeof(Selectable)) != null) pressed = t.gameObject;
+            if (!right || pressed != EventSystem.current.currentSelectedGameObject) EventSystem.current.SetSelectedGameObject(right ? null : pressed);
+            Frame();
             // As a pointer would, the click goes to the first object up from the one hit that takes it.
             for (GameObject go = target; go != null; go = go.transform.parent ? go.transform.parent.gameObject : null)
             {
