@@ -8,40 +8,42 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The room the ticket, info panel and report jobs run in (JJ1, "LUCKY CARD TIMER"), how its
+    /// The room the ticket, info panel and report jobs run in (TC1, "TRIPLE CHANCE TIMER"), how its
     /// board takes a stake, and the paths of the header and the info panels.
     /// </summary>
     static class TicketRoom
     {
-        public const string Name = "JJ1";
-        public const string Game = "GameCanvas/GameJJ/";
+        public const string Name = "TC1";
+        public const string Game = "GameCanvas/GameTC/";
         public const string Status = Game + "txtMsg";
         public const string Balance = "UIManager/header/balChipTxt";
         public const string Header = "UIManager/header/";
         public const string Printer = "UIManager/infoPanelContainer/printerPanel/";
         public const string Normal = "UIManager/infoPanelContainer/normalPanel/";
-        /// <summary>A seat of the board and the group its bets are sent with.</summary>
-        public const string Seat = "21", Group = "GRP1";
+        /// <summary>A single seat of the board (its bets are sent with no group).</summary>
+        public const string Seat = "8", Group = null;
+        /// <summary>A draw that pays the seat, and one that does not.</summary>
+        public const string Win = "008", Loss = "123";
 
         /// <summary>Logs in, opens the room and waits for a round with at least secondsLeft to bet.</summary>
         public static void Open(Session s, string user, int secondsLeft)
         {
             s.Login(user);
-            s.WaitActive("UIManager/lobby/tab1/" + Name, 15);
+            s.WaitActive("UIManager/lobby/tab1/" + Name, 30);
             s.Do("click " + Name);
-            s.WaitText(Game + "txtTimer", t => int.TryParse(t, out int sec) && sec >= secondsLeft, 30);
+            s.WaitText(Game + "txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= secondsLeft, 30);
         }
 
         public static void Stake(Session s, string seat, int chips)
         {
-            s.Do("call " + Game + "betButtonContainer/" + seat + " ButtonJJ.numberSelection");
-            s.Do("type " + Game + "betButtonContainer/" + seat + "/2/0 " + chips);
+            s.Do("call " + Game + "singleBetContainer/" + seat + " UISetup.numberSelection");
+            s.Do("type " + Game + "singleBetContainer/" + seat + "/input " + chips);
         }
 
         /// <summary>Saves the staked board as a ticket and gives its id.</summary>
         public static string Bet(Session s)
         {
-            s.Do("click " + Game + "betButton");
+            s.Do("click " + Game + "betBtn");
             string msg = s.WaitText(Status, t => t.StartsWith(Constants.TICKET_SAVED), 10);
             return msg.Substring(Constants.TICKET_SAVED.Length);
         }
@@ -82,7 +84,7 @@ namespace Game.Tests
                 SpinTime = time.AddSeconds(30),
                 Lines = new List<BetLine> { new BetLine(Seat, Group, chips) { Win = win } },
                 Drawn = true,
-                LuckyNo = win > 0 ? Seat : "00",
+                LuckyNo = win > 0 ? Win : Loss,
                 WinChips = win,
                 Claimed = claimed,
                 StartChips = 10000,
@@ -176,21 +178,21 @@ namespace Game.Tests
         [Fact]
         public void TheDaysWonTicketsAreClaimedAtOnceAndEachPrinted()
         {
-            using (Session s = new Session(15).Start())
+            using (Session s = new Session(25).Start())
             {
-                TicketRoom.Open(s, "printer", 10);
+                TicketRoom.Open(s, "printer", 20);
                 TicketRoom.Stake(s, TicketRoom.Seat, 10);
                 string first = TicketRoom.Bet(s);
                 TicketRoom.Stake(s, TicketRoom.Seat, 20);
                 string second = TicketRoom.Bet(s);
-                s.Server.ForceResult(TicketRoom.Name, TicketRoom.Seat);
+                s.Server.ForceResult(TicketRoom.Name, TicketRoom.Win);
 
-                // After the draw both tickets wait for their claim (JJ1 pays a card 10 times).
+                // After the draw both tickets wait for their claim (a single seat pays 9 times).
                 s.WaitText(TicketRoom.Status, t => t == Constants.YOU_WIN, 30);
                 TicketRoom.OpenInfoPanel(s);
                 s.WaitText(P + "gameHistoryCont/0/0/" + second + "H/ClaimTxt", t => t == "PENDING", 10);
                 string win = s.Text(P + "gameHistoryCont/0/0/" + first + "H/WonTxt");
-                Assert.Contains(win, new[] { "100", "200" });
+                Assert.Contains(win, new[] { "90", "180" });
                 TicketRoom.Pick(s, P + "gameHistory0", DateTime.Today);
                 TicketRoom.Pick(s, P + "gameHistory1", DateTime.Today);
                 s.Do("call " + P + " InfoPanel.AllClaimTicket");
