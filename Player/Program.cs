@@ -62,6 +62,7 @@ static partial class Program
         // Saved on, as a new Toggle is: UIManager pairs Print with the opposite of this box on load,
         // so with it off Print could never come on and a printer device would print no ticket.
         ui.header.printCheckBox.isOn = true;
+        BuildTickets(ui);
     }
 
     static void SFSConnect(Aptitude.SFSConnect connect)

@@ -233,9 +233,7 @@ public class InfoPanelNormal : MonoBehaviour
         Debug.Log(dd);
         WWW url = new WWW(dd);
         StartCoroutine(loadResult(url));
-        // This raises the history blocker, not the result blocker. loadResult only lowers the
-        // result blocker.
-        historyPageControl.blocker.SetActive(true);
+        resultPageControl.blocker.SetActive(true);
     }
 
     public void Init()
@@ -532,8 +530,9 @@ public class InfoPanelNormal : MonoBehaviour
         gameObject.SetActive(true);
         TabsActivate(false, false, true, false, false, false);
 
-        // currentOffset is not reset here, so the history opens at whatever offset the last tab
-        // left.
+        // The history opens at page 1 with offset 0, as the results and the summary do.
+        currentOffset = 0;
+        currentpageNumber = 1;
         string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + GameController.Instance.userName + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
         WWW url = new WWW(uuple);
         StartCoroutine(loadData(url));
@@ -2114,7 +2113,7 @@ public class InfoPanelNormal : MonoBehaviour
         endPTotal = 0;
         Vector2 size = new Vector2(summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70);
         summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, size.y * gameHistoryList.Count);
-        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         GameController selectedObj = GameController.Instance;
         foreach (GameHistory gameHistory in gameHistoryList)
         {
