@@ -1366,7 +1366,7 @@ namespace FC1
         {
           foreach(var ghistory in GameController.Instance.gameHistory)
           {
-            if(ghistory.ticketId.ToString() == ticketID)
+            if(ghistory.ticketId.ToString() == tid)
             {
               UIManager.Instance.printJob.CreateData(ghistory, PrinterComponents.PrintType.CANCEL, 0);
             }

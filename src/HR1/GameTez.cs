@@ -1011,7 +1011,7 @@ namespace HR1
                 {
                     foreach (GameHistory g in GameController.Instance.gameHistory)
                     {
-                        if (g.ticketId.ToString() == ticketID)
+                        if (g.ticketId.ToString() == tid)
                         {
                             UIManager.Instance.printJob.CreateData(g, PrinterComponents.PrintType.CANCEL, 0);
                         }

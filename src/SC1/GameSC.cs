@@ -1451,7 +1451,7 @@ namespace SC1
                 {
                     foreach(GameHistory tic in GameController.Instance.gameHistory)
                     {
-                        if (tic.ticketId.ToString() == ticketID)
+                        if (tic.ticketId.ToString() == tid)
                         {
                             UIManager.Instance.printJob.CreateData(tic, PrintType.CANCEL, 0);
                         }
