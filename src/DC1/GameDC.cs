@@ -1827,9 +1827,9 @@ public class GameDC: MonoBehaviour, GameCentre{
 
 			if(singleBetWinChips>0){
 				string seatNo = singleBetWonObj.GetComponent<BetButtonDC>().seat;
-				// A positive win here assumes the seat is still in seatBetDict; the dictionary
-				// indexer throws KeyNotFoundException otherwise.
-				int chipVal = seatBetDict[seatNo];
+				// The Bet button and the 5 s tick empty seatBetDict before the result, so the seat
+				// is looked up with a guard (as AB1 does) rather than the throwing indexer.
+				int chipVal = seatBetDict.ContainsKey(seatNo) ? seatBetDict[seatNo] : 0;
 				singleBetWonObj.GetComponent<Image>().sprite = myNumberWonImg;
 				if(gCtrl.betPriceMap.ContainsKey(seatNo.Length)){
 					winSingleBetSlotInfoUI.SetActive(true);
@@ -1845,7 +1845,7 @@ public class GameDC: MonoBehaviour, GameCentre{
 
 			if(doubleBetWinChips>0){
 				string seatNo = doubleBetWonObj.GetComponent<BetButtonDC>().seat;
-				int chipVal = seatBetDict[seatNo];
+				int chipVal = seatBetDict.ContainsKey(seatNo) ? seatBetDict[seatNo] : 0;
 
 				doubleBetWonObj.GetComponent<Image>().sprite = myNumberWonImg;
 				if(gCtrl.betPriceMap.ContainsKey(seatNo.Length)){

@@ -242,11 +242,11 @@ namespace GameServer
             return server.Ledger.Draws.Count(d => d.Room == Name && d.Time >= today) + 1;
         }
 
-        /// <summary>Up to ten past draws, newest first: {time, lucky_no, bonus}.</summary>
+        /// <summary>Up to Rule.HistorySize past draws, newest first: {time, lucky_no, bonus}.</summary>
         private SFSArray History()
         {
             SFSArray a = new SFSArray();
-            foreach (DrawRecord d in server.Ledger.LastDraws(Name, HistorySize))
+            foreach (DrawRecord d in server.Ledger.LastDraws(Name, Rule.HistorySize))
             {
                 SFSObject h = new SFSObject();
                 h.PutText("time", Clock.Short(d.Time));

@@ -454,7 +454,8 @@ namespace GameServer
             s.SendExt("bet", r);
         }
 
-        // A printer's ticket, taken until betting stops.
+        // A printer's ticket, taken until betting stops. DC1 sends its board so from every device, so the
+        // ticket is of the user's device: a normal device's win is credited at the draw.
         private void PrinterBet(Session s, ISFSObject p, DateTime now)
         {
             UserAccount u = s.User;
@@ -472,7 +473,7 @@ namespace GameServer
 
             TicketRecord t = null;
             if (why != null) Log(u.Name + " ticket refused: " + why);
-            else t = room.Place(u, lines, "P", s.Timer, now);
+            else t = room.Place(u, lines, u.Device, s.Timer, now);
 
             SFSObject data = new SFSObject();
             data.PutInt("game_id", room.GameId);

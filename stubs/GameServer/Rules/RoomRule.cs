@@ -27,6 +27,7 @@
 // - RoundCard(rng, lastResult): the lucky_no sent with init and reset (ABSS1 deals its house card
 //   from it); default the last result.
 // - RulesText: the "rules" text of init and reset.
+// - HistorySize: how many past draws init (result) and lucky (lucky_nos) carry; default 10.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,6 +96,8 @@ namespace GameServer.Rules
         {
             return lastResult ?? string.Empty;
         }
+
+        public virtual int HistorySize { get { return 10; } }
 
         public virtual string RulesText
         {
