@@ -3268,7 +3268,8 @@ namespace AB1
 			}
 			else
 			{
-				wheel.GetComponent<WheelAB>().StartCenterWheelRotation("2xAnim");
+				// Without the player's bonus the wheel plays its normal clip, as in DC1.
+				wheel.GetComponent<WheelAB>().StartCenterWheelRotation("centreWheelAnim");
 			}
 			StartCoroutine (Highlight (section2Number.ToString(), section1Number.ToString(), totalWon ,andarW ,baharW ,doubleW));
 		}

@@ -1,10 +1,11 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace AB1
 {
 	/// <summary>
-	/// Stands in for the missing AB1 win highlight: the mid and inner digit highlights and their
-	/// frame.
+	/// The win highlight: the mid and inner digit highlights and their frame; it drives the centre
+	/// wheel animator between its win clip and its idle clip. Modelled on DC1.HighLightDC.
 	/// </summary>
 	public class HighlightAB : MonoBehaviour
 	{
@@ -12,19 +13,46 @@ namespace AB1
 		public GameObject innerHighlight;
 		public GameObject frame;
 
-		public void Reset ()
+		GameAB gameS
 		{
-			throw new System.NotImplementedException("Game AB1 (\"DOUBLE CHANCE TIMER (AB1)\", room AB1) plays its rounds from the start");
+			get
+			{
+				return GetComponentInParent<GameAB>();
+			}
 		}
 
+		public void Reset ()
+		{
+			midHighlight.SetActive(false);
+			midHighlight.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
+			innerHighlight.SetActive(false);
+			innerHighlight.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
+
+			frame.SetActive(false);
+			gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// Idle clip of the centre wheel: "DoubleChance" until its first spin, then
+		/// "centreWheelAnim".
+		/// </summary>
 		public void StopHighlightAnim ()
 		{
-			throw new System.NotImplementedException("Game AB1 (\"DOUBLE CHANCE TIMER (AB1)\", room AB1) plays its rounds from the start");
+			WheelAB wheel = gameS.wheel.GetComponent<WheelAB>();
+			Animator animator = wheel.centerWheel.GetComponent<Animator>();
+			animator.speed = 1;
+			if (!wheel.firstRun)
+				animator.CrossFade("centreWheelAnim", 0);
+			else
+				animator.CrossFade("DoubleChance", 0);
 		}
 
 		public void PlayHighlightAnim ()
 		{
-			throw new System.NotImplementedException("Game AB1 (\"DOUBLE CHANCE TIMER (AB1)\", room AB1) plays its rounds from the start");
+			Animator animator = gameS.wheel.GetComponent<WheelAB>().centerWheel.GetComponent<Animator>();
+			animator.speed = 1;
+			animator.CrossFade("WinAnim", 0);
+			GetComponent<Animator>().CrossFade("HighLightAnim", 0);
 		}
 	}
 }

@@ -1,20 +1,29 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace AB1
 {
 	/// <summary>
-	/// Stands in for the missing AB1 win dialog: the total, andar, bahar and double wins.
+	/// The win dialog: the total, andar, bahar and double wins. Modelled on TC1.WinDialog.
 	/// </summary>
 	public class WinDialogAB : MonoBehaviour
 	{
+		public Text winTxt;
+		public Text winAndarTxt;
+		public Text winBaharTxt;
+		public Text winDoubleTxt;
+
 		public void SetWinData (string winChips, string andarWinChips, string baharWinChips, string doubleWinChips)
 		{
-			throw new System.NotImplementedException("Game AB1 (\"DOUBLE CHANCE TIMER (AB1)\", room AB1) plays its rounds from the start");
+			winTxt.text = winChips;
+			winAndarTxt.text = andarWinChips;
+			winBaharTxt.text = baharWinChips;
+			winDoubleTxt.text = doubleWinChips;
 		}
 
 		public void EnableDialog (bool enable)
 		{
-			throw new System.NotImplementedException("Game AB1 (\"DOUBLE CHANCE TIMER (AB1)\", room AB1) plays its rounds from the start");
+			gameObject.SetActive(enable);
 		}
 	}
 }

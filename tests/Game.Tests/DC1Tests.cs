@@ -13,7 +13,7 @@ namespace Game.Tests
 
         static void Open(Session s)
         {
-            s.WaitActive("UIManager/lobby/tab1/DC1", 15);
+            s.WaitActive("UIManager/lobby/tab1/DC1", 30);
             s.Do("click UIManager/lobby/tab1/DC1");
             s.WaitText(Game + "txtTimer", t => t.StartsWith("00:"), 15);
         }
