@@ -59,7 +59,6 @@ namespace Game.Tests
             using (Session s = new Session(roundSeconds: 10).Start())
             {
                 s.Login("printer");
-                s.Do("call UIManager UIManager.printToggle");
                 Open(s);
                 s.Do("click " + Game + "columns/7");
                 Stake(s, "andarBetContainer", "A7", 20);

@@ -63,7 +63,6 @@ namespace Game.Tests
             using (Session s = new Session(roundSeconds: 10).Start())
             {
                 s.Login("printer");
-                s.Do("call UIManager UIManager.printToggle");
                 Open(s);
                 Stake(s, "3", 10);
                 Stake(s, "58", 40);
