@@ -1,17 +1,32 @@
-using System;
 using UnityEngine;
 
 namespace RK1
 {
     /// <summary>
-    /// The chip tray of the RK1 table: the chip every bet uses. Declared with the members its
-    /// callers use; the game's own issue gives the bodies.
+    /// The chip tray of the RK1 table: curSelectedChip is the chip every bet uses, and only one
+    /// chip is selected at a time.
     /// </summary>
     public class BetChipController_RK : MonoBehaviour
     {
+        public BetChip_RK[] betChips;
+
+        [Space]
         public int curSelectedChip;
 
-        public void SelectChip(int index) { throw new NotImplementedException("Game LC12_2 (\"RASHI TIMER\", room STW12_2) plays its rounds from the start"); }
-        public void ResetChips() { throw new NotImplementedException("Game LC12_2 (\"RASHI TIMER\", room STW12_2) plays its rounds from the start"); }
+        /// <summary>
+        /// index must be within betChips, or the array access throws.
+        /// </summary>
+        public void SelectChip(int index)
+        {
+            betChips[index].SelectChip();
+        }
+
+        public void ResetChips()
+        {
+            foreach (BetChip_RK item in betChips)
+            {
+                item.ResetChip();
+            }
+        }
     }
 }

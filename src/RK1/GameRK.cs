@@ -1850,9 +1850,8 @@ namespace RK1
             }
         }
         /// <summary>
-        /// Even picks seats "0", "2", "4", "6" and "8"; odd picks "1", "3", "5", "7" and "9". The
-        /// selected chip is added to each seat's total. Example: a chip of 10 charges 50 and moves
-        /// 50 into play.
+        /// Even picks seats "2", "4" to "12"; odd picks "1", "3" to "11". The selected chip is
+        /// added to each seat's total. Example: a chip of 10 charges 60 and moves 60 into play.
         /// </summary>
         public void SendBetArrayRequest(int section, bool row, int tab, ButtonType bType, Action<Exception> onError)
         {
@@ -1865,7 +1864,8 @@ namespace RK1
                     string szeat = null;
                     ValidateOEBet(bType);
 
-                    for (int i = 0; i < 10; i++)
+                    // The seats are "1" to "12" (InitSingleButtons); "0" names no seat.
+                    for (int i = 1; i <= 12; i++)
                     {
                         szeat = null;
                         switch (bType)
@@ -2039,19 +2039,20 @@ namespace RK1
         }
 
         /// <summary>
-        /// Each side covers five seats, so five chips must fit the balance. Example: a chip of 20
-        /// needs 100.
+        /// Each side covers six seats, so six chips must fit the balance. Example: a chip of 20
+        /// needs 120.
         /// </summary>
         private void ValidateOEBet(ButtonType bType)
         {
-            int totalreAmount = betChipsController.curSelectedChip * 5;
+            int totalreAmount = betChipsController.curSelectedChip * 6;
             if (totalreAmount > balance)
             {
                 throw new NotEnoughCoinsException();
             }
             List<string> activeOESeat = new List<string>();
             activeOESeat.Clear();
-            for (int i = 0; i < 10; i++)
+            // Only the seats the side bets on, "1" to "12", are checked against the limit.
+            for (int i = 1; i <= 12; i++)
             {
                 string seat = null;
                 switch (bType)
@@ -2059,13 +2060,13 @@ namespace RK1
                     case ButtonType.EVEN:
                         {
                             seat = i + "";
-                            activeOESeat.Add(seat);
+                            if (i % 2 == 0) activeOESeat.Add(seat);
                         }
                         break;
                     case ButtonType.ODD:
                         {
                             seat = i + "";
-                            activeOESeat.Add(seat);
+                            if (i % 2 != 0) activeOESeat.Add(seat);
                         }
 
                         break;

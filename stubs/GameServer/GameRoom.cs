@@ -86,7 +86,7 @@ namespace GameServer
                 b.PutInt("power_spin_value", Psv);
                 Broadcast("bonus", b);
             }
-            if (Sec == StopBettingAt)
+            if (Sec == Rule.StopBettingAt)
                 Broadcast("stop_betting", new SFSObject());
             if (Sec > 0) return;
 

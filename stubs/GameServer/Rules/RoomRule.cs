@@ -27,6 +27,7 @@
 // - RoundCard(rng, lastResult): the lucky_no sent with init and reset (ABSS1 deals its house card
 //   from it); default the last result.
 // - RulesText: the "rules" text of init and reset.
+// - StopBettingAt: the seconds left when "stop_betting" is sent (default GameRoom.StopBettingAt).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,6 +96,8 @@ namespace GameServer.Rules
         {
             return lastResult ?? string.Empty;
         }
+
+        public virtual int StopBettingAt { get { return GameRoom.StopBettingAt; } }
 
         public virtual string RulesText
         {

@@ -1,0 +1,86 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A round of LC12_2 (RASHI TIMER, room STW12_2, scene RK1) from the start against the server
+    /// stand-in: seats are bet by typing an amount into their field (the terminal's keyboard input).
+    /// </summary>
+    public class LC12_2Tests
+    {
+        const string Game = "GameCanvas/RK1";
+
+        static void OpenRoom(Session s, string user)
+        {
+            s.Login(user);
+            s.WaitActive("UIManager/lobby/tab1/STW12_2", 15);
+            s.Do("click STW12_2");
+            s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 15);
+        }
+
+        static void Bet(Session s, string seat, int amount)
+        {
+            s.Do("click " + Game + "/seats/" + seat);
+            s.Do("type " + Game + "/seats/" + seat + "/inputField " + amount);
+        }
+
+        [Fact]
+        public void WinningSeatIsPaidOnANormalDevice()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "player");
+                s.Server.ForceResult("STW12_2", "3");
+                Bet(s, "3", 20);
+                Bet(s, "7", 30);
+                Assert.Equal("50", s.Text(Game + "/inplayTxt"));
+                Assert.Equal("9950", s.Text("UIManager/header/balChipTxt"));
+
+                // Seat 3 pays 11 times its 20; the board of 50 was taken when betting stopped.
+                s.WaitText(Game + "/winDialog/winTxt", t => t == "220", 25);
+                Assert.Equal("220", s.Text(Game + "/winDialog/winSingleTxt"));
+                s.WaitText("UIManager/header/balChipTxt", t => t == "10170", 5);
+                s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 5);
+                Assert.Equal("", s.Text(Game + "/seats/3/valueTxt"));
+            }
+        }
+
+        [Fact]
+        public void PrinterDeviceShowsAndPrintsTheTicket()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                s.Login("printer");
+                s.WaitActive("UIManager/lobby/tab1/STW12_2", 15);
+                // Printing is on when the header's print box is ticked as the print settings load.
+                s.Do("click UIManager/header/printCheckBox");
+                s.Do("call UIManager UIManager.LoadGameDetails");
+                s.Do("click STW12_2");
+                s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 15);
+                Bet(s, "5", 20);
+                Bet(s, "12", 10);
+                s.Do("click " + Game + "/betBtn");
+                string saved = s.WaitText(Game + "/statusMsgTxt", t => t.StartsWith("YOUR BET HAS BEEN ACCEPTED WITH ID: "), 5);
+                string ticket = saved.Substring("YOUR BET HAS BEEN ACCEPTED WITH ID: ".Length);
+                Assert.Equal("9970", s.Text("UIManager/header/balChipTxt"));
+                Assert.Equal("0", s.Text(Game + "/inplayTxt"));
+                s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + ticket), 5, "the ticket printed");
+                Assert.Contains("Game : RASHI TIMER", s.Printed);
+                Assert.Contains("12  10", s.Printed);
+            }
+        }
+
+        [Fact]
+        public void StakePastTheBalanceIsRefused()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "poor");
+                Bet(s, "3", 100);
+                Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "/statusMsgTxt"));
+                Assert.Equal("0", s.Text(Game + "/inplayTxt"));
+                Assert.Equal("50", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+    }
+}
