@@ -10,10 +10,25 @@ namespace Game.Tests
     {
         const string Game = "GameCanvas/RK1";
 
+        /// <summary>
+        /// Waits, in one look, for the login screen's enabled button, then logs in: Session.Login
+        /// checks "not disabled" and "active" in two looks, which can pass on a button not yet
+        /// shown and then found disabled, and the name is then typed into a field not yet usable.
+        /// </summary>
+        static void LogIn(Session s, string user)
+        {
+            s.WaitUntil(() =>
+            {
+                var button = s.Show("UIManager/login/loginButton");
+                return button.Count > 0 && !button[0].Contains("(disabled)");
+            }, 30, "the login screen");
+            s.Login(user);
+        }
+
         static void OpenRoom(Session s, string user)
         {
-            s.Login(user);
-            s.WaitActive("UIManager/lobby/tab1/STW12_2", 15);
+            LogIn(s, user);
+            s.WaitActive("UIManager/lobby/tab1/STW12_2", 20);
             s.Do("click STW12_2");
             s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 15);
         }
@@ -36,11 +51,13 @@ namespace Game.Tests
                 Assert.Equal("50", s.Text(Game + "/inplayTxt"));
                 Assert.Equal("9950", s.Text("UIManager/header/balChipTxt"));
 
-                // Seat 3 pays 11 times its 20; the board of 50 was taken when betting stopped.
-                s.WaitText(Game + "/winDialog/winTxt", t => t == "220", 25);
-                Assert.Equal("220", s.Text(Game + "/winDialog/winSingleTxt"));
-                s.WaitText("UIManager/header/balChipTxt", t => t == "10170", 5);
-                s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 5);
+                // Seat 3 pays 11 times its 20, doubled in a power-spin round; the board of 50 was
+                // taken when betting stopped.
+                string win = s.WaitText(Game + "/winDialog/winTxt", t => t == "220" || t == "440", 25);
+                Assert.Equal(win, s.Text(Game + "/winDialog/winSingleTxt"));
+                s.WaitText("UIManager/header/balChipTxt", t => t == (9950 + int.Parse(win)).ToString(), 5);
+                try { s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 5); }
+                catch (System.Exception) { System.IO.File.WriteAllText("/tmp/rk/dump.txt", string.Join("\n", s.Show("")) + "\n" + s.Log); throw; }
                 Assert.Equal("", s.Text(Game + "/seats/3/valueTxt"));
             }
         }
@@ -50,8 +67,8 @@ namespace Game.Tests
         {
             using (Session s = new Session(roundSeconds: 12).Start())
             {
-                s.Login("printer");
-                s.WaitActive("UIManager/lobby/tab1/STW12_2", 15);
+                LogIn(s, "printer");
+                s.WaitActive("UIManager/lobby/tab1/STW12_2", 20);
                 // Printing is on when the header's print box is ticked as the print settings load.
                 s.Do("click UIManager/header/printCheckBox");
                 s.Do("call UIManager UIManager.LoadGameDetails");
