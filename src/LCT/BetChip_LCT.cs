@@ -1,13 +1,45 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace LCT
 {
     /// <summary>
-    /// A chip in the LCT chip tray; its Image gives the group button its chip sprite. Declared with
-    /// the members its callers use; the game's own issue gives it behaviour.
+    /// A chip in the LCT chip tray; its Image gives a row button its chip sprite. The click
+    /// listener is wired in Awake, so a Button component is required.
     /// </summary>
+    [RequireComponent(typeof(Button))]
     public class BetChip_LCT : MonoBehaviour
     {
+        public bool isSelected;
         public int chipValue;
+
+        GameLCT gameS
+        {
+            get { return transform.GetComponentInParent<GameLCT>(); }
+        }
+
+        void Awake()
+        {
+            GetComponent<Button>().onClick.RemoveAllListeners();
+            GetComponent<Button>().onClick.AddListener(SelectChip);
+        }
+
+        /// <summary>
+        /// All chips are reset first, so only one is ever selected.
+        /// </summary>
+        public void SelectChip()
+        {
+            gameS.betChipsController.ResetChips();
+            gameS.betChipsController.curSelectedChip = chipValue;
+            gameS.PlayMusic(GameUtil.Music.CHIPS);
+            this.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+            isSelected = true;
+        }
+
+        internal void ResetChip()
+        {
+            isSelected = false;
+            this.transform.localScale = new Vector3(1, 1, 1);
+        }
     }
 }

@@ -352,6 +352,11 @@ namespace LCT
 
         public void UpdateTotalAmount()
         {
+            // Was empty; as in its twin GroupBtnLC, the bet look follows the group total, so an
+            // undone or cleared row loses it.
+            bool hasBet = GetTotalWinAmt() > 0;
+            transform.GetChild(0).GetComponent<Image>().sprite = hasBet ? betSprite : normalSprtie;
+            transform.GetChild(0).GetChild(0).GetComponent<Text>().color = hasBet ? Color.black : Color.white;
         }
 
         /// <summary>
