@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -46,13 +45,9 @@ namespace Game.Tests
         [Fact]
         public void APrinterBetIsSavedAndPrinted()
         {
-            using (Session s = new Session(roundSeconds: 10))
+            using (Session s = new Session(roundSeconds: 10).Start())
             {
-                // Ticket printing on, as the settings would leave it.
-                string record = "{\"userName\":\"printer\",\"passWord\":\"secret\",\"rememberMe\":false,\"printTicket\":true,\"printClaimTicket\":true,"
-                    + "\"printCancelTicket\":true,\"muteB\":true,\"printGame\":true,\"timerType\":2,\"tutorailPlayed\":0,\"date\":\"01/01/0001 00:00:00\"}";
-                File.WriteAllText(s.PlayerPrefsFile, "{\"com.betting.terminal\": \"" + record.Replace("\"", "\\\"") + "\"}");
-                Open(s.Start(), "printer");
+                Open(s, "printer");
                 s.Do("click " + Game + "chips/chip50");
                 s.Do("click " + Game + "round1/1");
                 s.Do("click " + Game + "CLUB");

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -58,11 +57,9 @@ namespace Game.Tests
         [Fact]
         public void APrinterDeviceSavesAndPrintsTheTicket()
         {
-            using (Session s = new Session())
+            using (Session s = new Session().Start())
             {
-                // The saved settings ask for printed tickets.
-                File.WriteAllText(s.PlayerPrefsFile, "{\"com.betting.terminal\": \"{\\\"userName\\\":\\\"\\\",\\\"passWord\\\":\\\"\\\",\\\"rememberMe\\\":false,\\\"printTicket\\\":true,\\\"printClaimTicket\\\":true,\\\"printCancelTicket\\\":true,\\\"muteB\\\":true,\\\"printGame\\\":true,\\\"timerType\\\":2,\\\"tutorailPlayed\\\":10,\\\"date\\\":\\\"01/01/2000 00:00:00\\\"}\"}");
-                s.Start().Login("printer");
+                s.Login("printer");
                 OpenTC1(s);
                 s.Do("call 8 UISetup.numberSelection");
                 s.Do("type 8/input 20");
