@@ -225,10 +225,6 @@ namespace UnityEngine
                 output.WriteLine("! cannot click " + path + " (inactive)");
                 return;
             }
-            // As a press does, the selection is dropped unless the press hits the selected Selectable.
-            GameObject hit = target;
-            while (hit != null && hit.FindOwn(typeof(Selectable)) == null) hit = hit.transform.parent ? hit.transform.parent.gameObject : null;
-            if (EventSystem.current.currentSelectedGameObject != hit) EventSystem.current.SetSelectedGameObject(null);
             string reason = null;
             // As Unity's input module does, the press selects the first selectable object up from the
             // one hit (a right press only drops another selection), and the click comes with the
