@@ -188,6 +188,10 @@ namespace Aptitude
             SFSConnect.Instance.SendLoginRequest(nameInput.text, passInput.text);
         }
 
+        public void OnSignUp()
+        {
+            UIManager.Instance.signupPanel.SetActive(true);
+        }
 
 
         public void PlayLoaderAnim()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -11,7 +12,8 @@ namespace SC1
     /// it lists itself in GameSC.grpBetButtons. A row is one suit over every rank (tab = the suit
     /// digit), a column one rank over the four suits (tab = the rank digit). A left click puts the
     /// selected chip on each of its seats through GameSC.SendBetArrayRequest, which spreads the group
-    /// into the seats' own bets.
+    /// into the seats' own bets; a right click takes the last group chip back through
+    /// GameSC.SendUndoGroupBetRequest.
     /// </summary>
     public class GroupBtn_SC : MonoBehaviour, IPointerClickHandler
     {
@@ -49,6 +51,14 @@ namespace SC1
                 gameS.PlayMusic(Music.BUTTON);
                 gameS.EnableGameButtons(ButtonType.REPEAT, false);
                 gameS.SendBetArrayRequest(2, row, tab, name, gameS.OnError);
+            }
+            else if (eventData.button == PointerEventData.InputButton.Right && chipValueHistory.Count > 0)
+            {
+                gameS.PlayMusic(Music.UNDO);
+                int chip = chipValueHistory[chipValueHistory.Count - 1];
+                chipValueHistory.RemoveAt(chipValueHistory.Count - 1);
+                GroupbetCount--;
+                gameS.SendUndoGroupBetRequest(ConnectButtons.Where(s => gameS.seatBetDict.ContainsKey(s) && gameS.seatBetDict[s] >= chip).ToDictionary(s => s, s => chip));
             }
         }
 

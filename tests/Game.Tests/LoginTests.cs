@@ -87,7 +87,7 @@ namespace Game.Tests
             using (Session s = new Session().Start())
             {
                 s.WaitForLogin();
-                s.Do("call UIManager/signupPanel GameObject.SetActive true");
+                s.Do("call UIManager/login LoginController.OnSignUp");
                 s.Do("click UIManager/signupPanel/signupBtn");
                 Assert.Equal("Please Enter Username", s.Text("UIManager/signupPanel/msgTxt"));
                 s.Do("type UIManager/signupPanel/userNameInput newbie");

@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Game SC1 (16 cards, rooms SC1 and JJ2) from the start: a round on a normal device, a ticket on a
-    /// printer device, a stake past the balance.
+    /// printer device, a group stake taken back, a stake past the balance.
     /// </summary>
     public class SC1Tests
     {
@@ -55,6 +55,25 @@ namespace Game.Tests
                 s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + ticket), 10, "the printed ticket");
                 Assert.Contains("SC_GRP1 12  10", s.Printed);
                 Assert.Equal("9950", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
+        public void ARightClickTakesTheLastGroupStakeBack()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "SC1", "GameSC");
+                s.Do("click AQ");
+                s.Do("click " + Game + "betChipsController/chip20");
+                s.Do("click AQ");
+                s.Do("rclick AQ");
+                Assert.Equal("40", s.Text(Game + "inplayTxt"));
+                Assert.Equal("9960", s.Text("UIManager/header/balChipTxt"));
+                Assert.Equal("10", s.Text(Game + "betBtnContainer/20/chipVPrefab(Clone)/0"));
+                // A group with no stake has nothing to take back.
+                s.Do("rclick AK");
+                Assert.Equal("40", s.Text(Game + "inplayTxt"));
             }
         }
 
