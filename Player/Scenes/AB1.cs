@@ -1,9 +1,10 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// AB1's scene: the bet slot prefabs (win marker, number, stake and typed-entry field, in the child
-/// order BetButtonAB reads), the chip picker, the row and column group buttons "0".."9", the ten
+/// order BetButtonAB reads), the chip picker, the play and random-bet buttons, the row and column group buttons "0".."9", the ten
 /// history rows and the power spin sprites of the history and the 2X dialog.
 /// </summary>
 static partial class Program
@@ -18,6 +19,15 @@ static partial class Program
         AB1.BetChipAB chip = Add<AB1.BetChipAB>("chip10", chips);
         chip.chips = 10;
         game.selectedChip = new[] { chip.gameObject };
+        game.clearBtn = PlayButton("clearBtn", game.transform);
+        game.rebetBtn = PlayButton("rebetBtn", game.transform);
+        game.infoBtn = PlayButton("infoBtn", game.transform);
+        game.doubleUpBtn = PlayButton("doubleUpBtn", game.transform);
+        game.tripleUpBtn = PlayButton("tripleUpBtn", game.transform);
+        game.betBtn = PlayButton("betBtn", game.transform);
+        // The random-bet buttons "randL5".."randL75", one a count of GameAB's sec2RandBetChips.
+        game.secLeftRandom = new[] { 5, 10, 15, 20, 25, 50, 75 }.Select(n => PlayButton("randL" + n, game.transform)).ToArray();
+        game.randSpritesEnabled = game.randSpritesDisabled = new Sprite[8];
         foreach (string line in new[] { "rows", "columns" })
         {
             Transform holder = new GameObject(line).transform;

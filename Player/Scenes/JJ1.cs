@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// JJ1's scene ("GameJJ"): twelve seats named rank then suit ("00" = JH ... "23" = KC), the suit
 /// rows (AH, AS, AD, AC: three seats each) and the rank columns (AJ, AQ, AK: four seats each), the
-/// chips, the two wheels (outer: 3 ranks, mid: 4 suits) and the card sprites of the result.
+/// chips, the random-bet buttons, the history rows, the two wheels (outer: 3 ranks, mid: 4 suits) and the card sprites of the result.
 /// </summary>
 static partial class Program
 {
@@ -29,11 +29,18 @@ static partial class Program
         for (int rank = 0; rank < 3; rank++)
             GroupJJ(game.columnButtonPanel, "A" + ranks[rank], false, rank, Enumerable.Range(0, 4).Select(suit => rank + "" + suit));
 
+        // The random-bet buttons "rand4".."rand10", one a count of GameJoker's randomBetValues.
+        game.randomButtons = new[] { 4, 6, 8, 10 }.Select(n => PlayButton("rand" + n, game.transform)).ToArray();
+        // The table's past draws: each row's card (rank and suit images) with its time, and its
+        // power spin image.
+        Transform history = Placeholder("history", game.transform).transform;
+        game.gamePlayHis = Enumerable.Range(0, 10).Select(i => Placeholder("row" + i, history).transform).ToArray();
+
         game.wheel.transform.Find("outerWheel").gameObject.AddComponent<SpinWheelnew>().stops = 3;
         game.wheel.transform.Find("midWheel").gameObject.AddComponent<SpinWheelnew>().stops = 4;
         game.CardValueI = Sprites("J", "Q", "K");
         game.CardSuiteI = Sprites("H", "S", "D", "C");
-        game.wheel.GetComponent<JJ1.WheelJJ>().powerValSprite.bonusSprites = Sprites("1x", "2x");
+        game.powerValSprite.bonusSprites = game.wheel.GetComponent<JJ1.WheelJJ>().powerValSprite.bonusSprites = Sprites("1x", "2x");
         game.windialog2X.GetComponent<Windialog2X>().powerSpinImages.bonusSprites = Sprites("1x", "2x");
         // The scene holds the game inactive until UIManager has taken it as its game and called
         // InitGame (UIManager.WaitForSceneLoad): the group buttons find the game through it in Start.

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The scene "RK1" (LC12_2, RASHI TIMER, room STW12_2): twelve seats named "1" to "12" (GameRK
-/// finds a seat by its name), the chip tray, the wheel's twelve slots and the sprites the result
+/// finds a seat by its name), the chip tray, the random-bet buttons, the wheel's twelve slots and the sprites the result
 /// and the history read by number - 1. The game root is saved inactive, so the seats register
 /// themselves in Start after InitGame has emptied the list.
 /// </summary>
@@ -27,6 +27,15 @@ static partial class Program
             RK1.BetChip_RK chip = Add<RK1.BetChip_RK>("chip" + v, game.betChipsController.transform);
             chip.chipValue = v;
             return chip;
+        }).ToArray();
+
+        // The random-bet buttons "rand4".."rand10", each holding how many seats it stakes: the
+        // counts of JJ1's twelve-seat board.
+        game.randomButton = new[] { 4, 6, 8, 10 }.Select(n =>
+        {
+            Button button = PlayButton("rand" + n, game.transform);
+            button.gameObject.AddComponent<RK1.RandomButton_RK>().totalButtons = n;
+            return button;
         }).ToArray();
 
         RK1.Wheel_RK wheel = game.wheelController.outerWheel;

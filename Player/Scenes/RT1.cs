@@ -4,8 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The scene "GameR" of RT1 (American roulette, room RT5): the table's cells, each holding a seat
-/// button "0".."36" or "37" (00) and its input field, the chip marker prefab, the chip tray and the
-/// bonus reel's stops.
+/// button "0".."36" or "37" (00) and its input field, the chip marker prefab, the chip tray, the
+/// past draws and the bonus reel's stops.
 /// </summary>
 static partial class Program
 {
@@ -63,6 +63,7 @@ static partial class Program
         }).ToArray();
         game.selectChipsSprites = values.Select(v => new Sprite { name = "chip" + v }).ToArray();
 
+        game.gamePlayHis = TextsDC("gamePlayHis", 10, game.transform);
         game.bonusSlot.pos = new[] { 0, -100, -200, -300, -400 };
         game.windialog2X.GetComponent<Windialog2X>().powerSpinImages.bonusSprites = Enumerable.Range(1, 5).Select(x => new Sprite { name = x + "X" }).ToArray();
         if (AudioManager.Instance.numberClips.Length < 38)

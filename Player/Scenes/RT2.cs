@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The scene "GameR6" of RT2 (European roulette, room RT6): the number cells "0".."36", the group
 /// bets (splits, streets, corners, lines, dozens, columns and even chances, each named by its kind
-/// and numbers), the chip marker prefab, the chip tray, the bonus reel's stops and the number calls.
+/// and numbers), the chip marker prefab, the chip tray, the past draws, the bonus reel's stops and the number calls.
 /// </summary>
 static partial class Program
 {
@@ -72,6 +72,7 @@ static partial class Program
             return betChip;
         }).ToArray();
 
+        game.historyTxt = TextsDC("historyTxt", 10, game.transform);
         game.bonusSlot.pos = new[] { 0, -100, -200, -300, -400 };
         game.GetComponent<AudioManager_RT>().numberClips = Enumerable.Range(0, 37).Select(n => new AudioClip { name = "number" + n }).ToArray();
     }

@@ -1,10 +1,11 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// TC1 ("GameTC"): the play buttons, the seat prefabs (number, stake, hover animator, input
 /// field), the triple panels and their tabs under "RightPanel", the chips, the row and column group
-/// buttons, the score card's slots and the bonus sprites the power spin shows.
+/// buttons, the random-bet buttons, the score card's slots and the bonus sprites the power spin shows.
 /// </summary>
 static partial class Program
 {
@@ -71,6 +72,12 @@ static partial class Program
                 group.number = n.ToString();
             }
         }
+
+        // The random-bet buttons, one a count of Game's sec2RandBetChips and sec3RandBetChips:
+        // "randL5".."randL75" on the doubles, "randR5".."randR100" on the open triple tab.
+        game.secLeftRandom = new[] { 5, 10, 15, 20, 25, 50, 75 }.Select(n => PlayButton("randL" + n, game.transform)).ToArray();
+        game.secRightRandom = new[] { 5, 10, 15, 20, 25, 50, 100 }.Select(n => PlayButton("randR" + n, game.transform)).ToArray();
+        game.randSpritesEnabled = game.randSpritesDisabled = new Sprite[8];
 
         game.scoreCard.gamePlayHis = new Text[18];
         game.scoreCard.spinTime = new Text[6];

@@ -419,11 +419,12 @@ namespace RK1
             ChangeState(GameState.INITIATED);
         }
         /// <summary>
-        /// Appends without clearing, so each INITIATED adds another run of "0" to "9" to the list.
+        /// Appends without clearing, so each INITIATED adds another run of the seat numbers
+        /// (InitSingleButtons: "1" to "12") to the list.
         /// </summary>
         void InitSecBetSlots()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 1; i <= betButtonsList.Length; i++)
                 sectionSlots.Add(i.ToString());
         }
         void InitButtonPanels()

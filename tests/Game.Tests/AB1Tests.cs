@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Game AB1 (room AB1) from the start: a round with a row group bet and typed stakes on an
-    /// andar and a bahar seat, the printed ticket on a printer device, and stakes past the balance.
+    /// andar and a bahar seat, the printed ticket of tripled stakes on a printer device, and stakes past the balance.
     /// </summary>
     public class AB1Tests
     {
@@ -62,12 +62,15 @@ namespace Game.Tests
                 Open(s);
                 s.Do("click " + Game + "columns/7");
                 Stake(s, "andarBetContainer", "A7", 20);
+                // Triple takes every stake, the typed one too, to three times itself, once.
+                s.Do("click " + Game + "tripleUpBtn");
                 s.Do("click " + Game + "betBtn");
                 string msg = s.WaitText(Game + "txtMsg", t => t.StartsWith("YOUR BET HAS BEEN ACCEPTED WITH ID: "), 5);
                 string id = msg.Split(' ').Last();
                 s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + id), 5, "the ticket printed");
-                Assert.Contains("97  10", s.Printed);
-                Assert.Contains("A7  20", s.Printed);
+                Assert.Contains("97  30", s.Printed);
+                Assert.Contains("A7  60", s.Printed);
+                Assert.Equal("9640", s.Text("UIManager/header/balChipTxt"));
             }
             using (Session s = new Session(roundSeconds: 10).Start())
             {

@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// RT1 (American roulette, room RT5) plays its rounds from the start (job 7): chips typed on two
-    /// seats and a split placed, the result forced onto one of them, the win and the balance shown;
+    /// seats and a split placed, the result forced onto one of them, the win, the balance and the table's history shown;
     /// a ticket on a printer device; a stake past the balance refused.
     /// </summary>
     public class RT1Tests
@@ -48,6 +48,7 @@ namespace Game.Tests
                 string won = s.WaitText(Game + "winTxt", t => t == "1980.00" || t == "3960.00", 25);
                 int win = int.Parse(won.Split('.')[0]);
                 Assert.Equal("17", s.Text(Game + "resultTxt"));
+                Assert.Equal("17", s.Text(Game + "gamePlayHis/gamePlayHis0"));
                 Assert.Equal(win.ToString(), s.Text(Game + (win == 1980 ? "winDialog/winTxt" : "windialog2X/totalWinAmout")));
                 Assert.Equal((9920 + win) + ".00", s.Text(Game + "Balance"));
                 Assert.Equal((9920 + win).ToString(), s.Text("UIManager/header/balChipTxt"));

@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// TC1 ("TRIPLE CHANCE TIMER", job 7): a round from the lobby tile on a normal device, a saved
-    /// and printed ticket on a printer device, and a stake past the balance refused.
+    /// and printed ticket with random bets on a printer device, and stakes past the balance refused.
     /// </summary>
     public class TC1Tests
     {
@@ -65,12 +65,14 @@ namespace Game.Tests
                 s.Do("type 8/input 20");
                 s.Do("click chip10");
                 s.Do("click row2");
+                // Ten random triples of the open tab at the selected chip.
+                s.Do("click randR10");
                 s.Do("click GameTC/betBtn");
                 string msg = s.WaitText("GameCanvas/GameTC/txtMsg", t => t.StartsWith("YOUR BET HAS BEEN ACCEPTED WITH ID: "), 10);
                 string id = msg.Substring("YOUR BET HAS BEEN ACCEPTED WITH ID: ".Length);
-                Assert.Equal("9880", s.Text("UIManager/header/balChipTxt"));
+                Assert.Equal("9780", s.Text("UIManager/header/balChipTxt"));
                 Assert.Contains("Ticket ID : " + id, s.Printed);
-                Assert.Contains("Total Play : 120", s.Printed);
+                Assert.Contains("Total Play : 220", s.Printed);
             }
         }
 
@@ -87,6 +89,10 @@ namespace Game.Tests
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR", s.Text("UIManager/alertDialog/messageTxt"));
                 Assert.Equal("0", s.Text("GameCanvas/GameTC/txtInPlay"));
                 Assert.Equal("50", s.Text("UIManager/header/balChipTxt"));
+                // Ten random doubles: the five that the balance covers are staked, the rest refused.
+                s.Do("click randL10");
+                Assert.Equal("50", s.Text("GameCanvas/GameTC/txtInPlay"));
+                Assert.Equal("0", s.Text("UIManager/header/balChipTxt"));
             }
         }
     }
