@@ -1,11 +1,11 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// AB1's scene: the bet slot prefabs (win marker, number, stake and typed-entry field, in the child
-/// order BetButtonAB reads), the chip picker, the play and random-bet buttons, the row and column group buttons "0".."9", the ten
-/// history rows and the power spin sprites of the history and the 2X dialog.
+/// order BetButtonAB reads), the chip picker, the play and random-bet buttons, the row and column
+/// group buttons "0".."9", the ten history rows and the power spin sprites of the history and the
+/// 2X dialog.
 /// </summary>
 static partial class Program
 {
@@ -26,7 +26,7 @@ static partial class Program
         game.tripleUpBtn = PlayButton("tripleUpBtn", game.transform);
         game.betBtn = PlayButton("betBtn", game.transform);
         // The random-bet buttons "randL5".."randL75", one a count of GameAB's sec2RandBetChips.
-        game.secLeftRandom = new[] { 5, 10, 15, 20, 25, 50, 75 }.Select(n => PlayButton("randL" + n, game.transform)).ToArray();
+        game.secLeftRandom = RandomButtons("randL", game.transform, 5, 10, 15, 20, 25, 50, 75);
         game.randSpritesEnabled = game.randSpritesDisabled = new Sprite[8];
         foreach (string line in new[] { "rows", "columns" })
         {

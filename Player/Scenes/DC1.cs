@@ -1,10 +1,10 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// DC1's scene: the bet slot prefabs (stake, label, hover animator and typed-entry field, in the
-/// child order BetButtonDC reads), the chip picker, the random-bet buttons, the history texts and the 2X dialog's sprites.
+/// child order BetButtonDC reads), the chip picker, the random-bet buttons, the history texts and
+/// the 2X dialog's sprites.
 /// </summary>
 static partial class Program
 {
@@ -19,7 +19,7 @@ static partial class Program
         chip.chips = 10;
         game.selectedChip = new[] { chip.gameObject };
         // The random-bet buttons "randL5".."randL75", one a count of GameDC's sec2RandBetChips.
-        game.secLeftRandom = new[] { 5, 10, 15, 20, 25, 50, 75 }.Select(n => PlayButton("randL" + n, game.transform)).ToArray();
+        game.secLeftRandom = RandomButtons("randL", game.transform, 5, 10, 15, 20, 25, 50, 75);
         game.randSpritesEnabled = game.randSpritesDisabled = new Sprite[8];
         game.gamePlayHis = TextsDC("gamePlayHis", 12, game.transform);
         game.spinTime = TextsDC("spinTime", 12, game.transform);

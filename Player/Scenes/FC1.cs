@@ -5,8 +5,8 @@ using FC1;
 
 /// <summary>
 /// FC1 ("52 CARDS TIMER", scene GameFC): the game builds its 52 seats from its button prefab (the
-/// scene stand-in gives the prefab its parts); the suit sprites, the chip row, the random-bet buttons and a
-/// few score card slots are set here.
+/// scene stand-in gives the prefab its parts); the suit sprites, the chip row, the random-bet
+/// buttons and a few score card slots are set here.
 /// </summary>
 static partial class Program
 {
@@ -24,7 +24,7 @@ static partial class Program
             return chip;
         }).ToArray();
         // The random-bet buttons "rand5".."rand20", one a count of GameFC's randomBetValues.
-        game.randButton = new[] { 5, 10, 15, 20 }.Select(n => PlayButton("rand" + n, game.transform)).ToArray();
+        game.randButton = RandomButtons("rand", game.transform, 5, 10, 15, 20);
         game.scoreCard.gamehistoryObjs = Enumerable.Range(1, 5).Select(i =>
         {
             Transform slot = Add<Image>("slot" + i, game.scoreCard.transform).transform;

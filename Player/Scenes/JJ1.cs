@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// JJ1's scene ("GameJJ"): twelve seats named rank then suit ("00" = JH ... "23" = KC), the suit
 /// rows (AH, AS, AD, AC: three seats each) and the rank columns (AJ, AQ, AK: four seats each), the
-/// chips, the random-bet buttons, the history rows, the two wheels (outer: 3 ranks, mid: 4 suits) and the card sprites of the result.
+/// chips, the random-bet buttons, the history rows, the two wheels (outer: 3 ranks, mid: 4 suits)
+/// and the card sprites of the result.
 /// </summary>
 static partial class Program
 {
@@ -30,7 +31,7 @@ static partial class Program
             GroupJJ(game.columnButtonPanel, "A" + ranks[rank], false, rank, Enumerable.Range(0, 4).Select(suit => rank + "" + suit));
 
         // The random-bet buttons "rand4".."rand10", one a count of GameJoker's randomBetValues.
-        game.randomButtons = new[] { 4, 6, 8, 10 }.Select(n => PlayButton("rand" + n, game.transform)).ToArray();
+        game.randomButtons = RandomButtons("rand", game.transform, 4, 6, 8, 10);
         // The table's past draws: each row's card (rank and suit images) with its time, and its
         // power spin image.
         Transform history = Placeholder("history", game.transform).transform;

@@ -4,9 +4,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The scene "RK1" (LC12_2, RASHI TIMER, room STW12_2): twelve seats named "1" to "12" (GameRK
-/// finds a seat by its name), the chip tray, the random-bet buttons, the wheel's twelve slots and the sprites the result
-/// and the history read by number - 1. The game root is saved inactive, so the seats register
-/// themselves in Start after InitGame has emptied the list.
+/// finds a seat by its name), the chip tray, the random-bet buttons, the wheel's twelve slots and
+/// the sprites the result and the history read by number - 1. The game root is saved inactive, so
+/// the seats register themselves in Start after InitGame has emptied the list.
 /// </summary>
 static partial class Program
 {

@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The scene "GameR6" of RT2 (European roulette, room RT6): the number cells "0".."36", the group
 /// bets (splits, streets, corners, lines, dozens, columns and even chances, each named by its kind
-/// and numbers), the chip marker prefab, the chip tray, the past draws, the bonus reel's stops and the number calls.
+/// and numbers), the chip marker prefab, the chip tray, the past draws, the bonus reel's stops and
+/// the number calls.
 /// </summary>
 static partial class Program
 {

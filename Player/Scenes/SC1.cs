@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,8 +5,8 @@ using UnityEngine.UI;
 /// The 16-card scene (GameSC): seats "00".."33" (rank A, J, Q, K, then suit H, S, D, C) under the
 /// bet button container, each with its card (child 1) for the win animation; the row groups (one suit
 /// over the ranks: AH, AS, AD, AC) and column groups (one rank over the suits: AA, AJ, AQ, AK); the
-/// chip row; the random-bet buttons; the score card's slots. The name (printed on tickets) and the room id mark ("SC", the
-/// 16-card mark GameFC writes as literals) are the scene's.
+/// chip row; the random-bet buttons; the score card's slots. The name (printed on tickets) and the
+/// room id mark ("SC", the 16-card mark GameFC writes as literals) are the scene's.
 /// </summary>
 static partial class Program
 {
@@ -64,7 +63,7 @@ static partial class Program
             game.betChipsController.betChips = chips;
 
             // The random-bet buttons "rand4".."rand10", one a count of GameSC's randomBetValues.
-            game.randButton = new[] { 4, 6, 8, 10 }.Select(n => PlayButton("rand" + n, game.transform)).ToArray();
+            game.randButton = RandomButtons("rand", game.transform, 4, 6, 8, 10);
 
             game.scoreCard.rankNames = ranks;
             game.scoreCard.gamehistoryObjs = new Transform[10];

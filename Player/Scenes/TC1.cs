@@ -22,6 +22,14 @@ static partial class Program
         return button;
     }
 
+    /// <summary>
+    /// A game's random-bet buttons, one a count of seats, named prefix + count.
+    /// </summary>
+    static Button[] RandomButtons(string prefix, Transform parent, params int[] counts)
+    {
+        return counts.Select(n => PlayButton(prefix + n, parent)).ToArray();
+    }
+
     static partial void BuildTC1(TC1.Game game)
     {
         game.betBtn = PlayButton("betBtn", game.transform);
@@ -75,8 +83,8 @@ static partial class Program
 
         // The random-bet buttons, one a count of Game's sec2RandBetChips and sec3RandBetChips:
         // "randL5".."randL75" on the doubles, "randR5".."randR100" on the open triple tab.
-        game.secLeftRandom = new[] { 5, 10, 15, 20, 25, 50, 75 }.Select(n => PlayButton("randL" + n, game.transform)).ToArray();
-        game.secRightRandom = new[] { 5, 10, 15, 20, 25, 50, 100 }.Select(n => PlayButton("randR" + n, game.transform)).ToArray();
+        game.secLeftRandom = RandomButtons("randL", game.transform, 5, 10, 15, 20, 25, 50, 75);
+        game.secRightRandom = RandomButtons("randR", game.transform, 5, 10, 15, 20, 25, 50, 100);
         game.randSpritesEnabled = game.randSpritesDisabled = new Sprite[8];
 
         game.scoreCard.gamePlayHis = new Text[18];
