@@ -254,12 +254,12 @@ namespace ABC1
                     case GroupBetType.ANDAR:
                     case GroupBetType.BAHAR:
                         transform.GetChild(2).GetChild(0).GetComponent<Text>().text = chip.ToString();
-                        transform.GetChild(2).GetChild(1).gameObject.SetActive(false);
+                        transform.GetChild(2).GetChild(1).gameObject.SetActive(true);
                         transform.GetChild(2).GetChild(1).GetChild(0).GetComponent<Text>().text = chip.ToString();
                         break;
                     default:
                         transform.GetChild(1).GetChild(0).GetComponent<Text>().text = chip.ToString();
-                        transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
+                        transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
                         transform.GetChild(1).GetChild(1).GetChild(0).GetComponent<Text>().text = chip.ToString();
                         break;
                 }

@@ -35,6 +35,8 @@ namespace Game.Tests
                 s.Do("click " + Game + "BAHAR");
                 Assert.Equal("250", s.Text(Game + "txtInPlay"));
                 Assert.Equal("9750", s.Text(Game + "balanceTxt"));
+                Assert.Equal("50", s.Text(Game + "BAHAR/label/chip/amount"));
+                Assert.True(s.IsActive(Game + "BAHAR/label/chip"));
 
                 s.WaitText(Game + "winDialog/winTxt", t => t == "1500.00", 25);
                 s.WaitText(Game + "winTxt", t => t == "1500", 10);
