@@ -54,8 +54,8 @@ namespace ABC2
 
             viewHistory.onClick.RemoveAllListeners();
             viewHistory.onClick.AddListener(OnHistoryPressed);
-            // This listener is added without removing old ones, so each Init adds another refresh
-            // handler.
+            // Old listeners are removed first, so each Init leaves a single refresh handler.
+            refreshBtn.onClick.RemoveAllListeners();
             refreshBtn.onClick.AddListener(OnHistoryPressed);
             historyPageControl.EnableBlocker(false);
             historyPageControl.RemoveListeners();
@@ -74,6 +74,14 @@ namespace ABC2
 
             string from = gamehistory0.date;
             string to = gamehistory1.date;
+            if(from == string.Empty)
+            {
+                from = timeSpan.TotalMilliseconds.ToString("####");
+            }
+            if(to == string.Empty)
+            {
+                to = timeSpan.TotalMilliseconds.ToString("####");
+            }
 
             Debug.Log(from+" "+to);
             // The offset and page change only while the page stays within 1 to totalPages; the
@@ -124,11 +132,12 @@ namespace ABC2
                 to = timeSpan.TotalMilliseconds.ToString("####");
             }
             int offset = 0;
-            gameHistoryLoadingPanel.SetActive(false);
+            gameHistoryLoadingPanel.SetActive(true);
             string TIME = timeSpan.TotalMilliseconds.ToString("####");
             string url = "https://cp.gamehistory.example/history/index?username="+Aptitude.GameController.Instance.userName+"&game=ABC1&fromDate="+from+"&toDate="+to+"&time="+TIME+"&offset="+offset;
             // Every new query starts again on page 1 with offset 0.
             currentpageNumber=1;
+            currentOffset=0;
             WWW urlUpdate = new WWW(url);
 
             gameObject.SetActive(true);
@@ -153,6 +162,7 @@ namespace ABC2
                 {
                     yield return null;
                 }
+                try {
                 string jsonData_S = jsonData(url);
                 JsonData data1 = JsonMapper.ToObject(jsonData_S);
                 
@@ -242,8 +252,8 @@ namespace ABC2
                     GameUtil.GameHistory gh = new GameUtil.GameHistory(gID, (float)pCs, wCs, claimedd, tId, betS, betD, betT, LN, PSV,drawTime,ticketTime, canceled, comm, groupBets, hasBonus, sPoint, ePoint);
                     Aptitude.GameController.Instance.gameHistory.Add(gh);
                 }
-                // With one entry or none, both page buttons stay disabled.
-                if(Aptitude.GameController.Instance.gameHistory.Count>1){
+                // With no entries, both page buttons stay disabled.
+                if(Aptitude.GameController.Instance.gameHistory.Count>0){
                     if(currentpageNumber == 1 && totalPages > 1)
                     {
                         historyPageControl.decreaseBtn.interactable=false;
@@ -270,6 +280,12 @@ namespace ABC2
                 historyPageControl.blocker.SetActive(false);
                 viewHistory.interactable=true;
                 PrepareGameHistory();
+                } catch (System.Exception e) {
+                    Debug.LogException(e);
+                    historyPageControl.blocker.SetActive(false);
+                    viewHistory.interactable=true;
+                    gameHistoryLoadingPanel.SetActive(false);
+                }
         }
 
         private void PrepareGameHistory()

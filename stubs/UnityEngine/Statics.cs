@@ -12,6 +12,11 @@ namespace UnityEngine
             Write("[log] ", message);
         }
 
+        public static void LogException(Exception exception)
+        {
+            Messages.LogException(exception, null, "Debug.LogException");
+        }
+
         internal static void Error(object message)
         {
             Write("[error] ", message);
