@@ -37,7 +37,7 @@ namespace ABC2
             SFSObject so = new SFSObject();
             long ticketId = 0;
             // Only a ticket from the spin in progress can be cancelled; otherwise a failure
-            // message is shown, yet the request still goes out with ticket id 0.
+            // message is shown and no request is sent.
             if (this.spinId.ToString() == GameController.Instance.spinID)
             {
                 long.TryParse(this.ticketID.ToString(), out ticketId);
@@ -45,6 +45,7 @@ namespace ABC2
             else
             {
                 gameS.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                return;
             }
             so.PutLong("ticket_id", ticketId);
             so.PutUtfString("cmd", "delete");
