@@ -11,6 +11,8 @@ namespace ABC2{
 		/// then hides it after three seconds.
 		/// </summary>
 		public void SetWinData(float winChips){
+			CancelInvoke("DisablePanel");
+			LeanTween.cancel(gameObject);
 			gameObject.SetActive(true);
 			transform.localScale = new Vector3(0,0,0);
 

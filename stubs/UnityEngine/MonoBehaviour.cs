@@ -50,6 +50,11 @@ namespace UnityEngine
             Invokes.Cancel(this, null);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Invokes.Cancel(this, methodName);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);
