@@ -352,6 +352,7 @@ namespace Aptitude
             }
 
             string data = jsonData(url);
+            url.Dispose();
             // The body is expected to be a JSON array of ticket objects. A failed request or a
             // non-array body makes the loop below throw inside the coroutine, and gameHistory is
             // then left as it was before.
