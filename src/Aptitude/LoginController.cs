@@ -61,8 +61,7 @@ namespace Aptitude
             Application.runInBackground = true;
 
 
-            // These handlers are added on every Start and never removed in this class, so a second
-            // instance would handle each event twice.
+            // These handlers are added on every Start and removed in OnDestroy.
             SFSConnect.Instance.onConnection       += OnConnection;
             SFSConnect.Instance.onConnectionLost   += OnConnectionLost;
             SFSConnect.Instance.onLogout           += OnLogout;
@@ -116,9 +115,8 @@ namespace Aptitude
                 }
             }
 
-            // Enter sends a login request from any state, including while the inputs are disabled
-            // before connecting.
-            if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || Input.GetKeyDown("enter"))
+            // Enter sends a login request only while the login button is enabled.
+            if (loginButton.interactable && (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || Input.GetKeyDown("enter")))
             {
                 OnLoginButtonClick();
             }
@@ -129,6 +127,23 @@ namespace Aptitude
             // Focus to the name input field
             nameInput.Select();
             nameInput.ActivateInputField();
+        }
+
+        void OnDestroy()
+        {
+            SFSConnect.Instance.onConnection       -= OnConnection;
+            SFSConnect.Instance.onConnectionLost   -= OnConnectionLost;
+            SFSConnect.Instance.onLogout           -= OnLogout;
+            SFSConnect.Instance.onUDPInitSuccess   -= OnUDPInitSuccess;
+            SFSConnect.Instance.onUDPInitFailure   -= OnUDPInitFailure;
+
+            SFSConnect.Instance.onError            -= ShowErrorAndMsg;
+            SFSConnect.Instance.onLoginError       -= OnLoginError;
+            SFSConnect.Instance.onLoginSuccess     -= OnLoginSuccess;
+            SFSConnect.Instance.onLobbyDataRecieved-= OnLobbyDataRecieved;
+            SFSConnect.Instance.onRoomJoined       -= OnRoomJoined;
+            SFSConnect.Instance.onConStatusUpdate  -= OnUpdateConnectionStatus;
+            SFSConnect.Instance.onUserLeaveRoom    -= OnUserLeaveRoom;
         }
 
         /// <summary>
@@ -341,10 +356,10 @@ namespace Aptitude
             GameController.Instance.userName = username;
 
             // The balance arrives as text and may hold a fraction; the cast truncates toward zero,
-            // so "1250.75" shows as 1250 and "-0.5" as 0. float.Parse follows the current culture
+            // so "1250.75" shows as 1250 and "-0.5" as 0. float.Parse uses the invariant culture
             // and throws on malformed input.
-            UIManager.Instance.header.balChipTxt.text = ((int)float.Parse(balance)).ToString();
-            GameController.Instance.playerBalance = (int)float.Parse(balance);
+            UIManager.Instance.header.balChipTxt.text = ((int)float.Parse(balance, System.Globalization.CultureInfo.InvariantCulture)).ToString();
+            GameController.Instance.playerBalance = (int)float.Parse(balance, System.Globalization.CultureInfo.InvariantCulture);
 
             UIManager.Instance.UpdateSelectedDeviceType(dConfig);
         }
