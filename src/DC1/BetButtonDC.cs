@@ -125,7 +125,11 @@ namespace DC1
 				else
 				{
 					Debug.Log(chipData);
-					int amount = int.Parse(chipData);
+					int amount;
+					if(!int.TryParse(chipData, out amount))
+					{
+						return;
+					}
 
 					gameS.SendBetRequest(this.gameObject.name ,amount, OnError );
 
