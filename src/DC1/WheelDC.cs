@@ -18,6 +18,7 @@ namespace DC1
         public bool firstRun;
         bool previousPowerSpin;
         int previousPowerValue;
+        Vector3? resultScale;
         public ParticleSystem coinPS { get; set; }
         GameDC gameS
         {
@@ -88,6 +89,7 @@ namespace DC1
             // the image are placed again.
             LeanTween.cancel(powerSpinImg.GetComponent<RectTransform>());
             LeanTween.cancel(gameS.Result.gameObject);
+            if (resultScale.HasValue) gameS.Result.transform.localScale = resultScale.Value;
             if (GameController.Instance.playerBonus)
             {
                 powerSpinImg.gameObject.SetActive(true);
@@ -121,6 +123,8 @@ namespace DC1
                     powerSpinImg.color = new Color32(255, 255, 255, 0);
                     LeanTween.cancel(powerSpinImg.GetComponent<RectTransform>());
                     LeanTween.cancel(gameS.Result.gameObject);
+                    if (resultScale.HasValue) gameS.Result.transform.localScale = resultScale.Value;
+                    else resultScale = gameS.Result.transform.localScale;
                     // Result pulses between its scale and zero, and the image between transparent
                     // and opaque, 1 s each way. With int.MaxValue loops this lasts until
                     // cancelled.
@@ -147,6 +151,7 @@ namespace DC1
             powerSpinImg.color = new Color32(255, 255, 255, 255);
 
             LeanTween.cancel(gameS.Result.gameObject);
+            if (resultScale.HasValue) gameS.Result.transform.localScale = resultScale.Value;
             if (GameController.Instance.playerBonus)
             {
                 gameS.Result.transform.localPosition = new Vector3(0, 15, 0);
