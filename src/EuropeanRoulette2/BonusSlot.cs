@@ -59,6 +59,7 @@ namespace EuropeanRoulette2{
 		/// </summary>
 		public void Reset(){
 			LeanTween.cancel(gameObject);
+			stop=false;
 			transform.localPosition=new Vector3(transform.localPosition.x,defaultpos,transform.localPosition.z);
 		}
 
