@@ -254,9 +254,9 @@ public class Header: MonoBehaviour
         ClaimPopup.SetActive(false);
         androidBanner.SetActive(false);
         amuseTxt.gameObject.SetActive(false);
-        keyBtn.GetComponent<Image>().sprite = game2KeySprite;
+        keyBtn.GetComponent<Image>().sprite = game1EnableKeySprite;
         keyBtn.GetComponent<Button>().interactable = true;
-        welcomeImg.enabled = false;
+        welcomeImg.enabled = true;
         balance.GetComponent<Image>().sprite = game1BalSprite;
         balance.transform.localPosition = game1BalVector;
         keyBtn.transform.localPosition = game1KeyVector;
