@@ -79,7 +79,6 @@ namespace JJ1
         public void SelectChip(int chip)
         {
             AudioManager.Instance.PlayMusic(AudioManager.Music.CHIPS);
-            AudioManager.Instance.PlayMusic(AudioManager.Music.CHIPS);
             // Every child is reset in scale, but only children that are BetChips are deselected;
             // each BetChip's first child is assumed to be its spinning graphic.
             for (int i = 0, l = transform.parent.childCount; i < l; i++)
