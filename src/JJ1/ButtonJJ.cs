@@ -129,6 +129,7 @@ namespace JJ1
                             // recomputed after the group button has updated.
                             UIManager.Instance.game.GetComponent<GameJoker>().UpdateTotalBalanceGroup();
                         }
+                        parentName.RemoveAt(groupBetCount);
                     }
                  
                     lastChip = betHistory.LastOrDefault();
