@@ -147,8 +147,8 @@ public class WheelJJ : MonoBehaviour
         powerSpinImg.gameObject.SetActive(false);
         LeanTween.moveLocalY(powerSpinImg.gameObject, 50.0f, 0.1f).setOnComplete(() =>
         {
-            // This can show the image after the playerBonus check below has hidden it.
-            powerSpinImg.gameObject.SetActive(true);
+            // Shows the image only when the player has a bonus, matching the check below.
+            powerSpinImg.gameObject.SetActive(GameController.Instance.playerBonus);
         });
         LeanTween.alpha(powerSpinImg.gameObject, 1.0f, 0.1f);
         if (GameController.Instance.playerBonus)
