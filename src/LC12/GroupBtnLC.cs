@@ -93,9 +93,9 @@ namespace LC12
 
         void ClickBtn()
         {
-            // lastBet is set to the selected chip before the request. valueUpdates later subtracts
+            // lastBet is set to the current total before the request. valueUpdates later subtracts
             // lastBet from the new total to get the history entry.
-            lastBet = gameS.curChip;
+            lastBet = ChipValue;
             // The failure callback only maps known exceptions to status text. The bet display
             // changes when valueUpdates is called.
             gameS.SendBetArrayRequest(2, row, tab, _groupType.ToString(), OnError);
