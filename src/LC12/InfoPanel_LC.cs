@@ -133,7 +133,16 @@ namespace LC12
                 yield return null;
             }
 
+            if (!string.IsNullOrEmpty(url.error) || string.IsNullOrEmpty(url.text))
+            {
+                Debug.Log(url.error);
+                url.Dispose();
+                historyloadingpanel.SetActive(false);
+                yield break;
+            }
+
             var data = jsonData(url);
+            url.Dispose();
 
             JsonData JsonData = JsonMapper.ToObject(data);
             Aptitude.GameController.Instance.gameHistory.Clear();
@@ -237,11 +246,13 @@ namespace LC12
 
 
         /// <summary>
-        /// luckyNo is 1-based, so "1" maps to numberIcons[0]. It must be numeric and between 1 and
-        /// numberIcons.Length.
+        /// luckyNo is 1-based, so "1" maps to numberIcons[0]. It must be empty (no icon) or numeric
+        /// and between 1 and numberIcons.Length.
         /// </summary>
         Sprite LC12ResultProcess(string data)
         {
+            if (string.IsNullOrEmpty(data))
+                return null;
             return gameS.numberIcons[int.Parse(data) - 1];
         }
 

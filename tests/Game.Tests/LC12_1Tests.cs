@@ -4,7 +4,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// LC12_1 ("DUS KA DUM TIMER", room STW12) plays a round from the start (job 7), on a normal
-    /// and on a printer device (job 8), and refuses a stake past the balance.
+    /// and on a printer device (job 8), and refuses a stake past the balance; its info panel lists a
+    /// round not drawn yet (job 9).
     /// </summary>
     public class LC12_1Tests
     {
@@ -58,6 +59,21 @@ namespace Game.Tests
                 s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + ticket), 10, "the printed ticket");
                 Assert.Contains("Total Play : 40", s.Printed);
                 Assert.Equal("9960.00", s.Text(Game + "Balance"));
+            }
+        }
+
+        [Fact]
+        public void TheHistoryListsABetOfTheRoundNotDrawnYet()
+        {
+            using (Session s = Open("printer"))
+            {
+                s.Do("click " + Game + "chips/chip10");
+                s.Do("click " + Game + "seats/03");
+                s.Do("click " + Game + "betButton");
+                s.WaitText(Game + "txtMsg", t => t.StartsWith(Constants.TICKET_SAVED), 10);
+                s.Do("call " + Game + " GameLC12.InfoBtnPressed");
+                s.WaitUntil(() => !s.IsActive(Game + "infoPanel/historyloadingpanel"), 10, "the history");
+                Assert.Equal("10", s.Text(Game + "infoPanel/playTotalT"));
             }
         }
 
