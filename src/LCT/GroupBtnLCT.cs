@@ -207,7 +207,7 @@ namespace LCT
 
                         // Without group chip history, the seat's own last bet is used;
                         // LastOrDefault gives 0 when that history is empty.
-                        int valueOfClickedBtn = connectedButtonSettings.betHistory.LastOrDefault();
+                        int valueOfClickedBtn = connectedButtonSettings != null ? connectedButtonSettings.betHistory.LastOrDefault() : 0;
 
                         ISFSObject newObj = new SFSObject();
                         newObj.PutText("seat", NameOfChildBtns);
