@@ -131,6 +131,12 @@ namespace LCT
             {
                 yield return null;
             }
+            if (!string.IsNullOrEmpty(url.error))
+            {
+                Debug.Log(url.error);
+                historyloadingpanel.SetActive(false);
+                yield break;
+            }
             string data = jsonData(url);
 
 
@@ -260,8 +266,8 @@ namespace LCT
             double playChips = 0, won = 0, endP = 0;
             Vector2 gameItemSize = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
             Debug.Log("count: " + gameHistoryList.Count);
-            // Content height is 50 × (count + count × 10), so 4 records give 2200.
-            gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(gameItemSize.x, gameItemSize.y * (gameHistoryList.Count + gameHistoryList.Count * 10));
+            // Content height is (50 + 10) × count, so 4 records give 240.
+            gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(gameItemSize.x, (gameItemSize.y + 10) * gameHistoryList.Count);
 
             foreach (GameUtil.GameHistory records in gameHistoryList)
             {
