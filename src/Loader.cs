@@ -126,14 +126,14 @@ public class Loader : MonoBehaviour {
 
         WWW www = new WWW(versionUrl);
 
-        // Yields one frame per loop until the request finishes, so the check below always takes
-        // the isDone branch.
+        // Yields one frame per loop until the request finishes, so the check below takes the
+        // isDone branch unless the request reported an error.
         while (!www.isDone)
         {
             yield return null;
         }
 
-        if (www.isDone)
+        if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             data = jsonData(www);
         }
@@ -141,10 +141,24 @@ public class Loader : MonoBehaviour {
         {
             Debug.Log("Error Connecting to server");
         }
+        www.Dispose();
 
         // D is the version field compared below; P and M are read in the same mapping but not used
         // here.
-        VersionObject v = SFSLitJson.JsonMapper.ToObject<VersionObject>(data);
+        VersionObject v = null;
+        try
+        {
+            v = SFSLitJson.JsonMapper.ToObject<VersionObject>(data);
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e.Message);
+        }
+        if (v == null)
+        {
+            UpdateProgressText("Error Connecting to server");
+            yield break;
+        }
 
         // Any difference, not only an older local build, stops the load and shows the update
         // dialog instead of the scene.

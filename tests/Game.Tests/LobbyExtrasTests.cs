@@ -5,7 +5,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The bulletin board, the tutorial and the updater (jobs 11-13).
+    /// The bulletin board, the tutorial and the updater (jobs 11-13); a boot that cannot reach the
+    /// version service (job 1).
     /// </summary>
     public class LobbyExtrasTests
     {
@@ -41,6 +42,16 @@ namespace Game.Tests
                 s.WaitActive("UIManager/lobby", 15);
                 Assert.False(s.IsActive("UIManager/lobby/tutorialManager"));
                 Assert.Contains("\\u0022tutorailPlayed\\u0022:10", File.ReadAllText(s.PlayerPrefsFile));
+            }
+        }
+
+        [Fact]
+        public void ABootWithoutTheServerSaysSo()
+        {
+            using (Session s = new Session())
+            {
+                s.Server.Stop();
+                s.Start().WaitText("Loader/progressText", t => t == "Error Connecting to server", 15);
             }
         }
 
