@@ -95,7 +95,7 @@ namespace RK1
 
             historyloadingpanel.SetActive(true);
 
-                string url = "https://games.example/api/gameHistoryREST/index?username=" + GameController.Instance.userName+"&gameName="+gameS.gameID;
+                string url = "https://games.example/api/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName)+"&gameName="+gameS.gameID;
             Debug.Log(url);
                 WWW www = new WWW(url);
                 StartCoroutine(LoadData(www));
@@ -130,7 +130,16 @@ namespace RK1
             while (!url.isDone)
                 yield return null;
 
+            if (!string.IsNullOrEmpty(url.error))
+            {
+                Debug.Log(url.error);
+                url.Dispose();
+                historyloadingpanel.SetActive(false);
+                yield break;
+            }
+
             string data = jsonData(url);
+            url.Dispose();
 
             JsonData itemData = JsonMapper.ToObject(data);
             GameController.Instance.gameHistory.Clear();
@@ -184,7 +193,7 @@ namespace RK1
                 {
                     seatNo = (string)historyItems[i]["bets"][j]["seatNo"];
                     chips = (int)historyItems[i]["bets"][j]["chips"];
-                    prize = (double)historyItems[i]["bets"][j]["prize"];
+                    prize = historyItems[i]["bets"][j]["prize"].IsInt ? (int)historyItems[i]["bets"][j]["prize"] : (double)historyItems[i]["bets"][j]["prize"];
 
                     Bets bet = new Bets(seatNo, chips, prize);
                     // Bets are grouped by seatNo length; lengths other than 1 to 3 are not kept.

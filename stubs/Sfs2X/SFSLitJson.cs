@@ -42,6 +42,7 @@ namespace SFSLitJson
         public int Count { get { return inner.Count; } }
         public bool IsArray { get { return inner.IsArray; } }
         public bool IsObject { get { return inner.IsObject; } }
+        public bool IsInt { get { return inner.IsInt; } }
 
         public static explicit operator int(JsonData d) { return (int)d.inner; }
         public static explicit operator long(JsonData d) { return (long)d.inner; }
