@@ -240,8 +240,10 @@ namespace RT1 {
                 }
                 else {
                     Debug.Log(chipData);
-                    // int.Parse throws on text that is not a whole number.
-                    int chip = int.Parse(chipData);
+                    // Text that is not a whole number is ignored.
+                    int chip;
+                    if (!int.TryParse(chipData, out chip))
+                        return;
 
                     gameS.SendBetRequest(this.gameObject.name, chip, OnError);
                 }
