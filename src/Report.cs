@@ -151,17 +151,23 @@ public class Report : MonoBehaviour
         {
             yield return null;
         }
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            reportViewBtn.interactable = true;
+            infoPanel.ReportBtn.interactable = true;
+            yield break;
+        }
         data = jsonDataParse(url);
         print(url.url);
 
         //filling report details
         JsonData jsData = JsonMapper.ToObject(data);
-        double pCs = (double)jsData["playedChips"];
-        double wCs = (double)jsData["winChips"];
-        double claimedC = (double)jsData["claimedChips"];
-        double unclaimedC = (double)jsData["unClaimedChips"];
-        double comm = (double)jsData["stokezPoints"];
-        double ntp = (double)jsData["ntp"]; 
+        double pCs = double.Parse(jsData["playedChips"].ToString());
+        double wCs = double.Parse(jsData["winChips"].ToString());
+        double claimedC = double.Parse(jsData["claimedChips"].ToString());
+        double unclaimedC = double.Parse(jsData["unClaimedChips"].ToString());
+        double comm = double.Parse(jsData["stokezPoints"].ToString());
+        double ntp = double.Parse(jsData["ntp"].ToString()); 
 
         PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntp);
         reportViewBtn.interactable = true;
