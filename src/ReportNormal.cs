@@ -103,19 +103,34 @@ public class ReportNormal : MonoBehaviour
         {
             yield return null;
         }
-        data = jsonDataParse(url);
-        print(url.url);
+        try
+        {
+            data = jsonDataParse(url);
+            print(url.url);
 
-        //filling report details
-        JsonData jsData = JsonMapper.ToObject(data);
-        double pCs = (double)jsData["playedChips"];
-        double wCs = (double)jsData["winChips"];
-        double claimedC = (double)jsData["claimedChips"];
-        double unclaimedC = (double)jsData["unClaimedChips"];
-        double comm = (double)jsData["stokezPoints"];
-        double ntpC = (double)jsData["ntp"];
-        PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntpC);
-        reportViewBtn.interactable = true;
+            //filling report details
+            JsonData jsData = JsonMapper.ToObject(data);
+            double pCs = ToDouble(jsData["playedChips"]);
+            double wCs = ToDouble(jsData["winChips"]);
+            double claimedC = ToDouble(jsData["claimedChips"]);
+            double unclaimedC = ToDouble(jsData["unClaimedChips"]);
+            double comm = ToDouble(jsData["stokezPoints"]);
+            double ntpC = ToDouble(jsData["ntp"]);
+            PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntpC);
+        }
+        finally
+        {
+            url.Dispose();
+            reportBtn.interactable = true;
+            reportViewBtn.interactable = true;
+        }
+    }
+
+    private double ToDouble(JsonData d)
+    {
+        if (d.IsInt) return (int)d;
+        if (d.IsLong) return (long)d;
+        return (double)d;
     }
     /// <summary>
     /// Maps 0 to 3 to room codes. Any other index gives an empty string.

@@ -43,6 +43,7 @@ namespace SFSLitJson
         public bool IsArray { get { return inner.IsArray; } }
         public bool IsObject { get { return inner.IsObject; } }
         public bool IsInt { get { return inner.IsInt; } }
+        public bool IsLong { get { return inner.IsLong; } }
 
         public static explicit operator int(JsonData d) { return (int)d.inner; }
         public static explicit operator long(JsonData d) { return (long)d.inner; }
