@@ -25,6 +25,7 @@ public class Result : MonoBehaviour
      public void AlterPlayerScale(float scaleValue, float initMagnitude,float scalingDuration)
     {
          Vector3 newSize = new Vector3(initMagnitude + scaleValue,initMagnitude +scaleValue,initMagnitude + scaleValue);
+         scaleStep = Time.deltaTime / scalingDuration;
          // Moves only one scaleStep fraction of the way to initMagnitude + scaleValue per call,
          // e.g. 1 + 0.5 gives a target of 1.5 on every axis.
          transform.localScale = Vector3.Lerp(transform.localScale, newSize,scaleStep);
