@@ -96,7 +96,11 @@ namespace STW1
                 else
                 {
 
-                    int chipVal = int.Parse(chipData);
+                    int chipVal;
+                    if (!int.TryParse(chipData, out chipVal))
+                    {
+                        return;
+                    }
                     gameS.SendBetRequest(gameObject.name, chipVal, OnError);
                 }
             }
