@@ -153,6 +153,7 @@ namespace STW1
 			animator.StopPlayback ();
 
 			gameS.result.gameObject.SetActive(true);
+			LeanTween.cancel(gameS.result.gameObject);
 			LeanTween.scale(gameS.result.gameObject,new Vector3(0f,0f,0f),1f).setLoopPingPong(int.MaxValue);
 			LeanTween.alpha(powerSpinImg.GetComponent<RectTransform>(),1f,1f).setLoopPingPong(int.MaxValue);
 		}
