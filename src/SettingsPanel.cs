@@ -142,10 +142,10 @@ public class SettingsPanel : MonoBehaviour
 
         if (deviceType=="D"||deviceType== "P")
         {
-            gameDeviceType.value = deviceType=="D"? 0 :1;
+            gameDeviceType.SetValueWithoutNotify(deviceType=="D"? 0 :1);
             UIManager.Instance.printerGame = (deviceType=="P");
         }
-        timerType.value = spinType=="2"? 0 :1;
+        timerType.SetValueWithoutNotify(spinType=="2"? 0 :1);
         UIManager.Instance.gameTimerIndex = (spinType == "2")?2:4 ;
     }
 }

@@ -152,6 +152,12 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
+
+        /// <summary>Sets the value without raising onValueChanged.</summary>
+        public void SetValueWithoutNotify(float input)
+        {
+            current = Mathf.Clamp(input, minValue, maxValue);
+        }
     }
 
     public class ScrollRect : UIBehaviour { }
