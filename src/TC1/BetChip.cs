@@ -47,9 +47,9 @@ namespace TC1
         public new void OnPointerExit(PointerEventData eventData)
         {
             base.OnPointerExit(eventData);
-            // Exit resets the scale even on a selected chip, dropping the 1.2 enlargement
-            // SelectChip gave it.
-            transform.localScale = Vector3.one;
+            // Exit resets the scale, except on a selected chip that SelectChip enlarged
+            // because the highlight is disabled.
+            transform.localScale = (selected && !gameS.ShowChiphighlight) ? new Vector3(1.2f, 1.2f, 1.2f) : Vector3.one;
         }
 
         public void SelectChip(int chip)
