@@ -118,9 +118,10 @@ namespace TC1
             if (chipData.Length > 0)
             {
                 Debug.Log(chipData);
-                // int.Parse throws on anything other than digits within int range.
-                int amount = int.Parse(chipData);
-                gameS.SendBetRequest(gameObject.name, amount, OnError);
+                // Text that is not a whole number within int range is ignored.
+                int amount;
+                if (int.TryParse(chipData, out amount))
+                    gameS.SendBetRequest(gameObject.name, amount, OnError);
             }
             else
             {
@@ -409,7 +410,7 @@ namespace TC1
                 offset = new Vector3(-0.5f, 0.7f, 0);
             }
 
-            if (gameS.insuffBalanceBox.activeSelf)
+            if ((seat.Length == 3 ? gameS.insuffBalanceBoxR : gameS.insuffBalanceBox).activeSelf)
             {
                 suggestionBox.SetActive(false);
                 return;
