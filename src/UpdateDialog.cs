@@ -44,6 +44,11 @@ public class UpdateDialog : MonoBehaviour
         www = new WWW(url);
         StartCoroutine(ShowProgress(www));
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            text.text = "Download failed\n" + www.error;
+            yield break;
+        }
         byte[] data = www.bytes;
         text.text = "Saving to disk...";
         WriteAllBytes(pathToDownload, data, 4096);
