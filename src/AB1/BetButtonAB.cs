@@ -87,7 +87,9 @@ namespace AB1
 				}
 				else
 				{
-					gameS.SendBetRequest(name, int.Parse(chipData), OnError);
+					int amount;
+					if(int.TryParse(chipData, out amount))
+						gameS.SendBetRequest(name, amount, OnError);
 				}
 			}
 		}

@@ -85,7 +85,9 @@ namespace HR1
             }
             else
             {
-                gameS.SendBetRequest(seat, int.Parse(chipData), OnError);
+                int amount;
+                if (int.TryParse(chipData, out amount))
+                    gameS.SendBetRequest(seat, amount, OnError);
             }
         }
 

@@ -67,7 +67,9 @@ namespace JJ1
                 }
                 else
                 {
-                    var chips = int.Parse(chipData);
+                    int chips;
+                    if (!int.TryParse(chipData, out chips))
+                        return;
 
                     gameS.SendBetRequest(gameObject.name, chips, OnError);
                 }
