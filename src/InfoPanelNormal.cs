@@ -1052,9 +1052,8 @@ public class InfoPanelNormal : MonoBehaviour
         endPTotal = 0;
         Vector2 size = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
         Debug.Log("count: " + gameHistoryList.Count);
-        // Content height is 50 * (count + count*10), which is 550 px per entry. Four entries give
-        // 2200 px.
-        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, size.y * (gameHistoryList.Count + gameHistoryList.Count * 10));
+        // Content height is (50 + 10) per entry, the rows' spacing. Four entries give 240 px.
+        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, (size.y + 10) * gameHistoryList.Count);
         foreach (GameHistory gameHistory in gameHistoryList)
         {
             GameObject temp = Instantiate(gameHistoryPrefab);

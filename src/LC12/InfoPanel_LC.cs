@@ -264,8 +264,8 @@ namespace LC12
             double _endTotalData = 0;
             Vector2 _size = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50);
             Debug.Log("count: " + gameHistoryList.Count);
-            // Content height is 50 × 11 × count, so 4 rounds give 2200.
-            gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<	RectTransform>().sizeDelta = new Vector2(_size.x, (_size.y * (gameHistoryList.Count + (gameHistoryList.Count * 10))));
+            // Content height is (50 + 10) × count, so 4 rounds give 240.
+            gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<	RectTransform>().sizeDelta = new Vector2(_size.x, (_size.y + 10) * gameHistoryList.Count);
             foreach (GameUtil.GameHistory _gameHistory in gameHistoryList)
             {
                 GameObject holder = Instantiate(historyPrefab);
