@@ -250,11 +250,13 @@ namespace LCT
         }
 
         /// <summary>
-        /// Maps lucky number n to numberIcons[n - 1], so "1" picks the first icon. The value must
-        /// parse to a number from 1 to the icon count.
+        /// Maps lucky number n to numberIcons[n - 1], so "1" picks the first icon. An empty value
+        /// gives no icon; any other must parse to a number from 1 to the icon count.
         /// </summary>
         private Sprite LC12ResultProcess(string data)
         {
+            if (string.IsNullOrEmpty(data))
+                return null;
             int temp = int.Parse(data);
             Sprite temp1 = gameS.numberIcons[temp - 1];
             return temp1;
