@@ -647,10 +647,18 @@ public class InfoPanel : MonoBehaviour
         {
             yield return null;
         }
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            gameHistoryLoadingPanel.SetActive(false);
+            historyPageControl.blocker.SetActive(false);
+            historyViewButton.interactable = true;
+            yield break;
+        }
 
         // The body must be a JSON object with "data" (an array) and "totalCount" (an int). A
-        // missing key or an HTML error page makes the casts below throw, and the coroutine then
-        // stops with the blocker still shown.
+        // missing key makes the casts below throw, and the coroutine then stops with the blocker
+        // still shown.
         jsonData_S = jsonData(url);
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
@@ -812,6 +820,13 @@ public class InfoPanel : MonoBehaviour
             yield return null;
         }
 
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            summaryLoadingPanel.SetActive(false);
+            summaryPageControl.blocker.SetActive(false);
+            yield break;
+        }
         jsonData_S = jsonData(url);
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
@@ -946,6 +961,14 @@ public class InfoPanel : MonoBehaviour
             yield return null;
         }
 
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            unclaimedLoadingPanel.SetActive(false);
+            unclaimedPageControl.blocker.SetActive(false);
+            unclaimedViewButton.interactable = true;
+            yield break;
+        }
         jsonData_S = jsonData(url);
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
@@ -1426,6 +1449,14 @@ public class InfoPanel : MonoBehaviour
         while (!url.isDone)
         {
             yield return null;
+        }
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            resultLoadingPanel.SetActive(false);
+            resultPageControl.blocker.SetActive(false);
+            resultViewButton.interactable = true;
+            yield break;
         }
         Debug.Log(url.url);
         resulthistory.Clear();

@@ -312,6 +312,13 @@ public class InfoPanelNormal : MonoBehaviour
         // Polls once per frame until the request finishes, keeping the main thread free.
         while (!url.isDone)
             yield return null;
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            gameHistoryloadingPanel.SetActive(false);
+            historyPageControl.blocker.SetActive(false);
+            yield break;
+        }
         data = jsonData(url);
         JsonData results = JsonMapper.ToObject(data);
         // The history list on GameController is shared with the summary load, and both clear it
@@ -560,6 +567,14 @@ public class InfoPanelNormal : MonoBehaviour
     {
         while (!url.isDone)
             yield return null;
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            resultLoadingPanel.SetActive(false);
+            resultPageControl.blocker.SetActive(false);
+            resultViewBtn.interactable = true;
+            yield break;
+        }
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
@@ -1952,6 +1967,13 @@ public class InfoPanelNormal : MonoBehaviour
         Debug.Log(url.url);
         while (!url.isDone)
             yield return null;
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            Debug.Log(url.error);
+            summaryLoadingPanel.SetActive(false);
+            summaryPageControl.blocker.SetActive(false);
+            yield break;
+        }
         jsonData_S = jsonData(url);
         JsonData results = JsonMapper.ToObject(jsonData_S);
 

@@ -62,6 +62,12 @@ namespace FC1
     {
       while (!www.isDone)
         yield return null;
+      if (!string.IsNullOrEmpty (www.error))
+      {
+        Debug.Log (www.error);
+        historyloadingpanel.SetActive (false);
+        yield break;
+      }
 
       JsonData items = JsonMapper.ToObject (www.text) ["data"];
       foreach (Transform child in gameHistoryCont.transform)
