@@ -660,6 +660,7 @@ public class InfoPanel : MonoBehaviour
         // missing key makes the casts below throw, and the coroutine then stops with the blocker
         // still shown.
         jsonData_S = jsonData(url);
+        url.Dispose();
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
 
@@ -828,6 +829,7 @@ public class InfoPanel : MonoBehaviour
             yield break;
         }
         jsonData_S = jsonData(url);
+        url.Dispose();
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
 
@@ -970,6 +972,7 @@ public class InfoPanel : MonoBehaviour
             yield break;
         }
         jsonData_S = jsonData(url);
+        url.Dispose();
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
 
@@ -1461,6 +1464,7 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(url.url);
         resulthistory.Clear();
         jsonData_S = jsonData(url);
+        url.Dispose();
 
         JsonData data = JsonMapper.ToObject(jsonData_S);
 

@@ -320,6 +320,7 @@ public class InfoPanelNormal : MonoBehaviour
             yield break;
         }
         data = jsonData(url);
+        url.Dispose();
         JsonData results = JsonMapper.ToObject(data);
         // The history list on GameController is shared with the summary load, and both clear it
         // before refilling. DetailsPressed indexes whichever list was loaded last.
@@ -578,6 +579,7 @@ public class InfoPanelNormal : MonoBehaviour
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
+        url.Dispose();
         JsonData temp = JsonMapper.ToObject(data);
 
         totalCurrentEntry = 0;
@@ -1975,6 +1977,7 @@ public class InfoPanelNormal : MonoBehaviour
             yield break;
         }
         jsonData_S = jsonData(url);
+        url.Dispose();
         JsonData results = JsonMapper.ToObject(jsonData_S);
 
         int tId = 0;

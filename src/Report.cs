@@ -159,6 +159,7 @@ public class Report : MonoBehaviour
         }
         data = jsonDataParse(url);
         print(url.url);
+        url.Dispose();
 
         //filling report details
         JsonData jsData = JsonMapper.ToObject(data);

@@ -2673,6 +2673,7 @@ namespace ABC2
                 yield return null;
             }
             data = jsonData(www);
+            www.Dispose();
 
             JsonData dataL = JsonMapper.ToObject(data);
             JsonData result = dataL["data"];

@@ -164,6 +164,7 @@ namespace ABC2
                 }
                 try {
                 string jsonData_S = jsonData(url);
+                url.Dispose();
                 JsonData data1 = JsonMapper.ToObject(jsonData_S);
                 
                 // The shared list holds only the page being shown; it is replaced on every load.

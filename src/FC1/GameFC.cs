@@ -2568,6 +2568,7 @@ namespace FC1
       while (!www.isDone)
         yield return null;
       data = jsonData (www);
+      www.Dispose ();
       var jsonleft = SFSLitJson.JsonMapper.ToObject (data);
       var jsonright = jsonleft ["data"];
       GameController.Instance.gameHistory.Clear ();

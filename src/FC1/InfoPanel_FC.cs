@@ -70,6 +70,7 @@ namespace FC1
       }
 
       JsonData items = JsonMapper.ToObject (www.text) ["data"];
+      www.Dispose ();
       foreach (Transform child in gameHistoryCont.transform)
       {
         Destroy (child.gameObject);

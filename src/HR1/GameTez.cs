@@ -1978,6 +1978,7 @@ namespace HR1
             while (!www.isDone)
                 yield return null;
             data = jsonData(www);
+            www.Dispose();
 
             JsonData jsonOut = JsonMapper.ToObject(data);
             JsonData dataNew = jsonOut["data"];

@@ -138,6 +138,7 @@ namespace LCT
                 yield break;
             }
             string data = jsonData(url);
+            url.Dispose();
 
 
             SFSLitJson.JsonData gamedata = SFSLitJson.JsonMapper.ToObject(data);

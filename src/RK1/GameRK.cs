@@ -2307,6 +2307,7 @@ namespace RK1
                 yield return null;
             }
             data = jsonData(www);
+            www.Dispose();
 
             JsonData jsonVale = JsonMapper.ToObject(data);
 

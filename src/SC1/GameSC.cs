@@ -2792,6 +2792,7 @@ namespace SC1
                 yield return null;
             }
             data = jsonData(www);
+            www.Dispose();
 
             // process data
             JsonData gameHis = JsonMapper.ToObject(data);
