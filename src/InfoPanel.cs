@@ -284,7 +284,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                 "https://cp.tornevan.net/branerex/printerGameResultREST/index?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -344,7 +344,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                             "https://cp.tornevan.net/branerex/gameHistoryREST/playerGamesNew?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -397,7 +397,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                     "https://cp.tornevan.net/branerex/printerGameResultREST/listTodayGames?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -454,7 +454,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
         "https://cp.tornevan.net/branerex/printerGameResultREST/unclaimedList?username=" +
-        GameController.Instance.userName +
+        Uri.EscapeDataString(GameController.Instance.userName) +
         "&game=" +
         currentGameID +
         "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1172,7 +1172,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                           "https://cp.tornevan.net/branerex/printerGameResultREST/unclaimedList?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1263,7 +1263,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                 "https://cp.tornevan.net/branerex/printerGameResultREST/index?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1324,7 +1324,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                             "https://cp.tornevan.net/branerex/gameHistoryREST/playerGamesNew?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1365,7 +1365,7 @@ public class InfoPanel : MonoBehaviour
 
             string URL =
                     "https://cp.tornevan.net/branerex/printerGameResultREST/index?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1394,7 +1394,7 @@ public class InfoPanel : MonoBehaviour
 
             string URL =
                     "https://cp.tornevan.net/branerex/printerGameResultREST/listTodayGames?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1428,7 +1428,7 @@ public class InfoPanel : MonoBehaviour
 
         string URL =
                       "https://cp.tornevan.net/branerex/printerGameResultREST/unclaimedList?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +
@@ -1568,7 +1568,7 @@ public class InfoPanel : MonoBehaviour
         currentpageNumber = 1;
         string URL =
                     "https://cp.tornevan.net/branerex/printerGameResultREST/listTodayGames?username=" +
-                GameController.Instance.userName +
+                Uri.EscapeDataString(GameController.Instance.userName) +
                 "&game=" +
                 currentGameID +
                 "&gametype=" + UIManager.Instance.gameTimerIndex +

@@ -195,7 +195,7 @@ public class InfoPanelNormal : MonoBehaviour
             }
         }
 
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + GameController.Instance.userName + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
+        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
         Debug.Log(uuple);
         // The offset sent is the shared currentOffset after the page change above.
         WWW url = new WWW(uuple);
@@ -229,7 +229,7 @@ public class InfoPanelNormal : MonoBehaviour
         // The request time is sent in UTC with a fixed invariant format.
         string time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
-        string dd = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
+        string dd = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
         Debug.Log(dd);
         WWW url = new WWW(dd);
         StartCoroutine(loadResult(url));
@@ -541,7 +541,7 @@ public class InfoPanelNormal : MonoBehaviour
         // The history opens at page 1 with offset 0, as the results and the summary do.
         currentOffset = 0;
         currentpageNumber = 1;
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + GameController.Instance.userName + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
+        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
         WWW url = new WWW(uuple);
         StartCoroutine(loadData(url));
 
@@ -559,7 +559,7 @@ public class InfoPanelNormal : MonoBehaviour
 
 
         // The calendar's date is sent as both ends of the range, so one day is queried.
-        string dd = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + time + "&toDate=" + time + "&time=" + currentTime + "&offset=" + currentOffset;
+        string dd = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + time + "&toDate=" + time + "&time=" + currentTime + "&offset=" + currentOffset;
         WWW url = new WWW(dd);
         StartCoroutine(loadResult(url));
     }
@@ -674,7 +674,7 @@ public class InfoPanelNormal : MonoBehaviour
         currentOffset = 0;
         currentpageNumber = 1;
 
-        string temp = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
+        string temp = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
         WWW url = new WWW(temp);
 
         StartCoroutine(loadResult(url));
@@ -1925,7 +1925,7 @@ public class InfoPanelNormal : MonoBehaviour
             }
         }
         string date = ts.TotalMilliseconds.ToString("####");
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&time=" + date + "&offset=" + currentOffset;
+        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&time=" + date + "&offset=" + currentOffset;
         Debug.Log(uuple);
         WWW url = new WWW(uuple);
         StartCoroutine(LoadSummaryData(url));
@@ -1957,7 +1957,7 @@ public class InfoPanelNormal : MonoBehaviour
 
         summaryLoadingPanel.SetActive(true);
         string date = ts.TotalMilliseconds.ToString("####");
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&time=" + date+ "&offset=" + currentOffset;
+        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&time=" + date+ "&offset=" + currentOffset;
         WWW url = new WWW(uuple);
         gameObject.SetActive(true);
 

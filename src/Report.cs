@@ -69,7 +69,7 @@ public class Report : MonoBehaviour
         TimeSpan javaTimeSpan = sec - jan1;
         string start = javaTimeSpan.TotalMilliseconds.ToString("####");
         string end = javaTimeSpan.TotalMilliseconds.ToString("####");
-        string fileURL = "https://cp.reports.example/psg/" + "gameHistoryREST/playerGames?username=" + GameController.Instance.userName + "&fromDate=" + start + "&toDate=" + end;
+        string fileURL = "https://cp.reports.example/psg/" + "gameHistoryREST/playerGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&fromDate=" + start + "&toDate=" + end;
         WWW File = new WWW(fileURL);
         StartCoroutine(loadData(File));
         
@@ -253,7 +253,7 @@ public class Report : MonoBehaviour
 
         string start = gameHistory0.date;
         string end = gameHistory1.date;
-        string fileURL = url + "gameHistoryREST/playerGames?username=" + GameController.Instance.userName + "&fromDate=" + start + "&toDate=" + end;
+        string fileURL = url + "gameHistoryREST/playerGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&fromDate=" + start + "&toDate=" + end;
         WWW File = new WWW(fileURL);
         StartCoroutine(loadData(File));
     }

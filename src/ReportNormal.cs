@@ -60,7 +60,7 @@ public class ReportNormal : MonoBehaviour
         string start = javaTimeSpan.TotalMilliseconds.ToString("####");
         // Start and end are the same value, so the first load covers only today.
         string end = javaTimeSpan.TotalMilliseconds.ToString("####");
-        string fileURL = url + "gameHistoryREST/playerGames?username=" + GameController.Instance.userName + "&fromDate=" + start + "&toDate=" + end;
+        string fileURL = url + "gameHistoryREST/playerGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&fromDate=" + start + "&toDate=" + end;
         WWW File = new WWW(fileURL);
         StartCoroutine(loadData(File));
     }
@@ -195,7 +195,7 @@ public class ReportNormal : MonoBehaviour
         string end = gameHistory1.date;
         string fileURL = string.Empty;
 
-        fileURL = url + "gameHistoryREST/playerGames?username=" + GameController.Instance.userName + "&fromDate=" + start + "&toDate=" + end;
+        fileURL = url + "gameHistoryREST/playerGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&fromDate=" + start + "&toDate=" + end;
         WWW File = new WWW(fileURL);
         StartCoroutine(loadData(File));
     }

@@ -2643,7 +2643,7 @@ namespace ABC2
             // device settings.
             string time = DateTime.UtcNow
                         .ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-            string url = "https://cp.gameserver.example/psg/printerGameResultREST/index?username=" + GameController.Instance.userName +
+            string url = "https://cp.gameserver.example/psg/printerGameResultREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) +
                    "&game=" + gameID +
                    "&gametype=" + UIManager.Instance.gameTimerIndex +
                    "&fromDate=" + millis + "&toDate=" + millis + "&time=" + time;

@@ -100,7 +100,7 @@ namespace ABC2
                 }
             }
             string TIME1 = timeSpan.TotalMilliseconds.ToString("####");
-            string url="https://cp.gamehistory.example/history/index?username="+Aptitude.GameController.Instance.userName+"&game=ABC1&fromDate="+from+"&toDate="+to+"&time="+TIME1+"&offset="+currentOffset;
+            string url="https://cp.gamehistory.example/history/index?username="+System.Uri.EscapeDataString(Aptitude.GameController.Instance.userName)+"&game=ABC1&fromDate="+from+"&toDate="+to+"&time="+TIME1+"&offset="+currentOffset;
             Debug.Log(url);
             WWW urlUpdate = new WWW(url);
             StartCoroutine(LoadData(urlUpdate));
@@ -134,7 +134,7 @@ namespace ABC2
             int offset = 0;
             gameHistoryLoadingPanel.SetActive(true);
             string TIME = timeSpan.TotalMilliseconds.ToString("####");
-            string url = "https://cp.gamehistory.example/history/index?username="+Aptitude.GameController.Instance.userName+"&game=ABC1&fromDate="+from+"&toDate="+to+"&time="+TIME+"&offset="+offset;
+            string url = "https://cp.gamehistory.example/history/index?username="+System.Uri.EscapeDataString(Aptitude.GameController.Instance.userName)+"&game=ABC1&fromDate="+from+"&toDate="+to+"&time="+TIME+"&offset="+offset;
             // Every new query starts again on page 1 with offset 0.
             currentpageNumber=1;
             currentOffset=0;

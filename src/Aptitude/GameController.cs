@@ -112,27 +112,27 @@ namespace Aptitude
             switch (UIManager.Instance.gameType)
             {
                 case UIManager.GameType.TC1:
-                    url = baseURL + "printerGameResultREST/index?username=" + Instance.userName + "&game=TC1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
+                    url = baseURL + "printerGameResultREST/index?username=" + Uri.EscapeDataString(Instance.userName) + "&game=TC1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
                     break;
 
                 case UIManager.GameType.STW1:
-                    url = baseURL + "printerGameResultREST/index?username=" + Instance.userName + "&game=STW1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
+                    url = baseURL + "printerGameResultREST/index?username=" + Uri.EscapeDataString(Instance.userName) + "&game=STW1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
                     break;
 
                 case UIManager.GameType.DC1:
-                    url = baseURL + "printerGameResultREST/index?username=" + Instance.userName + "&game=DC1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
+                    url = baseURL + "printerGameResultREST/index?username=" + Uri.EscapeDataString(Instance.userName) + "&game=DC1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
                     break;
 
                 case UIManager.GameType.JJ1:
-                    url = baseURL + "printerGameResultREST/index?username=" + Instance.userName + "&game=JJ1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
+                    url = baseURL + "printerGameResultREST/index?username=" + Uri.EscapeDataString(Instance.userName) + "&game=JJ1&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
                     break;
 
                 case UIManager.GameType.SC1:
-                    url = baseURL + "printerGameResultREST/index?username=" + Instance.userName + "&game=JJ2&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
+                    url = baseURL + "printerGameResultREST/index?username=" + Uri.EscapeDataString(Instance.userName) + "&game=JJ2&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
                     break;
 
                 case UIManager.GameType.RT1:
-                    url = baseURL + "printerGameResultREST/index?username=" + Instance.userName + "&game=RT5&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
+                    url = baseURL + "printerGameResultREST/index?username=" + Uri.EscapeDataString(Instance.userName) + "&game=RT5&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + milliseconds + "&toDate=" + milliseconds + "&time=" + formettedDate;
                     break;
             }
 

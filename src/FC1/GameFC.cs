@@ -2531,7 +2531,7 @@ namespace FC1
       var ms = span.TotalMilliseconds.ToString ("####");
 
       var time = DateTime.UtcNow.ToString ("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-      var url = "https://history.example/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=" + gameID + "&gametype=" + UIManager.Instance.gameTimerIndex
+      var url = "https://history.example/printerGameResultREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + gameID + "&gametype=" + UIManager.Instance.gameTimerIndex
         + "&fromDate=" + ms
         + "&toDate=" + ms
         + "&time=" + time;

@@ -53,7 +53,7 @@ namespace FC1
       gameS.PlayMusic (Music.CHIPS);
       gameHistoryCont.SetActive (true);
       historyloadingpanel.SetActive (true);
-      string url = "https://games.example/api/gameHistoryREST/index?username=" + GameController.Instance.userName + "&gameName=" + gameS.gameID;
+      string url = "https://games.example/api/gameHistoryREST/index?username=" + System.Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + gameS.gameID;
       Debug.Log (url);
       StartCoroutine (LoadData (new WWW (url)));
     }

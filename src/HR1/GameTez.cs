@@ -1957,7 +1957,7 @@ namespace HR1
                 // UTC time with the invariant culture, so the query string does not depend on the
                 // device locale.
                 string currentTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-                string url = "https://results.gameserver.example/api/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=" + gameID +  "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + fromDate + "&time=" + currentTime;
+                string url = "https://results.gameserver.example/api/printerGameResultREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + gameID +  "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + fromDate + "&time=" + currentTime;
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }

@@ -95,7 +95,7 @@ namespace LC12
             historyloadingpanel.SetActive(true);
             // Each call starts a new request and coroutine. Whichever finishes replaces
             // gameHistory and rebuilds the list.
-            string _url = "https://cp.tornevan.net/branerex/gameHistoryREST/index?username=" + GameController.Instance.userName + "&gameName=" + gameS.gameID;
+            string _url = "https://cp.tornevan.net/branerex/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + gameS.gameID;
             Debug.Log(_url);
             var url = new WWW(_url);
             StartCoroutine(LoadData(url));

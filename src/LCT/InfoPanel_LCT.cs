@@ -96,7 +96,7 @@ namespace LCT
                 Debug.Log(fromTime + " " + tillTime);
                 historyloadingpanel.SetActive(true);
                 // The request identifies the player by user name and the game by gameS.gameID.
-                string url = "https://history.example/games/gameHistoryREST/index?username=" + Aptitude.GameController.Instance.userName + "&gameName=" + gameS.gameID;
+                string url = "https://history.example/games/gameHistoryREST/index?username=" + Uri.EscapeDataString(Aptitude.GameController.Instance.userName) + "&gameName=" + gameS.gameID;
                 Debug.Log(url);
                 WWW response = new WWW(url);
                 StartCoroutine(LoadData(response));

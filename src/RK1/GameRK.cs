@@ -2277,7 +2277,7 @@ namespace RK1
             DateTime utcTime = DateTime.UtcNow;
             string timee = utcTime.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
-            string url = "https://results.example/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=" + gameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + fromDate + "&time=" + timee;
+            string url = "https://results.example/printerGameResultREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + gameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + fromDate + "&time=" + timee;
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }

@@ -2752,7 +2752,7 @@ namespace SC1
             string serverTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
             string url = "https://cp.gameserver.example/results/printerGameResultREST/index?username="
-                        + GameController.Instance.userName 
+                        + Uri.EscapeDataString(GameController.Instance.userName) 
                         + "&game=" + gameID 
                         + "&fromDate=" + epochTime 
                         + "&toDate=" + epochTime 
