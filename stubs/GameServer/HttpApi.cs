@@ -33,38 +33,38 @@ namespace GameServer
             this.server = server;
             routes = new Dictionary<string, Func<NameValueCollection, string>>(StringComparer.OrdinalIgnoreCase)
             {
-                // H1: bare array of int-chip tickets.
+                // Bare array of int-chip tickets.
                 ["cp.gameserver.example/api/printerGameResultREST/index"] = q => PrinterTickets(q, Style.Int).ToJson(),
-                // H2: the same with galrilixPoints for the commission.
+                // The same with galrilixPoints for the commission.
                 ["cp.gameserver.example/results/printerGameResultREST/index"] = q => PrinterTickets(q, Style.Int, "galrilixPoints").ToJson(),
-                // H3-H6: {data} of int-chip tickets.
+                // {data} of int-chip tickets.
                 ["cp.gameserver.example/psg/printerGameResultREST/index"] = q => Data(PrinterTickets(q, Style.Int)),
                 ["history.example/printerGameResultREST/index"] = q => Data(PrinterTickets(q, Style.Int)),
                 ["results.gameserver.example/api/printerGameResultREST/index"] = q => Data(PrinterTickets(q, Style.Int)),
                 ["results.example/printerGameResultREST/index"] = q => Data(PrinterTickets(q, Style.Int)),
-                // H7: {totalCount, data} of double-chip tickets, paged.
+                // {totalCount, data} of double-chip tickets, paged.
                 ["cp.tornevan.net/branerex/printerGameResultREST/index"] = q => Page(q, Records(q, true), t => Ticket(t, Style.Dbl)),
-                // H8, H13: summary rows of every device, paged.
+                // Summary rows of every device, paged.
                 ["cp.tornevan.net/branerex/gameHistoryREST/playerGamesNew"] = q => Page(q, Records(q, false), t => Ticket(t, Style.Dbl)),
                 ["cp.gameservice.example/psg/gameHistoryREST/playerGamesNew"] = q => Page(q, Records(q, false), t => Ticket(t, Style.Dbl)),
-                // H9, H12: the day's draws of the game.
+                // The day's draws of the game.
                 ["cp.tornevan.net/branerex/printerGameResultREST/listTodayGames"] = Results,
                 ["cp.gameservice.example/psg/printerGameResultREST/listTodayGames"] = Results,
-                // H10: won tickets not claimed yet.
+                // Won tickets not claimed yet.
                 ["cp.tornevan.net/branerex/printerGameResultREST/unclaimedList"] = q => Page(q, Records(q, true).Where(t => t.Drawn && t.WinChips > 0 && !t.Claimed && !t.Cancelled).ToList(), t => Ticket(t, Style.Dbl)),
-                // H11: a normal device's history, double chips.
+                // A normal device's history, double chips.
                 ["cp.gameservice.example/psg/gameHistoryREST/index"] = q => Page(q, Records(q, false), t => Ticket(t, Style.Dbl)),
-                // H16-H18: history by gameName, int chips.
+                // History by gameName, int chips.
                 ["cp.tornevan.net/branerex/gameHistoryREST/index"] = q => Page(q, Records(q, false), t => Ticket(t, Style.Int)),
                 ["history.example/games/gameHistoryREST/index"] = q => Page(q, Records(q, false), t => Ticket(t, Style.Int)),
                 ["games.example/api/gameHistoryREST/index"] = q => Page(q, Records(q, false), t => Ticket(t, Style.Int)),
-                // H19: history with int prizes.
+                // History with int prizes.
                 ["cp.gamehistory.example/history/index"] = q => Page(q, Records(q, false), t => Ticket(t, Style.IntPrize)),
-                // H14, H15: the day report.
+                // The day report.
                 ["cp.reports.example/psg/gameHistoryREST/playerGames"] = Report,
-                // H20: versions.
+                // Versions.
                 ["cp.gameserver.example/games/gameHistoryREST/getversion"] = Version,
-                // H21: the bulletin board.
+                // The bulletin board.
                 ["bulletin.example/bulletin"] = Bulletin,
             };
         }
@@ -128,7 +128,7 @@ namespace GameServer
                 }
                 else if (route.Equals("updates.example/update.exe", StringComparison.OrdinalIgnoreCase))
                 {
-                    // H22: the updater's download, a small file.
+                    // The updater's download, a small file.
                     res.ContentType = "application/octet-stream";
                     body = UpdateFile();
                 }
@@ -274,7 +274,7 @@ namespace GameServer
             return dbl ? new JsonData(v) : new JsonData((int)v);
         }
 
-        // H9/H12: {totalCount, data:[{spinTime, luckyNo, bonusSpinVal}]} of the game's draws that day.
+        // {totalCount, data:[{spinTime, luckyNo, bonusSpinVal}]} of the game's draws that day.
         private string Results(NameValueCollection q)
         {
             string game = q["game"];
@@ -293,7 +293,7 @@ namespace GameServer
             });
         }
 
-        // H14/H15: the user's totals over the range, all games; every value a double. ntp is what
+        // The user's totals over the range, all games; every value a double. ntp is what
         // the house keeps (played - won - commission).
         private string Report(NameValueCollection q)
         {
@@ -316,7 +316,7 @@ namespace GameServer
             return o.ToJson();
         }
 
-        // H20: {"P","D","M"}; the client compares D with its own version.
+        // {"P","D","M"}; the client compares D with its own version.
         private string Version(NameValueCollection q)
         {
             JsonData o = Obj();
@@ -326,7 +326,7 @@ namespace GameServer
             return o.ToJson();
         }
 
-        // H21: {"message","active"} from --bulletin and --bulletin-active.
+        // {"message","active"} from --bulletin and --bulletin-active.
         private string Bulletin(NameValueCollection q)
         {
             JsonData o = Obj();
@@ -335,7 +335,7 @@ namespace GameServer
             return o.ToJson();
         }
 
-        // H22: a small binary file naming the version it stands for.
+        // A small binary file naming the version it stands for.
         private byte[] UpdateFile()
         {
             byte[] text = Encoding.ASCII.GetBytes("Stand-in update, version " + server.Options.Version + "\n");

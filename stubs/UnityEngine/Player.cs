@@ -1,5 +1,5 @@
 // Stands in for part of the Unity engine: the player loop. Player.Run reads commands, one a line,
-// and runs frames (0.02 s each, in real time) between them; see DESIGN.md, "The engine stand-in".
+// and runs frames (0.02 s each, in real time) between them.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stands in for part of the Unity engine: what a scene file would give a component. Unity fills a
 // component's serialized fields from the scene; here, when a component is added, each null
-// serialized field gets a placeholder (see DESIGN.md, "The scene stand-in").
+// serialized field gets a placeholder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
