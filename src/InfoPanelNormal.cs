@@ -169,8 +169,8 @@ public class InfoPanelNormal : MonoBehaviour
         DateTime old = new DateTime(1970, 1, 1);
         DateTime todate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
         TimeSpan ts = todate - old;
-        string oldd = ts.TotalMilliseconds.ToString("####");
-        string tod = ts.TotalMilliseconds.ToString("####");
+        string fromDate = ts.TotalMilliseconds.ToString("####");
+        string toDate = ts.TotalMilliseconds.ToString("####");
 
         if (increase)
         {
@@ -195,10 +195,10 @@ public class InfoPanelNormal : MonoBehaviour
             }
         }
 
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
-        Debug.Log(uuple);
+        string historyUrl = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + toDate + "&offset=" + currentOffset;
+        Debug.Log(historyUrl);
         // The offset sent is the shared currentOffset after the page change above.
-        WWW url = new WWW(uuple);
+        WWW url = new WWW(historyUrl);
         StartCoroutine(loadData(url));
         historyPageControl.blocker.SetActive(true);
     }
@@ -229,9 +229,9 @@ public class InfoPanelNormal : MonoBehaviour
         // The request time is sent in UTC with a fixed invariant format.
         string time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
-        string dd = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
-        Debug.Log(dd);
-        WWW url = new WWW(dd);
+        string resultsUrl = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
+        Debug.Log(resultsUrl);
+        WWW url = new WWW(resultsUrl);
         StartCoroutine(loadResult(url));
         resultPageControl.blocker.SetActive(true);
     }
@@ -526,9 +526,9 @@ public class InfoPanelNormal : MonoBehaviour
         DateTime old = new DateTime(1970, 1, 1);
         DateTime todate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
         TimeSpan ts = todate - old;
-        string oldd = ts.TotalMilliseconds.ToString("####");
-        string tod = ts.TotalMilliseconds.ToString("####");
-        Debug.Log(oldd + " " + tod);
+        string fromDate = ts.TotalMilliseconds.ToString("####");
+        string toDate = ts.TotalMilliseconds.ToString("####");
+        Debug.Log(fromDate + " " + toDate);
 
         historyBtn.GetComponent<Image>().sprite = pressedSprite;
         rulesBtn.GetComponent<Image>().sprite = normalSprite;
@@ -541,8 +541,8 @@ public class InfoPanelNormal : MonoBehaviour
         // The history opens at page 1 with offset 0, as the results and the summary do.
         currentOffset = 0;
         currentpageNumber = 1;
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&offset=" + currentOffset;
-        WWW url = new WWW(uuple);
+        string historyUrl = "https://cp.gameservice.example/psg/gameHistoryREST/index?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&gameName=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + toDate + "&offset=" + currentOffset;
+        WWW url = new WWW(historyUrl);
         StartCoroutine(loadData(url));
 
     }
@@ -559,8 +559,8 @@ public class InfoPanelNormal : MonoBehaviour
 
 
         // The calendar's date is sent as both ends of the range, so one day is queried.
-        string dd = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + time + "&toDate=" + time + "&time=" + currentTime + "&offset=" + currentOffset;
-        WWW url = new WWW(dd);
+        string resultsUrl = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + time + "&toDate=" + time + "&time=" + currentTime + "&offset=" + currentOffset;
+        WWW url = new WWW(resultsUrl);
         StartCoroutine(loadResult(url));
     }
 
@@ -674,8 +674,8 @@ public class InfoPanelNormal : MonoBehaviour
         currentOffset = 0;
         currentpageNumber = 1;
 
-        string temp = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
-        WWW url = new WWW(temp);
+        string resultsUrl = "https://cp.gameservice.example/psg/printerGameResultREST/listTodayGames?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + time + "&offset=" + currentOffset;
+        WWW url = new WWW(resultsUrl);
 
         StartCoroutine(loadResult(url));
 
@@ -1900,10 +1900,10 @@ public class InfoPanelNormal : MonoBehaviour
         DateTime old = new DateTime(1970, 1, 1);
         DateTime todate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
         TimeSpan ts = todate - old;
-        string oldd = ts.TotalMilliseconds.ToString("####");
-        string tod = ts.TotalMilliseconds.ToString("####");
+        string fromDate = ts.TotalMilliseconds.ToString("####");
+        string toDate = ts.TotalMilliseconds.ToString("####");
 
-        Debug.Log(oldd + " " + tod);
+        Debug.Log(fromDate + " " + toDate);
 
 
         if (increase)
@@ -1925,9 +1925,9 @@ public class InfoPanelNormal : MonoBehaviour
             }
         }
         string date = ts.TotalMilliseconds.ToString("####");
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&time=" + date + "&offset=" + currentOffset;
-        Debug.Log(uuple);
-        WWW url = new WWW(uuple);
+        string summaryUrl = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + toDate + "&time=" + date + "&offset=" + currentOffset;
+        Debug.Log(summaryUrl);
+        WWW url = new WWW(summaryUrl);
         StartCoroutine(LoadSummaryData(url));
         summaryPageControl.blocker.SetActive(true);
     }
@@ -1948,8 +1948,8 @@ public class InfoPanelNormal : MonoBehaviour
         DateTime old = new DateTime(1970, 1, 1);
         DateTime todate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
         TimeSpan ts = todate - old;
-        string oldd = ts.TotalMilliseconds.ToString("####");
-        string tod = ts.TotalMilliseconds.ToString("####");
+        string fromDate = ts.TotalMilliseconds.ToString("####");
+        string toDate = ts.TotalMilliseconds.ToString("####");
 
         // The summary also starts at page 1 with offset 0.
         currentOffset = 0;
@@ -1957,8 +1957,8 @@ public class InfoPanelNormal : MonoBehaviour
 
         summaryLoadingPanel.SetActive(true);
         string date = ts.TotalMilliseconds.ToString("####");
-        string uuple = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + oldd + "&toDate=" + tod + "&time=" + date+ "&offset=" + currentOffset;
-        WWW url = new WWW(uuple);
+        string summaryUrl = "https://cp.gameservice.example/psg/gameHistoryREST/playerGamesNew?username=" + Uri.EscapeDataString(GameController.Instance.userName) + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromDate + "&toDate=" + toDate + "&time=" + date+ "&offset=" + currentOffset;
+        WWW url = new WWW(summaryUrl);
         gameObject.SetActive(true);
 
         StartCoroutine(LoadSummaryData(url));
