@@ -450,34 +450,34 @@ namespace AB1
 		public void InitSlotInfo()
 		{
 			//SLOT UI INIT
-			betSlotInfoUI = Instantiate (betSlotInfoPrefab) as GameObject;
+			betSlotInfoUI = Instantiate (betSlotInfoPrefab);
 			betSlotInfoUI.SetActive (false);
 			betSlotInfoUI.transform.SetParent (betSlotInfoLayer.transform);
 			betSlotInfoUI.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			//SINGLE BET WON SLOT UI INIT
-			winSingleBetSlotInfoUI = Instantiate (betSlotInfoPrefab) as GameObject;
+			winSingleBetSlotInfoUI = Instantiate (betSlotInfoPrefab);
 			winSingleBetSlotInfoUI.SetActive (false);
 			winSingleBetSlotInfoUI.transform.SetParent (betSlotInfoLayer.transform);
 			winSingleBetSlotInfoUI.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			//DOUBLE BET WON SLOT UI INIT
-			winDoubleBetSlotInfoUI = Instantiate (betSlotInfoPrefab) as GameObject;
+			winDoubleBetSlotInfoUI = Instantiate (betSlotInfoPrefab);
 			winDoubleBetSlotInfoUI.SetActive (false);
 			winDoubleBetSlotInfoUI.transform.SetParent (betSlotInfoLayer.transform);
 			winDoubleBetSlotInfoUI.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			//TOTAL PLAYED UI ININT
-			totalPlayInfoUI = Instantiate (totalPlayInfoPrefab) as GameObject;
+			totalPlayInfoUI = Instantiate (totalPlayInfoPrefab);
 			totalPlayInfoUI.SetActive (false);
 			totalPlayInfoUI.transform.SetParent (betSlotInfoLayer.transform);
 			totalPlayInfoUI.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 
 
 			//SLOT UI INIT RETAIL
-			betSlotInfoRUI = Instantiate (betSlotInfoRPrefab) as GameObject;
+			betSlotInfoRUI = Instantiate (betSlotInfoRPrefab);
 			betSlotInfoRUI.SetActive (false);
 			betSlotInfoRUI.transform.SetParent (betSlotInfoLayer.transform);
 			betSlotInfoRUI.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			//TOTAL PLAYED UI ININT RETAIL
-			totalPlayInfoRUI = Instantiate (totalPlayInfoRPrefab) as GameObject;
+			totalPlayInfoRUI = Instantiate (totalPlayInfoRPrefab);
 			totalPlayInfoRUI.SetActive (false);
 			totalPlayInfoRUI.transform.SetParent (betSlotInfoLayer.transform);
 			totalPlayInfoRUI.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -630,7 +630,7 @@ namespace AB1
 
 			for (int x = 0; x < 10; x++) 
 			{
-				GameObject betSlot = Instantiate (andarBetSlotPrefab) as GameObject;
+				GameObject betSlot = Instantiate (andarBetSlotPrefab);
 				betSlot.transform.SetParent (andarBetContainer.transform);
 				betSlot.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 				betSlot.GetComponent<BetButtonAB> ().buttonSection = BetButtonAB.ButtonSection.ANDAR;
@@ -658,7 +658,7 @@ namespace AB1
 
 			for (int x = 0; x < 10; x++) 
 			{
-				GameObject betSlot = Instantiate (baharBetSlotPrefab) as GameObject;
+				GameObject betSlot = Instantiate (baharBetSlotPrefab);
 				betSlot.transform.SetParent (baharBetContainer.transform);
 				betSlot.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 				betSlot.GetComponent<BetButtonAB> ().buttonSection = BetButtonAB.ButtonSection.BAHAR;
@@ -702,7 +702,7 @@ namespace AB1
 					if (x % 2 == 0) 
 					{
 						//RED
-						betSlot = Instantiate (doubleBetSlotPrefabR) as GameObject;
+						betSlot = Instantiate (doubleBetSlotPrefabR);
 						betSlot.GetComponent<BetButtonAB> ().redBtn = true;
 						betSlot.GetComponent<Image> ().sprite = redImg;
 						betSlot.transform.GetChild (1).GetComponent<Text> ().color = new Color32 (255, 0, 255, 255);
@@ -710,7 +710,7 @@ namespace AB1
 					else 
 					{
 						//Green
-						betSlot = Instantiate (doubleBetSlotPrefabG) as GameObject;
+						betSlot = Instantiate (doubleBetSlotPrefabG);
 						betSlot.GetComponent<Image> ().sprite = greenImg;
 						betSlot.transform.GetChild (1).GetComponent<Text> ().color = new Color32 (50, 200, 50, 255); ;
 					}
@@ -720,14 +720,14 @@ namespace AB1
 					if (x % 2 == 0) 
 					{
 						//Green
-						betSlot = Instantiate (doubleBetSlotPrefabG) as GameObject;
+						betSlot = Instantiate (doubleBetSlotPrefabG);
 						betSlot.GetComponent<Image> ().sprite = greenImg;
 						betSlot.transform.GetChild (1).GetComponent<Text> ().color = new Color32 (50, 200, 50, 255); ;
 					}
 					else 
 					{
 						//RED
-						betSlot = Instantiate (doubleBetSlotPrefabR) as GameObject;
+						betSlot = Instantiate (doubleBetSlotPrefabR);
 						betSlot.GetComponent<BetButtonAB> ().redBtn = true;
 						betSlot.GetComponent<Image> ().sprite = redImg;
 						betSlot.transform.GetChild (1).GetComponent<Text> ().color = new Color32 (255, 0, 255, 255);

@@ -312,7 +312,7 @@ namespace ABC2
             gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(contentSizeDelta.x, gameHistoryList.Count * (gameHistoryPrefab.GetComponent<RectTransform>().sizeDelta.y + 1));
             foreach (GameUtil.GameHistory gameHistory in gameHistoryList)
             {
-                GameObject gameHist = GameObject.Instantiate(gameHistoryPrefab) as GameObject;
+                GameObject gameHist = GameObject.Instantiate(gameHistoryPrefab);
                 gameHist.transform.SetParent(gameHistoryCont.transform.GetChild(0).GetChild(0).transform, false);
                 // A row counts as current when its game id matches the active spin, which hides
                 // its result fields.

@@ -2080,7 +2080,7 @@ namespace JJ1
 		/// </summary>
 		public void Mute()
 		{
-			AudioSource[] AS = FindObjectsOfType<AudioSource>() as AudioSource[];
+			AudioSource[] AS = FindObjectsOfType<AudioSource>();
 			foreach (AudioSource item in AS)
 			{
 				item.enabled = muteB;
