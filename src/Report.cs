@@ -163,12 +163,12 @@ public class Report : MonoBehaviour
 
         //filling report details
         JsonData jsData = JsonMapper.ToObject(data);
-        double pCs = double.Parse(jsData["playedChips"].ToString());
-        double wCs = double.Parse(jsData["winChips"].ToString());
-        double claimedC = double.Parse(jsData["claimedChips"].ToString());
-        double unclaimedC = double.Parse(jsData["unClaimedChips"].ToString());
-        double comm = double.Parse(jsData["stokezPoints"].ToString());
-        double ntp = double.Parse(jsData["ntp"].ToString()); 
+        double pCs = JsonNumber.ToDouble(jsData["playedChips"]);
+        double wCs = JsonNumber.ToDouble(jsData["winChips"]);
+        double claimedC = JsonNumber.ToDouble(jsData["claimedChips"]);
+        double unclaimedC = JsonNumber.ToDouble(jsData["unClaimedChips"]);
+        double comm = JsonNumber.ToDouble(jsData["stokezPoints"]);
+        double ntp = JsonNumber.ToDouble(jsData["ntp"]); 
 
         PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntp);
         reportViewBtn.interactable = true;

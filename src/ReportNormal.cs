@@ -110,12 +110,12 @@ public class ReportNormal : MonoBehaviour
 
             //filling report details
             JsonData jsData = JsonMapper.ToObject(data);
-            double pCs = ToDouble(jsData["playedChips"]);
-            double wCs = ToDouble(jsData["winChips"]);
-            double claimedC = ToDouble(jsData["claimedChips"]);
-            double unclaimedC = ToDouble(jsData["unClaimedChips"]);
-            double comm = ToDouble(jsData["stokezPoints"]);
-            double ntpC = ToDouble(jsData["ntp"]);
+            double pCs = JsonNumber.ToDouble(jsData["playedChips"]);
+            double wCs = JsonNumber.ToDouble(jsData["winChips"]);
+            double claimedC = JsonNumber.ToDouble(jsData["claimedChips"]);
+            double unclaimedC = JsonNumber.ToDouble(jsData["unClaimedChips"]);
+            double comm = JsonNumber.ToDouble(jsData["stokezPoints"]);
+            double ntpC = JsonNumber.ToDouble(jsData["ntp"]);
             PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntpC);
         }
         finally
@@ -126,12 +126,6 @@ public class ReportNormal : MonoBehaviour
         }
     }
 
-    private double ToDouble(JsonData d)
-    {
-        if (d.IsInt) return (int)d;
-        if (d.IsLong) return (long)d;
-        return (double)d;
-    }
     /// <summary>
     /// Maps 0 to 3 to room codes. Any other index gives an empty string.
     /// </summary>

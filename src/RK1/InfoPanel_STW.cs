@@ -193,7 +193,7 @@ namespace RK1
                 {
                     seatNo = (string)historyItems[i]["bets"][j]["seatNo"];
                     chips = (int)historyItems[i]["bets"][j]["chips"];
-                    prize = historyItems[i]["bets"][j]["prize"].IsInt ? (int)historyItems[i]["bets"][j]["prize"] : (double)historyItems[i]["bets"][j]["prize"];
+                    prize = JsonNumber.ToDouble(historyItems[i]["bets"][j]["prize"]);
 
                     Bets bet = new Bets(seatNo, chips, prize);
                     // Bets are grouped by seatNo length; lengths other than 1 to 3 are not kept.
