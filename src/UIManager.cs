@@ -270,15 +270,16 @@ public class UIManager : MonoBehaviour
 
     public void SaveUser()
     {
-        // A record that already exists is fully rebuilt from the current login inputs and fields.
-        // With no record, defaults are written and the current inputs are ignored.
+        // A record that already exists is fully rebuilt from the current login inputs and fields;
+        // the password is kept only with remember-me on. With no record, defaults are written and
+        // the current inputs are ignored.
         string saveData = PlayerPrefs.GetString(Application.identifier);
         if (saveData != string.Empty)
         {
             JsonData oldData = JsonMapper.ToObject(saveData);
             string user = login.nameInput.text;
-            string pass = login.passInput.text;
             bool remember = this.rememberMe;
+            string pass = remember ? login.passInput.text : string.Empty;
             GameUtil.UserLoginDetails data = new GameUtil.UserLoginDetails(user, pass, remember, Print, muteB, printerGame, gameTimerIndex, cancelPrint, claimPrint,tutorialPlayed,currentDate);
 
             JsonData json = (JsonData)JsonMapper.ToJson(data);

@@ -145,6 +145,13 @@ namespace Game.Tests
                 s.WaitActive("UIManager/lobby", 15);
                 s.Do("call UIManager/header Header.CloseLobby");
                 s.WaitActive("UIManager/login", 10);
+                // The second login of the day plays no tutorial, whose save would blank the fields:
+                // without remember-me the password must still stay out of the saved record.
+                s.Login();
+                s.WaitActive("UIManager/lobby", 15);
+                Assert.DoesNotContain("secret", File.ReadAllText(s.PlayerPrefsFile));
+                s.Do("call UIManager/header Header.CloseLobby");
+                s.WaitActive("UIManager/login", 10);
                 Assert.False(s.IsActive("UIManager/lobby"));
                 s.Do("call Canvas GameManager.Exit");
                 s.WaitUntil(() => s.HasExited, 10, "the program to quit");
