@@ -1522,7 +1522,7 @@ namespace ABC2
                     List<string> seatsToDoubles = new List<string>();
                     foreach (KeyValuePair<string, int> entry in seatBetDict)
                     {
-                        chipsRequired += entry.Value;
+                        chipsRequired += entry.Value * 2;
                         if (chipsRequired <= balance)
                         {
                             seatsToDoubles.Add(entry.Key);
