@@ -2098,8 +2098,8 @@ namespace AB1
 		}
 
 		/// <summary>
-		/// Same selection as Double. The extra cost is twice the original bet for each tripled
-		/// seat, for example 10 becomes 30 and 20 more is taken from the balance.
+		/// Same selection as Double, with each seat counted at its extra cost: twice the original
+		/// bet for each tripled seat, for example 10 becomes 30 and 20 more is taken from the balance.
 		/// </summary>
 		public void SendTripleRequest(Action<Exception> onError)
 		{
@@ -2114,7 +2114,7 @@ namespace AB1
 					List<string> validSeats = new List<string> ();
 					foreach (KeyValuePair<string, int> pair in seatBetDict) 
 					{
-						chipsRequired = chipsRequired + pair.Value;
+						chipsRequired = chipsRequired + pair.Value * 2;
 						if (chipsRequired <= balance) 
 						{
 							validSeats.Add (pair.Key);
