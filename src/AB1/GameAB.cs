@@ -2305,7 +2305,7 @@ namespace AB1
 		}
 		/// <summary>
 		/// Sets the seat to exactly currentBet. Its old stake is refunded before the new one is
-		/// charged.
+		/// charged, so only the difference is validated.
 		/// </summary>
 		public void SendBetRequest(string seat, int  currentBet, Action<Exception> onError)
 		{	
@@ -2313,7 +2313,7 @@ namespace AB1
 			{
 				try 
 				{
-					ValidateSingleBet (currentBet, seat);
+					ValidateSingleBet (currentBet - (seatBetDict.ContainsKey (seat) ? seatBetDict [seat] : 0), seat);
 					if (seatBetDict.ContainsKey (seat)) 
 					{
 						inPlay = inPlay - seatBetDict [seat];
