@@ -1407,6 +1407,7 @@ namespace AB1
 			StopCoroutine (countdownTimerCo);
 			StartCoroutine (countdownTimerCo);
 			SendCurrentTimeRequest ();
+			resetData.hasData = false;
 		}
 
 		#endregion CLEAR_ACTION
@@ -1629,6 +1630,10 @@ namespace AB1
 				StopCoroutine (countdownTimerCo);
 				StartCoroutine (countdownTimerCo);
 				SendCurrentTimeRequest ();
+				if (resetData != null) 
+				{
+					resetData.hasData = false;
+				}
 			}
 			else 
 			{
