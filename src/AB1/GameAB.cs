@@ -296,7 +296,7 @@ namespace AB1
 			{
 				InfoBtnPressed ();
 			}
-			else if(Input.GetKeyUp(KeyCode.Return))
+			else if(Input.GetKeyUp(KeyCode.Return) && deviceType == GameUtil.GameDeviceType.PRINT)
 			{
 				BetBtnPressed ();
 			}
