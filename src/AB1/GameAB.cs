@@ -3123,7 +3123,7 @@ namespace AB1
 		/// Picks `chip` distinct random seats in the section and stakes curChip on as many as
 		/// balance plus existing section stakes allow. With curChip 10, 5 seats, balance 30 and
 		/// nothing staked, 3 seats get bets and the result is PARTIAL. If validation throws,
-		/// dataArray stays empty and the request is not sent.
+		/// dataArray stays empty, the request is not sent and the result is NONE.
 		/// </summary>
 		public GameUtil.RandomBet GenRandomBet (int section, int chip, Action<Exception> onError) 
 		{
@@ -3203,7 +3203,7 @@ namespace AB1
 			{
 				onError (e);
 			}
-			if (requiredValue <= (balance + alreadyUsedBet)) 
+			if (dataArray.Count == chip) 
 			{
 				return GameUtil.RandomBet.FULL;
 			}

@@ -5,7 +5,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// Game AB1 (room AB1) from the start: a round with a row group bet and typed stakes on an
-    /// andar and a bahar seat, the printed ticket of tripled stakes on a printer device, and stakes past the balance.
+    /// andar and a bahar seat, the printed ticket of tripled stakes on a printer device, and the random,
+    /// typed and tripled stakes of a poor user.
     /// </summary>
     public class AB1Tests
     {
@@ -34,9 +35,16 @@ namespace Game.Tests
                 s.Login();
                 Open(s);
                 s.Do("click " + Game + "rows/4");
+                // A typed stake replaces the seat's old one, so 4000 in place of 3000 keeps to the 5000 limit.
+                Stake(s, "andarBetContainer", "A7", 3000);
+                Stake(s, "andarBetContainer", "A7", 4000);
+                s.WaitText(Game + "txtInPlay", t => t == "4100", 5);
                 Stake(s, "andarBetContainer", "A7", 20);
                 Stake(s, "baharBetContainer", "B4", 10);
                 s.WaitText(Game + "txtInPlay", t => t == "130", 5);
+                // Enter saves a ticket on a printer only; here the board stays for the stop of betting.
+                s.Do("key Return");
+                Assert.Equal("130", s.Text(Game + "txtInPlay"));
                 Assert.Equal("10", s.Text(Game + "doubleBetContainer/47/stake"));
                 s.Server.ForceResult("AB1", "47");
 
@@ -76,6 +84,12 @@ namespace Game.Tests
             {
                 s.Login("poor");
                 Open(s);
+                // Five random doubles of 10 take the whole balance of 50: a full bet, with no warning.
+                s.Do("click " + Game + "randL5");
+                s.WaitText(Game + "txtInPlay", t => t == "50", 5);
+                Assert.NotEqual("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "txtMsg"));
+                s.Do("click " + Game + "clearBtn");
+                s.WaitText(Game + "txtInPlay", t => t == "0", 5);
                 // A row costs ten chips of 10, past the balance of 50.
                 s.Do("click " + Game + "rows/2");
                 s.WaitText("UIManager/alertDialog/messageTxt", t => t.StartsWith("NOT ENOUGH POINTS"), 5);
@@ -84,6 +98,10 @@ namespace Game.Tests
                 // The refused amount falls back to its first digit, as typed: 6 of the 50 is taken.
                 Assert.Equal("6", s.Text(Game + "txtInPlay"));
                 Assert.Equal("44", s.Text("UIManager/header/balChipTxt"));
+                // Tripling 6 and 15 would cost 42 of the 29 left, so only the first seat is tripled.
+                Stake(s, "andarBetContainer", "A5", 15);
+                s.Do("click " + Game + "tripleUpBtn");
+                Assert.Equal("17", s.Text("UIManager/header/balChipTxt"));
             }
         }
     }
