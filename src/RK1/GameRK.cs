@@ -508,6 +508,7 @@ namespace RK1
         public RandomBet GenRandomBet(int section, int chip, Action<Exception> onError)
         {
             int validChipCount = 0;
+            float startBalance = balance;
 
             ISFSArray validArray = new SFSArray();
             int prevRandBets = 0;
@@ -565,7 +566,7 @@ namespace RK1
             {
                 onError((e));
             }
-            if (validChipCount <= balance + prevRandBets)
+            if (validChipCount <= startBalance + prevRandBets)
             {
                 return RandomBet.FULL;
             }

@@ -70,6 +70,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RandomBetThatFitsTheBalanceIsPlacedWhole()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "poor");
+                s.Do("click " + Game + "/rand4");
+                Assert.Equal("40", s.Text(Game + "/inplayTxt"));
+                Assert.Equal("10", s.Text("UIManager/header/balChipTxt"));
+                Assert.NotEqual("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "/statusMsgTxt"));
+            }
+        }
+
+        [Fact]
         public void StakePastTheBalanceIsRefused()
         {
             using (Session s = new Session(roundSeconds: 12).Start())
