@@ -819,7 +819,7 @@ namespace RK1
 
         /// <summary>
         /// Set by UpdateResetResponse when a reset arrives with time still left; hasData marks it
-        /// as pending for WaitForGameOver.
+        /// as pending for WaitForGameOver until it is applied or a later reset comes at zero time.
         /// </summary>
         ResetData resetData;
         /// <summary>
@@ -856,6 +856,7 @@ namespace RK1
             StopCoroutine(countdownTimerCo);
             StartCoroutine(countdownTimerCo);
             SendCurrentTimeRequest();
+            resetData.hasData = false;
         }
         #region ResponseHandlers
         /// <summary>
@@ -1048,6 +1049,10 @@ namespace RK1
                 StopCoroutine(countdownTimerCo);
                 StartCoroutine(countdownTimerCo);
                 SendCurrentTimeRequest();
+                if (resetData != null)
+                {
+                    resetData.hasData = false;
+                }
             }
             else
             {
