@@ -500,8 +500,8 @@ public class GameDC: MonoBehaviour, GameCentre{
 		powerSpinValue = powerSpinV;
 		UpdateSpinHistory(spinHistory);
 
-		// Records the inPlay value current when the result arrives as the stake for this game.
-		UpdateGameHistory(gID, winAmount, inPlay, luckyNumber);
+		// Records the stake the server took for this game; inPlay is 0 by now.
+		UpdateGameHistory(gID, winAmount, BetAmount, luckyNumber);
 		StartCoroutine(WaitForGameOver(luckyNumber, winAmount,totalWinAmount.singleWin,totalWinAmount.doubleWin,totalWinAmount.tripleWin,hasWin));
 	}
 
