@@ -83,5 +83,18 @@ namespace Game.Tests
                 Assert.Equal("44", s.Text("UIManager/header/balChipTxt"));
             }
         }
+
+        [Fact]
+        public void RandomBetThatFitsTheBalanceIsPlacedWhole()
+        {
+            using (Session s = new Session(roundSeconds: 10).Start())
+            {
+                s.Login("poor");
+                Open(s);
+                s.Do("click " + Game + "randL5");
+                Assert.Equal("50", s.Text(Game + "txtInPlay"));
+                Assert.NotEqual("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "txtMsg"));
+            }
+        }
     }
 }
