@@ -1154,14 +1154,15 @@ namespace RK1
         }
 
         /// <summary>
-        /// With claim printing on, the history is reloaded first so PrintAllTickets can find every
-        /// id in allClaimTickets after the download.
+        /// With claim printing on, allClaimTickets takes the ids the info panel claimed and the
+        /// history is reloaded first so PrintAllTickets can find every one after the download.
         /// </summary>
         public void UpdateClaimTodayTicketResponse(float bal)
         {
             UpdateBalance(bal);
             if (UIManager.Instance.Print && UIManager.Instance.claimPrint)
             {
+                allClaimTickets = GameController.Instance.allClaimTickets;
                 LoadHistory(PrinterComponents.PrintType.ALL_CLAIM);
             }
             UpdateStatusMsg(Constants_RK.ALL_TICKETS_CLAIMED);

@@ -83,6 +83,59 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BoardLeavesWithItsStakeWhenBettingCloses()
+        {
+            using (Session s = new Session(roundSeconds: 16).Start())
+            {
+                // A pong 2.5 s late puts the countdown 3 s ahead of the server, so betting closes
+                // here before stop_betting comes.
+                s.Server.SetLag(2500);
+                OpenRoom(s, "player");
+                s.Server.ForceResult("STW12_2", "3");
+                Bet(s, "3", 20);
+                s.WaitText(Game + "/statusMsgTxt", t => t == "No More Play", 20);
+                Assert.Equal("9980", s.Text("UIManager/header/balChipTxt"));
+                s.WaitText(Game + "/winDialog/winTxt", t => t == "220" || t == "440", 25);
+            }
+        }
+
+        [Fact]
+        public void UnsentBoardIsRefundedWhenTheRoundEnds()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "printer");
+                Bet(s, "3", 20);
+                Assert.Equal("9980", s.Text("UIManager/header/balChipTxt"));
+                s.WaitText(Game + "/statusMsgTxt", t => t == "No More Play", 15);
+                s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 20);
+                Assert.Equal("10000", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
+        public void ClaimOfTheDaysTicketsPrintsThem()
+        {
+            using (Session s = new Session(roundSeconds: 20).Start())
+            {
+                OpenRoom(s, "printer");
+                s.Server.ForceResult("STW12_2", "3");
+                Bet(s, "3", 20);
+                s.Do("click " + Game + "/betBtn");
+                string saved = s.WaitText(Game + "/statusMsgTxt", t => t.StartsWith("YOUR BET HAS BEEN ACCEPTED WITH ID: "), 5);
+                string ticket = saved.Substring("YOUR BET HAS BEEN ACCEPTED WITH ID: ".Length);
+                s.WaitText(Game + "/winDialog/winTxt", t => t == "220" || t == "440", 25);
+                s.Do("click " + Game + "/infoBtn");
+                s.WaitText(TicketRoom.Printer + "gameHistoryCont/0/0/gameHistoryPrefab(Clone)/ClaimTxt", t => t == "PENDING", 10);
+                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory0", System.DateTime.Today);
+                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory1", System.DateTime.Today);
+                s.Do("call " + TicketRoom.Printer + " InfoPanel.AllClaimTicket");
+                s.WaitUntil(() => s.Printed.Contains("CLAIM RECEIPT"), 10, "the claim slip");
+                Assert.Contains("Ticket ID : " + ticket, s.Printed.Substring(s.Printed.IndexOf("CLAIM RECEIPT")));
+            }
+        }
+
+        [Fact]
         public void StakePastTheBalanceIsRefused()
         {
             using (Session s = new Session(roundSeconds: 12).Start())
