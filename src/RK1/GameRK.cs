@@ -305,10 +305,10 @@ namespace RK1
                 case GameState.STOP_BETTING:
                     switch (deviceType)
                     {
-                        // On normal devices, closing betting returns inPlay to the local balance
-                        // and empties seatBetDict and the board, so after this point the local
-                        // figures no longer hold the stake.
-                        case GameDeviceType.NORMAL:
+                        // On print devices, closing betting returns the stake never sent with the
+                        // bet button to the local balance and empties seatBetDict and the board;
+                        // a normal device keeps its board for the stop-betting reply to send.
+                        case GameDeviceType.PRINT:
                             {
                                 balance += inPlay;
                                 seatBetDict.Clear();
