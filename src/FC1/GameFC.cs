@@ -617,6 +617,7 @@ namespace FC1
       var chipsRequired = 0;
       var partAmount = new SFSArray ();
       var prevBet = 0;
+      var prevBalance = balance;
       try
       {
         ValidateRandBet (section, chip);
@@ -666,7 +667,7 @@ namespace FC1
       {
         onError (e);
       }
-      if (chipsRequired <= balance + prevBet)
+      if (chipsRequired <= prevBalance + prevBet)
       {
         return RandomBet.FULL;
       } else if (partAmount.Count > 0)

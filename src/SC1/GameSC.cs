@@ -666,6 +666,7 @@ namespace SC1
             int chipsRequired = 0;
             ISFSArray betsArray = new SFSArray();
             int prevRandBet = 0;
+            float prevBalance = balance;
             try
             {
                 ValidateRandBet(section, chip);
@@ -728,7 +729,7 @@ namespace SC1
             {
                 onError(e);
             }
-            if (chipsRequired <= balance + prevRandBet)
+            if (chipsRequired <= prevBalance + prevRandBet)
                 return RandomBet.FULL;
             if (betsArray.Count > 0)
                 return RandomBet.PARTIAL;

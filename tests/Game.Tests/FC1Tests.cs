@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// FC1 ("52 CARDS TIMER"): a round from the start against the server stand-in, a printed ticket
-    /// on a printer device, and a stake past the balance.
+    /// on a printer device, a stake past the balance, and a random bet within it.
     /// </summary>
     public class FC1Tests
     {
@@ -80,6 +80,20 @@ namespace Game.Tests
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "instructionPanel/msgTxt"));
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text("UIManager/alertDialog/messageTxt"));
                 Assert.Equal("42", s.Text(Game + "balanceTxt"));
+            }
+        }
+
+        [Fact]
+        public void ARandomBetTheBalanceCoversIsPlacedWithoutAWarning()
+        {
+            using (Session s = new Session(12).Start())
+            {
+                OpenRoom(s, "poor");
+                // Five seats of 10 take the whole balance of 50.
+                s.Do("click " + Game + "rand5");
+                Assert.Equal("50", s.Text(Game + "inplayTxt"));
+                Assert.Equal("0", s.Text(Game + "balanceTxt"));
+                Assert.Null(s.Text("UIManager/alertDialog/messageTxt"));
             }
         }
     }

@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Game SC1 (16 cards, rooms SC1 and JJ2) from the start: a round on a normal device, a ticket on a
-    /// printer device, a group stake taken back, a stake past the balance.
+    /// printer device, a group stake taken back, a stake past the balance and a random bet within it.
     /// </summary>
     public class SC1Tests
     {
@@ -89,6 +89,18 @@ namespace Game.Tests
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "instructionPanel/msgTxt"));
                 Assert.Equal("20", s.Text(Game + "inplayTxt"));
                 Assert.Equal("30", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
+        public void ARandomBetTheBalanceCoversIsPlacedWithoutAWarning()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "SC1", "GameSC", "poor");
+                s.Do("click " + Game + "rand4");
+                Assert.Equal("40", s.Text(Game + "inplayTxt"));
+                Assert.Null(s.Text("UIManager/alertDialog/messageTxt"));
             }
         }
     }

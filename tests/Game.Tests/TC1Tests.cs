@@ -4,7 +4,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// TC1 ("TRIPLE CHANCE TIMER", job 7): a round from the lobby tile on a normal device, a saved
-    /// and printed ticket with random bets on a printer device, and stakes past the balance refused.
+    /// and printed ticket with random bets on a printer device, stakes past the balance refused, and a
+    /// random bet within it placed.
     /// </summary>
     public class TC1Tests
     {
@@ -93,6 +94,20 @@ namespace Game.Tests
                 s.Do("click randL10");
                 Assert.Equal("50", s.Text("GameCanvas/GameTC/txtInPlay"));
                 Assert.Equal("0", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
+        public void ARandomBetTheBalanceCoversIsPlacedWithoutAWarning()
+        {
+            using (Session s = new Session().Start())
+            {
+                s.Login("poor");
+                OpenTC1(s);
+                s.Do("click chip10");
+                s.Do("click randL5");
+                Assert.Equal("50", s.Text("GameCanvas/GameTC/txtInPlay"));
+                Assert.NotEqual("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text("GameCanvas/GameTC/txtMsg"));
             }
         }
     }
