@@ -821,13 +821,13 @@ namespace SC1
 
         /// <summary>
         /// Print-mode bet button. The board is sent as a PRINTER_BET ticket, and then
-        /// SendClearRequest(false) returns inPlay to balance and empties the board. The bet-saved
-        /// reply then shows the balance the server reports.
+        /// SendClearRequest(true) empties the board without refunding inPlay, which the ticket
+        /// holds. The bet-saved reply then shows the balance the server reports.
         /// </summary>
         public void OnBetBtnClick()
         {
             SendAllBetRequest();
-            SendClearRequest();
+            SendClearRequest(true);
         }
 
         void OnClearBtnClick()
