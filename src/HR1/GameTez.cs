@@ -1742,8 +1742,8 @@ namespace HR1
             }
             List<string> seatList = new List<string>();
             seatList.Clear();
-            // Both parities add all ten seats, "0" to "9", so the per-seat limit is checked on
-            // seats the bet won't touch as well.
+            // Only the seats the bet covers, the even or the odd ones of "0" to "9", are checked
+            // against the per-seat limit.
             for (int i = 0; i < 10; i++)
             {
                 string seat = null;
@@ -1751,11 +1751,11 @@ namespace HR1
                 {
                     case ButtonType.EVEN:
                         seat = i.ToString();
-                        seatList.Add(seat);
+                        if (i % 2 == 0) seatList.Add(seat);
                         break;
                     case ButtonType.ODD:
                         seat = i.ToString();
-                        seatList.Add(seat);
+                        if (i % 2 != 0) seatList.Add(seat);
                         break;
                 }
 
