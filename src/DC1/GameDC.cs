@@ -1606,7 +1606,6 @@ public class GameDC: MonoBehaviour, GameCentre{
 
 	public RandomBet GenRandomBet(int section, int chip, Action<Exception> onError){
 		int reqChips = 0;
-		float startBalance = balance;
 		ISFSArray betArray = new SFSArray ();
 		int prevBet = 0;
 		try{
@@ -1670,10 +1669,9 @@ public class GameDC: MonoBehaviour, GameCentre{
 			onError(e);
 		}
 
-		// FULL means every pick fit. PARTIAL means some were added. NONE means none were. This is
-		// judged from the running cost against the balance before the bet plus the refunded prior
-		// section bets.
-		if(reqChips <= startBalance + prevBet){
+		// FULL means every pick fit. PARTIAL means some were added. NONE means none were,
+		// including when validation threw.
+		if(betArray.Count == chip){
 			return RandomBet.FULL;
 		}else if(betArray.Count > 0){
 			return RandomBet.PARTIAL;

@@ -617,7 +617,6 @@ namespace FC1
       var chipsRequired = 0;
       var partAmount = new SFSArray ();
       var prevBet = 0;
-      var prevBalance = balance;
       try
       {
         ValidateRandBet (section, chip);
@@ -667,7 +666,7 @@ namespace FC1
       {
         onError (e);
       }
-      if (chipsRequired <= prevBalance + prevBet)
+      if (partAmount.Count == chip)
       {
         return RandomBet.FULL;
       } else if (partAmount.Count > 0)

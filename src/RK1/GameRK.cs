@@ -508,15 +508,13 @@ namespace RK1
         public RandomBet GenRandomBet(int section, int chip, Action<Exception> onError)
         {
             int validChipCount = 0;
-            float startBalance = balance;
 
             ISFSArray validArray = new SFSArray();
             int prevRandBets = 0;
             try
             {
-                // A throw here skips the draw and the send. validChipCount stays 0, so the result
-                // is FULL whenever balance is not negative, and the caller adds no message beyond
-                // the one OnError already showed.
+                // A throw here skips the draw and the send. validArray stays empty, so the result
+                // is NONE.
                 ValidateRandBet(section, chip);
                 List<string> sectionSlots = null;
                 List<string> randomSectionSeats = new List<string>();
@@ -566,7 +564,7 @@ namespace RK1
             {
                 onError((e));
             }
-            if (validChipCount <= startBalance + prevRandBets)
+            if (validArray.Count == chip)
             {
                 return RandomBet.FULL;
             }

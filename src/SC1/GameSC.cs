@@ -666,7 +666,6 @@ namespace SC1
             int chipsRequired = 0;
             ISFSArray betsArray = new SFSArray();
             int prevRandBet = 0;
-            float prevBalance = balance;
             try
             {
                 ValidateRandBet(section, chip);
@@ -729,7 +728,7 @@ namespace SC1
             {
                 onError(e);
             }
-            if (chipsRequired <= prevBalance + prevRandBet)
+            if (betsArray.Count == chip)
                 return RandomBet.FULL;
             if (betsArray.Count > 0)
                 return RandomBet.PARTIAL;

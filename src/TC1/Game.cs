@@ -2020,7 +2020,6 @@ namespace TC1
             int totalDeductedChips = 0;
             ISFSArray betArray = new SFSArray();
             int prevBets = 0;
-            float prevBalance = balance;
             try
             {
                 ValidateRandBet(section, chip);
@@ -2096,7 +2095,7 @@ namespace TC1
 
             // FULL means every pick was affordable. PARTIAL means some were placed. NONE means
             // none were placed, including when validation threw.
-            if (totalDeductedChips <= (prevBalance + prevBets))
+            if (betArray.Count == chip)
             {
                 return RandomBet.FULL;
             }
