@@ -1102,8 +1102,9 @@ namespace ABC2
             UpdateBalance(bal);
             if (UIManager.Instance.Print && UIManager.Instance.claimPrint)
             {
-                // Claim-all prints need fresh history, so history is loaded first and LoadData
-                // does the printing.
+                // Claim-all prints need the ids the info panel claimed and fresh history, so
+                // history is loaded first and LoadData does the printing.
+                allClaimTickets = GameController.Instance.allClaimTickets;
                 LoadHistory(PrinterComponents.PrintType.ALL_CLAIM);
             }
             UpdateStatusMsg(ConstantsABC_C.ALL_TICKETS_CLAIMED);

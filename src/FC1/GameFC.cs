@@ -1297,6 +1297,7 @@ namespace FC1
       UpdateBalance (bal);
       if (UIManager.Instance.Print && UIManager.Instance.claimPrint)
       {
+        allClaimTickets = GameController.Instance.allClaimTickets;
         LoadHistory (PrinterComponents.PrintType.ALL_CLAIM);
       }
       UpdateStatusMsg (Constants_FC.ALL_TICKETS_CLAIMED);

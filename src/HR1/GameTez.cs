@@ -945,8 +945,9 @@ namespace HR1
             if(UIManager.Instance.Print && UIManager.Instance.claimPrint)
             {
 
-                // The history is reloaded first and then printed through the ALL_CLAIM case of
-                // LoadData.
+                // allClaimTickets takes the ids the info panel claimed; the history is reloaded
+                // first and then printed through the ALL_CLAIM case of LoadData.
+                allClaimTickets = GameController.Instance.allClaimTickets;
                 LoadHistory(PrinterComponents.PrintType.ALL_CLAIM);
             }
             UpdateStatusMsg(Constants_TZ.ALL_TICKETS_CLAIMED);

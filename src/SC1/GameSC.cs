@@ -1381,6 +1381,7 @@ namespace SC1
 
             if (UIManager.Instance.Print && UIManager.Instance.claimPrint)
             {
+                allClaimTickets = GameController.Instance.allClaimTickets;
                 LoadHistory(PrintType.ALL_CLAIM);
             }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -55,6 +56,17 @@ namespace Game.Tests
                 s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + ticket), 10, "the printed ticket");
                 Assert.Contains("SC_GRP1 12  10", s.Printed);
                 Assert.Equal("9950", s.Text("UIManager/header/balChipTxt"));
+
+                // Once the draw is made, a claim of the day's tickets prints the winning one.
+                s.Server.ForceResult("JJ2", "12");
+                s.WaitText(Game + "winDialog/winTxt", t => t != "", 40);
+                s.Do("click " + Game + "infoBtn");
+                s.WaitUntil(() => s.Show(TicketRoom.Printer + "gameHistoryCont").Any(l => l.Contains("PENDING")), 10, "the ticket pending");
+                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory0", System.DateTime.Today);
+                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory1", System.DateTime.Today);
+                s.Do("call " + TicketRoom.Printer + " InfoPanel.AllClaimTicket");
+                s.WaitUntil(() => s.Printed.Contains("CLAIM RECEIPT"), 10, "the claim slip");
+                Assert.Contains("Ticket ID : " + ticket, s.Printed.Substring(s.Printed.IndexOf("CLAIM RECEIPT")));
             }
         }
 
