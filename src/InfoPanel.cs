@@ -1117,10 +1117,12 @@ public class InfoPanel : MonoBehaviour
         ClearGameHistory(unclaimedCont);
         infoState = InfoPanelState.UNCLAIM;
 
-        // Calendars are reset before they are read. Even when useDate is true, the values read
-        // below are the ones left after Reset.
-        unclaimed0.Reset();
-        unclaimed1.Reset();
+        // Calendars are reset when the tab opens; a refresh with useDate keeps the dates chosen.
+        if (!useDate)
+        {
+            unclaimed0.Reset();
+            unclaimed1.Reset();
+        }
 
         ReportBtn.interactable = true;
         unclaimedViewButton.interactable = false;

@@ -19,6 +19,9 @@ namespace Game.Tests
                 // 150 won, unclaimed tickets today (ids 1-150), 3 lost ones yesterday (201-203).
                 s.Server.AddTickets(TicketRoom.Tickets("printer", "P", 1, 150, DateTime.Now.AddMinutes(-10), 10, 100));
                 s.Server.AddTickets(TicketRoom.Tickets("printer", "P", 201, 3, DateTime.Today.AddDays(-1).AddHours(12), 30, 0));
+                // And 2 won, unclaimed ones the day before (301-302).
+                DateTime before = DateTime.Today.AddDays(-2);
+                s.Server.AddTickets(TicketRoom.Tickets("printer", "P", 301, 2, before.AddHours(12), 10, 100));
                 s.Start();
                 TicketRoom.Open(s, "printer", 30);
                 TicketRoom.OpenInfoPanel(s);
@@ -68,6 +71,14 @@ namespace Game.Tests
                 s.WaitUntil(() => TicketRoom.Rows(s, P + "unclaimedCont", "H").Count == 100, 10, "the unclaimed tickets");
                 Assert.Equal("1", s.Text(P + "unclaimedPageControl/pageNumberTxt"));
                 Assert.DoesNotContain("(disabled)", s.Show(P + "unclaimedPageControl/increaseBtn")[0]);
+                // Those of a chosen day; a claim among them refreshes the tab on the same day.
+                TicketRoom.Pick(s, P + "unclaimed0", before);
+                TicketRoom.Pick(s, P + "unclaimed1", before);
+                s.Do("call " + P + " InfoPanel.ViewUnclaimTicketPressed");
+                s.WaitUntil(() => string.Join(",", TicketRoom.Rows(s, P + "unclaimedCont", "H")) == "302H,301H", 10, "the day's unclaimed tickets");
+                s.Do("click " + P + "unclaimedCont/0/0/301H");
+                s.Do("call " + P + " InfoPanel.ClaimTicket");
+                s.WaitUntil(() => string.Join(",", TicketRoom.Rows(s, P + "unclaimedCont", "H")) == "302H", 10, "the day's other ticket");
 
                 // The summary of today's games, with its totals.
                 s.Do("click " + P + "summaryBtn");
