@@ -1683,8 +1683,8 @@ public class InfoPanel : MonoBehaviour
         }
     }
     /// <summary>
-    /// Cancels the selected ticket through the server. Only a ticket of the current spin updates
-    /// ticketID.
+    /// Cancels the selected ticket through the server. Only a ticket of the current spin sets
+    /// ticketID; any other sends 0, which the server refuses.
     /// </summary>
     public void DeleteTicket()
     {
@@ -1692,6 +1692,7 @@ public class InfoPanel : MonoBehaviour
         {
             SFSObject sfsobj = new SFSObject();
             GameController gController = GameController.Instance;
+            ticketID = 0;
             foreach (GameUtil.GameHistory ghis in GameController.Instance.gameHistory)
             {
                 if (ghis.ticketId == int.Parse(selectedTicket))
