@@ -1561,11 +1561,10 @@ namespace JJ1
 
 						Debug.Log("doubledChips: " + newChip + ",tripleBetLimit: " + GameController.Instance.tripleBetLimit);
 
-						// Any doubled stake over 10000 stops the whole loop through the exception.
-						// Seats already doubled on screen stay doubled, but the balance and inPlay
-						// are left uncharged.
+						// A doubled stake over 10000 leaves that seat as it is; the other seats are
+						// still doubled and charged.
 						if (newChip > 10000)
-							throw new MaxLimitReachedException();
+							invalid = true;
 
 						if (!invalid)
 						{

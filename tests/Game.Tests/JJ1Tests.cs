@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// JJ1 ("LUCKY CARD TIMER", room JJ1) plays a round from the start (job 7), on a normal and on a
-    /// printer device (job 8), and refuses a stake past the balance.
+    /// printer device (job 8), refuses a stake past the balance and doubles the seats within the limit.
     /// </summary>
     public class JJ1Tests
     {
@@ -58,6 +58,31 @@ namespace Game.Tests
                 s.WaitUntil(() => s.Printed.Contains("Ticket ID : " + ticket), 10, "the printed ticket");
                 Assert.Contains("21  40", s.Printed);
                 Assert.Equal("9960.00", s.Text(Game + "Balance"));
+            }
+        }
+
+        [Fact]
+        public void DoubleChargesTheSeatsItDoublesWhenALaterSeatWouldPassTheLimit()
+        {
+            using (Session s = Open("player"))
+            {
+                // A won round takes the balance past what two stakes of over 5000 need.
+                s.Do("call " + Game + "betButtonContainer/13 ButtonJJ.numberSelection");
+                s.Do("type " + Game + "betButtonContainer/13/2/0 1000");
+                s.Server.ForceResult("JJ1", "13");
+                s.WaitText(Game + "txtMsg", t => t == Constants.YOU_WIN, 30);
+                s.WaitText(Game + "txtTimer", t => int.TryParse(t, out int sec) && sec <= 4, 25);
+                s.WaitText(Game + "txtTimer", t => int.TryParse(t, out int sec) && sec >= 8, 25);
+
+                s.Do("call " + Game + "betButtonContainer/00 ButtonJJ.numberSelection");
+                s.Do("type " + Game + "betButtonContainer/00/2/0 10");
+                s.Do("call " + Game + "betButtonContainer/21 ButtonJJ.numberSelection");
+                s.Do("type " + Game + "betButtonContainer/21/2/0 6000");
+                double balance = double.Parse(s.Text(Game + "Balance"));
+                s.Do("call " + Game + " GameJoker.DoubleBtnPressed");
+                Assert.Equal(Constants.MAX_LIMIT_REACHED, s.Text(Game + "txtMsg"));
+                Assert.Equal("6020", s.Text(Game + "txtInPlay"));
+                Assert.Equal((balance - 10).ToString("F"), s.Text(Game + "Balance"));
             }
         }
 
