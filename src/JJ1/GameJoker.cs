@@ -490,6 +490,8 @@ namespace JJ1
 			StartCoroutine(countdownTimerCo);
 
 			SendCurrentTimeRequest();
+
+			resetData.hasData = false;
 		}
 
 		/// <summary>
