@@ -733,6 +733,8 @@ namespace JJ1
 				StartCoroutine(countdownTimerCo);
 
 				SendCurrentTimeRequest();
+				if (resetData != null)
+					resetData.hasData = false;
 			}
 			else
 			{
