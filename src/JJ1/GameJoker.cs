@@ -281,7 +281,7 @@ namespace JJ1
 			{
 				InfoBtnPressed();
 			}
-			else if (Input.GetKeyUp(KeyCode.Return))
+			else if (Input.GetKeyUp(KeyCode.Return) && deviceType == GameUtil.GameDeviceType.PRINT)
 			{
 				BetBtnPressed();
 			}
