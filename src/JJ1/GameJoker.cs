@@ -2268,9 +2268,8 @@ namespace JJ1
 				onError(e);
 			}
 			// FULL when every chosen seat was affordable, PARTIAL when only some were, NONE
-			// otherwise. These results are worked out after SendRandomBetRequest has already
-			// changed the balance.
-			if (betAmount <= (balance + betAlreadyPlaced))
+			// otherwise, including when validation threw.
+			if (bets.Count == chip)
 			{
 				return GameUtil.RandomBet.FULL;
 			}

@@ -30,6 +30,8 @@ namespace Game.Tests
                 s.Do("click " + Game + "columnButtonPanel/AQ");
                 s.Do("call " + Game + "betButtonContainer/00 ButtonJJ.numberSelection");
                 s.Do("type " + Game + "betButtonContainer/00/2/0 50");
+                // Enter saves a ticket on a printer only; here the board stays for the stop of betting.
+                s.Do("key Return");
                 Assert.Equal("90", s.Text(Game + "txtInPlay"));
                 Assert.Equal("9910.00", s.Text(Game + "Balance"));
                 s.Server.ForceResult("JJ1", "12");
@@ -96,6 +98,18 @@ namespace Game.Tests
                 Assert.Equal(Constants.NOT_ENOUGH_POINTS, s.Text(Game + "txtMsg"));
                 Assert.Equal("50.00", s.Text(Game + "Balance"));
                 Assert.Equal("0", s.Text(Game + "txtInPlay"));
+            }
+        }
+
+        [Fact]
+        public void ARandomBetTheBalanceCoversIsPlacedWithoutAWarning()
+        {
+            using (Session s = Open("poor"))
+            {
+                s.Do("click " + Game + "chips/chip10");
+                s.Do("click " + Game + "rand4");
+                Assert.Equal("40", s.Text(Game + "txtInPlay"));
+                Assert.NotEqual(Constants.NOT_ENOUGH_POINTS, s.Text(Game + "txtMsg"));
             }
         }
     }
