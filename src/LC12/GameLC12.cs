@@ -780,8 +780,12 @@ namespace LC12
 					foreach (string seatNo in doubleBetSeats)
 					{
 						int betAmount = seatBetDict[seatNo];
+						// A seat past the limit is left as it is; the others are still doubled and charged.
 						if (betAmount * 2 > 10000)
-							throw new MaxLimitReachedException();
+						{
+							onError(new MaxLimitReachedException());
+							continue;
+						}
 						seatBetDict[seatNo] = betAmount * 2;
 						UpdateChipsOnSeat(seatNo, betAmount * 2);
 						doubledChips += betAmount;
