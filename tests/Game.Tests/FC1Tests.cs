@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -72,12 +71,7 @@ namespace Game.Tests
                 s.Server.ForceResult("FC1", "00");
                 s.WaitText(Game + "winDialog/winTxt", t => t != "", 40);
                 s.Do("click " + Game + "infoBtn");
-                s.WaitUntil(() => s.Show(TicketRoom.Printer + "gameHistoryCont").Any(l => l.Contains("PENDING")), 10, "the ticket pending");
-                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory0", System.DateTime.Today);
-                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory1", System.DateTime.Today);
-                s.Do("call " + TicketRoom.Printer + " InfoPanel.AllClaimTicket");
-                s.WaitUntil(() => s.Printed.Contains("CLAIM RECEIPT"), 10, "the claim slip");
-                Assert.Contains("Ticket ID : " + ticket, s.Printed.Substring(s.Printed.IndexOf("CLAIM RECEIPT")));
+                TicketRoom.ClaimTodayAndSeeItPrinted(s, ticket);
             }
         }
 

@@ -127,11 +127,7 @@ namespace Game.Tests
                 s.WaitText(Game + "/winDialog/winTxt", t => t == "220" || t == "440", 25);
                 s.Do("click " + Game + "/infoBtn");
                 s.WaitText(TicketRoom.Printer + "gameHistoryCont/0/0/gameHistoryPrefab(Clone)/ClaimTxt", t => t == "PENDING", 10);
-                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory0", System.DateTime.Today);
-                TicketRoom.Pick(s, TicketRoom.Printer + "gameHistory1", System.DateTime.Today);
-                s.Do("call " + TicketRoom.Printer + " InfoPanel.AllClaimTicket");
-                s.WaitUntil(() => s.Printed.Contains("CLAIM RECEIPT"), 10, "the claim slip");
-                Assert.Contains("Ticket ID : " + ticket, s.Printed.Substring(s.Printed.IndexOf("CLAIM RECEIPT")));
+                TicketRoom.ClaimTodayAndSeeItPrinted(s, ticket);
             }
         }
 

@@ -62,6 +62,20 @@ namespace Game.Tests
                 .Select(l => l.Substring(content.Length)).ToList();
         }
 
+        /// <summary>
+        /// On the open printer panel, once a ticket waits for its claim: claims today's tickets and
+        /// checks that the claim slip printed holds ticket.
+        /// </summary>
+        public static void ClaimTodayAndSeeItPrinted(Session s, string ticket)
+        {
+            s.WaitUntil(() => s.Show(Printer + "gameHistoryCont").Any(l => l.Contains("PENDING")), 10, "the ticket pending");
+            Pick(s, Printer + "gameHistory0", DateTime.Today);
+            Pick(s, Printer + "gameHistory1", DateTime.Today);
+            s.Do("call " + Printer + " InfoPanel.AllClaimTicket");
+            s.WaitUntil(() => s.Printed.Contains("CLAIM RECEIPT"), 10, "the claim slip");
+            Assert.Contains("Ticket ID : " + ticket, s.Printed.Substring(s.Printed.IndexOf("CLAIM RECEIPT")));
+        }
+
         /// <summary>Picks a day on a calendar, turning its month back first if the day is in the one before.</summary>
         public static void Pick(Session s, string calendar, DateTime day)
         {
