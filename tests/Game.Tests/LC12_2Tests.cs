@@ -41,8 +41,7 @@ namespace Game.Tests
                 string win = s.WaitText(Game + "/winDialog/winTxt", t => t == "220" || t == "440", 25);
                 Assert.Equal(win, s.Text(Game + "/winDialog/winSingleTxt"));
                 s.WaitText("UIManager/header/balChipTxt", t => t == (9950 + int.Parse(win)).ToString(), 5);
-                try { s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 5); }
-                catch (System.Exception) { System.IO.File.WriteAllText("/tmp/rk/dump.txt", string.Join("\n", s.Show("")) + "\n" + s.Log); throw; }
+                s.WaitText(Game + "/statusMsgTxt", t => t == "Place your chips", 5);
                 Assert.Equal("", s.Text(Game + "/seats/3/valueTxt"));
             }
         }

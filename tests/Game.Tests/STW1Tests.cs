@@ -10,12 +10,15 @@ namespace Game.Tests
     {
         const string Game = "GameCanvas/GameSTW/";
 
-        /// <summary>Opens the room and waits for a round with at least 7 s of betting left.</summary>
+        /// <summary>
+        /// Opens the room and waits for a round whose board still leaves on this round's stop of
+        /// betting, 7 s before its end: the timer may run up to a second behind the server's.
+        /// </summary>
         static void OpenSTW1(Session s)
         {
             s.WaitActive("UIManager/lobby/tab1/STW1", 30);
             s.Do("click STW1");
-            s.WaitText(Game + "txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= 7, 30);
+            s.WaitText(Game + "txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= 10, 30);
         }
 
         static void Stake(Session s, string seat, int chips)

@@ -110,11 +110,16 @@ namespace Game.Tests
         /// </summary>
         public void WaitUntil(Func<bool> condition, double seconds, string what)
         {
+            WaitUntil(condition, seconds, () => what);
+        }
+
+        public void WaitUntil(Func<bool> condition, double seconds, Func<string> what)
+        {
             // The program runs in real time beside other tests' programs: a busy machine gets slack.
             DateTime until = DateTime.Now.AddSeconds(seconds * 2);
             while (!condition())
             {
-                if (DateTime.Now > until) throw new TimeoutException("waited " + seconds + " s for " + what + "\n" + Log);
+                if (DateTime.Now > until) throw new TimeoutException("waited " + seconds + " s for " + what() + "\n" + Log);
                 Thread.Sleep(250);
             }
         }
@@ -122,7 +127,7 @@ namespace Game.Tests
         public string WaitText(string path, Func<string, bool> condition, double seconds)
         {
             string text = null;
-            WaitUntil(() => { text = Text(path); return text != null && condition(text); }, seconds, path + " (last: " + text + ")");
+            WaitUntil(() => { text = Text(path); return text != null && condition(text); }, seconds, () => path + " (last: " + text + ")");
             return text;
         }
 

@@ -9,12 +9,15 @@ namespace Game.Tests
     /// </summary>
     public class TC1Tests
     {
-        /// <summary>Opens the room and waits for a round with at least 7 s of betting left.</summary>
+        /// <summary>
+        /// Opens the room and waits for a round whose board still leaves on this round's stop of
+        /// betting, 7 s before its end: the timer may run up to a second behind the server's.
+        /// </summary>
         static void OpenTC1(Session s)
         {
             s.WaitActive("UIManager/lobby/tab1/TC1", 30);
             s.Do("click TC1");
-            s.WaitText("GameCanvas/GameTC/txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= 7, 30);
+            s.WaitText("GameCanvas/GameTC/txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= 10, 30);
         }
 
         [Fact]

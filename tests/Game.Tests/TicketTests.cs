@@ -202,7 +202,7 @@ namespace Game.Tests
                 s.Server.ForceResult(TicketRoom.Name, TicketRoom.Win);
 
                 // After the draw both tickets wait for their claim (a single seat pays 9 times).
-                s.WaitText(TicketRoom.Status, t => t == Constants.YOU_WIN, 30);
+                s.WaitText(TicketRoom.Game + "Result", t => t == TicketRoom.Win, 30);
                 TicketRoom.OpenInfoPanel(s);
                 s.WaitText(P + "gameHistoryCont/0/0/" + second + "H/ClaimTxt", t => t == "PENDING", 10);
                 string win = s.Text(P + "gameHistoryCont/0/0/" + first + "H/WonTxt");
