@@ -10,15 +10,11 @@ namespace Game.Tests
     public class TC1Tests
     {
         /// <summary>
-        /// Opens the room and waits for a round whose board still leaves on this round's stop of
-        /// betting, 7 s before its end: the timer may run up to a second behind the server's.
+        /// The seconds a round must have left when the room opens, so that its board still leaves
+        /// on this round's stop of betting, 7 s before its end: the timer may run up to a second
+        /// behind the server's.
         /// </summary>
-        static void OpenTC1(Session s)
-        {
-            s.WaitActive("UIManager/lobby/tab1/TC1", 30);
-            s.Do("click TC1");
-            s.WaitText("GameCanvas/GameTC/txtTimer", t => t.Length == 5 && int.Parse(t.Substring(3)) >= 10, 30);
-        }
+        const int SecondsLeft = 10;
 
         [Fact]
         public void ARoundPaysTheSingleDoubleAndTripleSeatsOfTheResult()
@@ -27,8 +23,7 @@ namespace Game.Tests
             // blanks it, so the round is longer than that.
             using (Session s = new Session(15).Start())
             {
-                s.Login();
-                OpenTC1(s);
+                TicketRoom.Open(s, "player", SecondsLeft);
                 s.Do("call 3 UISetup.numberSelection");
                 s.Do("type 3/input 20");
                 s.Do("call 73 UISetup.numberSelection");
@@ -63,8 +58,7 @@ namespace Game.Tests
         {
             using (Session s = new Session().Start())
             {
-                s.Login("printer");
-                OpenTC1(s);
+                TicketRoom.Open(s, "printer", SecondsLeft);
                 s.Do("call 8 UISetup.numberSelection");
                 s.Do("type 8/input 20");
                 s.Do("click chip10");
@@ -85,8 +79,7 @@ namespace Game.Tests
         {
             using (Session s = new Session().Start())
             {
-                s.Login("poor");
-                OpenTC1(s);
+                TicketRoom.Open(s, "poor", SecondsLeft);
                 s.Do("click chip10");
                 s.Do("click row2");
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text("GameCanvas/GameTC/txtMsg"));
@@ -105,8 +98,7 @@ namespace Game.Tests
         {
             using (Session s = new Session().Start())
             {
-                s.Login("poor");
-                OpenTC1(s);
+                TicketRoom.Open(s, "poor", SecondsLeft);
                 s.Do("click chip10");
                 s.Do("click randL5");
                 Assert.Equal("50", s.Text("GameCanvas/GameTC/txtInPlay"));
