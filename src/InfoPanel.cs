@@ -131,6 +131,10 @@ public class InfoPanel : MonoBehaviour
     public int currentpageNumber;
     public int totalCurrentEntry;
     public int currentOffset;
+    /// <summary>
+    /// The date range of the history list shown, which its pages keep.
+    /// </summary>
+    string historyFromDate, historyToDate;
 
     public PageControl historyPageControl;
     public PageControl unclaimedPageControl;
@@ -247,10 +251,10 @@ public class InfoPanel : MonoBehaviour
         DateTime date1 = new DateTime(1970, 1, 1);
         DateTime date2 = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
         TimeSpan ts = date2 - date1;
-        // The history pages reuse the range chosen on the two history calendars, so paging keeps
-        // the same filter that produced totalPages.
-        string fromDate = gameHistory0.date;
-        string toDate = gameHistory1.date;
+        // The history pages reuse the range of the list shown, so paging keeps the same filter
+        // that produced totalPages.
+        string fromDate = historyFromDate;
+        string toDate = historyToDate;
         Debug.Log(fromDate + " " + toDate);
 
 
@@ -1259,6 +1263,8 @@ public class InfoPanel : MonoBehaviour
 
         currentOffset = 0;
         currentpageNumber = 1;
+        historyFromDate = fromDate;
+        historyToDate = toDate;
 
         gameHistoryLoadingPanel.SetActive(true);
         string time = ts.TotalMilliseconds.ToString("####");
@@ -1359,6 +1365,8 @@ public class InfoPanel : MonoBehaviour
             gameHistory1.transform.GetChild(0).gameObject.SetActive(false);
             string fromDate = gameHistory0.date;
             string toDate = gameHistory1.date;
+            historyFromDate = fromDate;
+            historyToDate = toDate;
 
             DateTime date1 = new DateTime(1970, 1, 1);
             DateTime date2 = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);

@@ -33,6 +33,10 @@ namespace Game.Tests
                 Assert.Equal("1000", s.Text(P + "playTotalT"));
                 Assert.Equal("10000", s.Text(P + "wonTotalT"));
                 Assert.Equal("PENDING", s.Text(P + "gameHistoryCont/0/0/150H/ClaimTxt"));
+                // Days picked on the calendars but not viewed yet leave the pages on today.
+                DateTime yesterday = DateTime.Today.AddDays(-1);
+                TicketRoom.Pick(s, P + "gameHistory0", yesterday);
+                TicketRoom.Pick(s, P + "gameHistory1", yesterday);
                 s.Do("click " + P + "historyPageControl/increaseBtn");
                 s.WaitUntil(() => TicketRoom.Rows(s, P + "gameHistoryCont", "H").Count == 50, 10, "the second page");
                 Assert.Equal("2", s.Text(P + "historyPageControl/pageNumberTxt"));
@@ -53,9 +57,6 @@ namespace Game.Tests
                 // Yesterday's tickets, through the two history calendars (all tickets shown).
                 s.Do("click " + P + "allHistory");
                 s.Do("call " + P + " InfoPanel.AllHistory");
-                DateTime yesterday = DateTime.Today.AddDays(-1);
-                TicketRoom.Pick(s, P + "gameHistory0", yesterday);
-                TicketRoom.Pick(s, P + "gameHistory1", yesterday);
                 s.Do("call " + P + " InfoPanel.viewResultPressed True");
                 s.WaitUntil(() => string.Join(",", TicketRoom.Rows(s, P + "gameHistoryCont", "H")) == "203H,202H,201H", 10, "yesterday's tickets");
                 Assert.Equal("NO WIN", s.Text(P + "gameHistoryCont/0/0/201H/ClaimTxt"));
