@@ -201,7 +201,7 @@ namespace RK1
         float totalWinAmount;
         string winNumer;
         /// <summary>
-        /// Cap on the chips one single-character seat may hold, taken from the init reply and
+        /// Cap on the chips one seat may hold, taken from the init reply and
         /// checked by the single, random and double bet paths.
         /// </summary>
         int singleBetLimit;
@@ -1651,7 +1651,7 @@ namespace RK1
 
         /// <summary>
         /// Refunds the section's earlier random stake and removes those seats, then places each
-        /// drawn seat. Draws that exceed singleBetLimit on a single-character seat are skipped and
+        /// drawn seat. Draws that exceed singleBetLimit on a seat are skipped and
         /// reported once.
         /// </summary>
         public void SendRandomBetRequest(int section, ISFSArray betArray, int tripleBetTabIndex, int prevRandBets, List<string> prevBetSeatList)
@@ -1689,6 +1689,7 @@ namespace RK1
                         switch (tabIndex)
                         {
                             case 1:
+                            case 2:
                                 {
                                     if (chips > singleBetLimit)
                                     {
@@ -1764,6 +1765,7 @@ namespace RK1
                         switch (tabIndex)
                         {
                             case 1:
+                            case 2:
                                 {
                                     if (currentBet > singleBetLimit)
                                     {
@@ -1930,7 +1932,7 @@ namespace RK1
         #region Validations
         /// <summary>
         /// The balance check uses only the new chip, while the limit check uses the seat's total
-        /// after the bet, and the limit applies only to one-character seats. Example: a limit of
+        /// after the bet, and the limit applies to every seat, "1" to "12". Example: a limit of
         /// 100 with 90 on the seat rejects a chip of 20 because the total would be 110.
         /// </summary>
         private void ValidateSingleBet(int bet, string seat)
@@ -1949,6 +1951,7 @@ namespace RK1
             switch (tabIndex)
             {
                 case 1:
+                case 2:
                     {
                         if (validation > singleBetLimit)
                         {

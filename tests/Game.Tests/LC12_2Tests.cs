@@ -142,5 +142,17 @@ namespace Game.Tests
                 Assert.Equal("50", s.Text("UIManager/header/balChipTxt"));
             }
         }
+
+        [Fact]
+        public void StakePastTheSeatLimitIsRefusedOnTheTwoDigitSeatsToo()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "player");
+                Bet(s, "12", 6000);
+                Assert.Equal("Maximum bet limit reached", s.Text(Game + "/statusMsgTxt"));
+                Assert.Equal("0", s.Text(Game + "/inplayTxt"));
+            }
+        }
     }
 }
