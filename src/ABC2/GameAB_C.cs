@@ -412,10 +412,12 @@ namespace ABC2
                         switch (deviceType)
                         {
                             case GameDeviceType.NORMAL:
+                            case GameDeviceType.PRINT:
                                 {
-                                    // NORMAL mode returns in-play chips to the displayed balance
-                                    // and empties the seats when betting closes. Its bets are sent
-                                    // from UpdateStopBettingResponse, not here.
+                                    // In-play chips go back to the displayed balance and the seats
+                                    // are emptied when betting closes. NORMAL bets are sent from
+                                    // UpdateStopBettingResponse, not here; a PRINT board not sent
+                                    // with the bet button stays out of the draw.
                                     balance += inPlay;
                                     seatBetDict.Clear();
                                     inPlay = 0;

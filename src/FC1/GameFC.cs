@@ -313,20 +313,18 @@ namespace FC1
         EnableGameButtons (ButtonType.INFO, true);
         break;
       case GameState.STOP_BETTING:
-        // On normal devices the local stake goes back to the balance and the board is wiped when
-        // betting stops; print devices leave both alone, since their chips stay deducted once
-        // sent.
+        // The local stake goes back to the balance and the board is wiped when betting stops; a
+        // print device's board not sent with the bet button stays out of the draw.
         switch (deviceType)
         {
         case GameDeviceType.NORMAL:
+        case GameDeviceType.PRINT:
           balance += inPlay;
           seatBetDict.Clear ();
           inPlay = 0;
           UpdateInPlayChips (inPlay);
           UpdateBalance (balance);
           Clear ();
-          break;
-        case GameDeviceType.PRINT:
           break;
         }
         PlayMusic (Music.NO_MORE_BET);

@@ -243,15 +243,16 @@ namespace HR1
                     EnableBlocker(false);
                     EnablePlayButton(ButtonType.INFO, true);
                     break;
-                // On NORMAL devices the local stake goes back to the shown balance and the seat
-                // map is emptied. In the normal flow the bets were already sent by
-                // UpdateStopBettingResponse.
+                // The local stake goes back to the shown balance and the seat map is emptied. In
+                // the normal flow the bets were already sent by UpdateStopBettingResponse; a
+                // PRINT device's board not sent with the bet button stays out of the draw.
                 case GameState.STOP_BETTING:
                     SwitchToTrack(true);
                     DisablebetButton(false);
                     switch (deviceType)
                     {
                         case GameDeviceType.NORMAL:
+                        case GameDeviceType.PRINT:
                             balance += inPlay;
                             seatBetDict.Clear();
                             inPlay = 0;

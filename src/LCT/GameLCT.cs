@@ -268,12 +268,13 @@ namespace LCT
                     EnablePlayButton(ButtonType.INFO, true);
                     break;
                 case GameState.STOP_BETTING:
-                    // On NORMAL devices the local stake goes back to balance and the board is
-                    // cleared, since UpdateStopBettingResponse has sent the board to the server.
-                    // PRINT devices keep their board as it is.
+                    // The local stake goes back to balance and the board is cleared. On NORMAL
+                    // devices UpdateStopBettingResponse has sent the board to the server; on PRINT
+                    // devices a board not sent with the bet button stays out of the draw.
                     switch (deviceType)
                     {
                         case GameDeviceType.NORMAL:
+                        case GameDeviceType.PRINT:
                             balance += inPlay;
                             seatBetDict.Clear();
                             inPlay = 0;

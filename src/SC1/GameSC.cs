@@ -382,12 +382,14 @@ namespace SC1
 
                     break;
                 case GameState.STOP_BETTING:
-                    // On NORMAL devices the local stake goes back to balance and the board is
-                    // cleared, since UpdateStopBettingResponse sends the board to the server with
-                    // SendAllBetRequest. PRINT devices keep their board as it is.
+                    // The local stake goes back to balance and the board is cleared. On NORMAL
+                    // devices UpdateStopBettingResponse sends the board to the server with
+                    // SendAllBetRequest; on PRINT devices a board not sent with the bet button
+                    // stays out of the draw.
                     switch (deviceType)
                     {
                         case GameDeviceType.NORMAL:
+                        case GameDeviceType.PRINT:
                             balance += inPlay;
                             seatBetDict.Clear();
                             inPlay = 0;
@@ -1808,7 +1810,7 @@ namespace SC1
                     break;
                 case GameDeviceType.PRINT:
                     // On print devices the board is snapshotted for repeat when it is sent,
-                    // because no STOP_BETTING refund clears it.
+                    // because the saved ticket clears it.
                     if (seatBetDict.Count > 0)
                     {
                         EnableGameButtons(ButtonType.REPEAT, true);

@@ -60,6 +60,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APrinterStakeNotSentIsRefundedWhenBettingCloses()
+        {
+            using (Session s = new Session(roundSeconds: 10).Start())
+            {
+                Open(s, "printer");
+                s.Do("click " + Game + "chips/chip50");
+                s.Do("click " + Game + "round1/1");
+                Assert.Equal("9950", s.Text(Game + "balanceTxt"));
+                s.WaitText(Game + "txtMsg", t => t == "No More Play", 20);
+                s.WaitText(Game + "txtTimer", t => t.StartsWith("00:") && int.Parse(t.Substring(3)) >= 8, 40);
+                Assert.Equal("10000", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
         public void AStakePastTheBalanceIsRefused()
         {
             using (Session s = new Session(roundSeconds: 10).Start())

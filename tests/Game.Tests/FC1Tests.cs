@@ -76,6 +76,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APrinterStakeNotSentIsRefundedWhenBettingCloses()
+        {
+            using (Session s = new Session(12).Start())
+            {
+                OpenRoom(s, "printer");
+                Stake(s, "00", 30);
+                Assert.Equal("9970", s.Text(Game + "balanceTxt"));
+                s.WaitText(Game + "instructionPanel/msgTxt", t => t == "No More Play", 20);
+                s.WaitText(Game + "instructionPanel/msgTxt", t => t == "Place your chips", 30);
+                Assert.Equal("10000", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
         public void AStakePastTheBalanceIsRefused()
         {
             using (Session s = new Session(12).Start())

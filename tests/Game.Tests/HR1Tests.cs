@@ -74,6 +74,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APrinterStakeNotSentIsRefundedWhenBettingCloses()
+        {
+            using (Session s = new Session(12).Start())
+            {
+                OpenRoom(s, "printer");
+                Stake(s, "1", 30);
+                Assert.Equal("9970", s.Text(Game + "balanceTxt"));
+                s.WaitText(Game + "statusMsgTxt", t => t == "No More Play", 20);
+                s.WaitText(Game + "statusMsgTxt", t => t == "Place your chips", 40);
+                Assert.Equal("10000", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
         public void AStakePastTheBalanceIsRefused()
         {
             using (Session s = new Session(12).Start())

@@ -72,6 +72,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PrinterStakeNotSentIsRefundedWhenBettingCloses()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                s.Login("printer");
+                OpenRoom(s);
+                Bet(s, "3", 20);
+                Assert.Equal("9980", s.Text("UIManager/header/balChipTxt"));
+                s.WaitText(Status, t => t == "No More Play", 20);
+                s.WaitText(Status, t => t == "Place your chips", 30);
+                Assert.Equal("10000", s.Text("UIManager/header/balChipTxt"));
+            }
+        }
+
+        [Fact]
         public void StakePastTheBalanceIsRefused()
         {
             using (Session s = new Session(roundSeconds: 12).Start())

@@ -65,6 +65,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APrinterBoardNotSentIsRefundedWhenBettingCloses()
+        {
+            using (Session s = new Session(roundSeconds: 12).Start())
+            {
+                OpenRoom(s, "SC1", "GameSC", "printer");
+                s.Do("click 12");
+                Assert.Equal("9990", s.Text("UIManager/header/balChipTxt"));
+                s.WaitText(Game + "instructionPanel/msgTxt", t => t == "No More Play", 20);
+                s.WaitText(Game + "instructionPanel/msgTxt", t => t == "Place your chips", 30);
+                Assert.Equal("10000", s.Text("UIManager/header/balChipTxt"));
+                Assert.Equal("0", s.Text(Game + "inplayTxt"));
+            }
+        }
+
+        [Fact]
         public void ARightClickTakesTheLastGroupStakeBack()
         {
             using (Session s = new Session(roundSeconds: 12).Start())
