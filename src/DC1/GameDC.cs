@@ -1009,7 +1009,7 @@ public class GameDC: MonoBehaviour, GameCentre{
 	public void SendBetRequest(string seat, int currentBet, Action<Exception> onError){
 		if (gameState == GameState.COUNTDOWN) {
 			try{
-				ValidateSingleBet(currentBet, seat);
+				ValidateSingleBet(currentBet - (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : 0), seat);
 				if (seatBetDict.ContainsKey (seat)) {
 					inPlay -= seatBetDict [seat];
 					balance += seatBetDict [seat];

@@ -1782,7 +1782,7 @@ namespace FC1
         return;
       try
       {
-        ValidateSingleBet(currentBet, seat);
+        ValidateSingleBet(currentBet - (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : 0), seat);
 
         if(seatBetDict.ContainsKey(seat))
         {

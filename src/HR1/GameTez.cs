@@ -1365,7 +1365,7 @@ namespace HR1
             {
                 try
                 {
-                    ValidateSingleBet(currentBet, seat);
+                    ValidateSingleBet(currentBet - (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : 0), seat);
                     if (seatBetDict.ContainsKey(seat))
                     {
                         inPlay -= seatBetDict[seat];

@@ -1409,7 +1409,7 @@ namespace JJ1
 			{
 				try
 				{
-					ValidateSingleBet(currentBet, seat, false);
+					ValidateSingleBet(currentBet - (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : 0), seat, false);
 
 					// Sets the slot to an exact amount, so the old stake on it is refunded first
 					// and only the difference is charged.

@@ -1627,7 +1627,7 @@ namespace RK1
                 try
                 {
 
-                    ValidateSingleBet(currentBet, seat);
+                    ValidateSingleBet(currentBet - (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : 0), seat);
                     if (seatBetDict.ContainsKey(seat))
                     {
                         inPlay -= seatBetDict[seat];

@@ -1285,7 +1285,7 @@ namespace TC1
         }
         /// <summary>
         /// Sets the seat to an absolute amount. The seat's old stake is refunded before the new one
-        /// is charged, but the limit check above still adds the old stake to the new amount.
+        /// is charged, so only the difference is validated.
         /// </summary>
         public void SendBetRequest(string seat, int currentBet, Action<Exception> onError)
         {
@@ -1294,7 +1294,7 @@ namespace TC1
                 try
                 {
                     int finalBet = currentBet;
-                    ValidateSingleBet(finalBet, seat);
+                    ValidateSingleBet(finalBet - (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : 0), seat);
                     if (seatBetDict.ContainsKey(seat))
                     {
                         inPlay -= seatBetDict[seat];

@@ -81,6 +81,9 @@ namespace Game.Tests
                 // The refused amount falls back to its first digit, as typed: 6 of the 50 is taken.
                 Assert.Equal("6", s.Text(Game + "txtInPlay"));
                 Assert.Equal("44", s.Text("UIManager/header/balChipTxt"));
+                // Typed again, the seat takes the new amount, since the balance covers what it adds.
+                Stake(s, "3", 48);
+                Assert.Equal("48", s.Text(Game + "txtInPlay"));
             }
         }
 

@@ -100,6 +100,9 @@ namespace Game.Tests
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "instructionPanel/msgTxt"));
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text("UIManager/alertDialog/messageTxt"));
                 Assert.Equal("42", s.Text(Game + "balanceTxt"));
+                // Typed again, the seat takes the new amount, since the balance covers what it adds.
+                Stake(s, "25", 45);
+                Assert.Equal("5", s.Text(Game + "balanceTxt"));
             }
         }
 

@@ -98,6 +98,9 @@ namespace Game.Tests
                 Assert.Equal("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", s.Text(Game + "statusMsgTxt"));
                 Assert.Equal("8", s.Text(Seats + "4/valueTxt"));
                 Assert.Equal("42", s.Text(Game + "balanceTxt"));
+                // Typed again, the seat takes the new amount, since the balance covers what it adds.
+                Stake(s, "4", 45);
+                Assert.Equal("5", s.Text(Game + "balanceTxt"));
             }
         }
     }

@@ -98,6 +98,11 @@ namespace Game.Tests
                 Assert.Equal(Constants.NOT_ENOUGH_POINTS, s.Text(Game + "txtMsg"));
                 Assert.Equal("50.00", s.Text(Game + "Balance"));
                 Assert.Equal("0", s.Text(Game + "txtInPlay"));
+                // A seat typed again takes the new amount, since the balance covers what it adds.
+                s.Do("call " + Game + "betButtonContainer/00 ButtonJJ.numberSelection");
+                s.Do("type " + Game + "betButtonContainer/00/2/0 30");
+                s.Do("type " + Game + "betButtonContainer/00/2/0 40");
+                Assert.Equal("40", s.Text(Game + "txtInPlay"));
             }
         }
 

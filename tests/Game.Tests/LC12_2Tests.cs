@@ -144,7 +144,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StakePastTheSeatLimitIsRefusedOnTheTwoDigitSeatsToo()
+        public void TheSeatLimitCoversEverySeatAndATypedStakeOnce()
         {
             using (Session s = new Session(roundSeconds: 12).Start())
             {
@@ -152,6 +152,10 @@ namespace Game.Tests
                 Bet(s, "12", 6000);
                 Assert.Equal("Maximum bet limit reached", s.Text(Game + "/statusMsgTxt"));
                 Assert.Equal("0", s.Text(Game + "/inplayTxt"));
+                // A seat typed again is held to the limit by its new amount alone.
+                Bet(s, "5", 3000);
+                Bet(s, "5", 4000);
+                Assert.Equal("4000", s.Text(Game + "/inplayTxt"));
             }
         }
     }

@@ -75,6 +75,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStakeTypedAgainIsHeldToTheLimitByItsNewAmount()
+        {
+            using (Session s = new Session().Start())
+            {
+                TicketRoom.Open(s, "player", SecondsLeft);
+                TicketRoom.Stake(s, "8", 3000);
+                TicketRoom.Stake(s, "8", 4000);
+                Assert.Equal("4000", s.Text("GameCanvas/GameTC/txtInPlay"));
+            }
+        }
+
+        [Fact]
         public void AStakePastTheBalanceIsRefused()
         {
             using (Session s = new Session().Start())
