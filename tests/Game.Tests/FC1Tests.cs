@@ -53,7 +53,9 @@ namespace Game.Tests
         [Fact]
         public void APrinterSavesAndPrintsTheTicket()
         {
-            using (Session s = new Session(12).Start())
+            // The result shows after the 5-s spin, and the next round's stop of betting, 5 s
+            // before its end, closes the info panel: a 20-s round leaves time to claim in between.
+            using (Session s = new Session(20).Start())
             {
                 OpenRoom(s, "printer");
                 Stake(s, "00", 30);

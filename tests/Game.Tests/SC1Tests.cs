@@ -44,7 +44,9 @@ namespace Game.Tests
         [Fact]
         public void APrinterDeviceSavesAndPrintsTheTicket()
         {
-            using (Session s = new Session(roundSeconds: 12).Start())
+            // The result shows after the 4-s spin, and the next round's stop of betting, 5 s
+            // before its end, closes the info panel: a 20-s round leaves time to claim in between.
+            using (Session s = new Session(roundSeconds: 20).Start())
             {
                 OpenRoom(s, "JJ2", "GameSC", "printer");
                 s.Do("click 12");
